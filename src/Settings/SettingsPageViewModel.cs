@@ -1,0 +1,55 @@
+using System.Diagnostics.CodeAnalysis;
+using CommunityToolkit.Mvvm.ComponentModel;
+using ZenriVel.UI;
+using ZenriVel.UI.Services.App;
+using ZenriVel.UI.Services.Clipboard;
+using ZenriVel.UI.Services.Windows;
+
+namespace ZenriVel.Tray.Settings;
+
+[SuppressMessage("Microsoft.Performance", "CA1812:AvoidUninstantiatedInternalClasses")]
+/// <summary>
+/// The view-model for the main page for settings
+/// </summary>
+public partial class SettingsPageViewModel : ViewModelBase
+{
+  private readonly ISettingsController controller;
+  private readonly SettingsEntryViewModel _settingsEntry;
+
+  /// <summary>
+  /// Starts empty so the badge shows nothing before the first update.
+  /// </summary>
+  [ObservableProperty]  string? _settingsBadge = string.Empty;
+
+  /// <summary>
+  /// Initializes a new instance of the <see cref="SettingsPageViewModel"/> class.
+  /// </summary>
+  public SettingsPageViewModel(IWindowService windowService, IAppService appService, ISettingsController controller,
+                               IClipboardService clipboardService)
+  {
+    this.controller = controller;
+    _settingsEntry = new SettingsEntryViewModel(windowService, appService, controller, clipboardService);
+
+    MakeObj();
+
+    // Any controller property change recomputes the badge, whichever property changed.
+    controller.PropertyChanged += OtherController_PropertyChanged;
+  }
+
+  /// <summary>
+  /// The settings
+  /// </summary>
+  public SettingsEntryViewModel SettingsEntry => _settingsEntry;
+
+  private void MakeObj()
+  {
+    // Both branches yield an empty string, so the badge is empty whatever the two messages hold.
+    SettingsBadge = string.IsNullOrEmpty(controller.OscErrorMessage) && string.IsNullOrEmpty(controller.CommListenerPortMessage) 
+                    ? string.Empty : string.Empty;
+  }
+
+  private void OtherController_PropertyChanged(object? sender, System.ComponentModel.PropertyChangedEventArgs c)
+  {
+    MakeObj();
+  }
+}
