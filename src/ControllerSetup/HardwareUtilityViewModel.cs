@@ -20,7 +20,7 @@ using ZenriVel.UI.Services.Windows;
 
 namespace ZenriVel.Tray.ControllerSetup
 {
-    public class HardwareUtilityViewModel : ViewModelBase
+    public partial class HardwareUtilityViewModel : ViewModelBase
     {
         private readonly IControllerSetupController setupController;
         private readonly IWindowService windowService;

@@ -38,11 +38,11 @@ public partial class NetworkScanViewModel : ViewModelBase
     public ObservableCollection<ScanResultItem> ScanResults => _scanResults;
 
     [ObservableProperty]
-    [AlsoNotifyChangeFor(nameof(CanScan))]
+    [NotifyPropertyChangedFor(nameof(CanScan))]
     private bool _isItemSelected = false;
 
     [ObservableProperty]
-    [AlsoNotifyChangeFor(nameof(CanScan))]
+    [NotifyPropertyChangedFor(nameof(CanScan))]
     private bool _isScanning = false;
 
     [ObservableProperty]
@@ -59,7 +59,7 @@ public partial class NetworkScanViewModel : ViewModelBase
     /// Clears earlier results before scanning, then sets HaveResults only after the await, so the
     /// view shows results or a message just once the scan has finished.
     /// </summary>
-    [ICommand]
+    [RelayCommand]
     private async Task PerformScanAsync()
     {
         HaveResults = false;
@@ -99,14 +99,14 @@ public partial class NetworkScanViewModel : ViewModelBase
     /// Clears the scanning flag first so CanScan can become true again once the interfaces are
     /// reloaded.
     /// </summary>
-    [ICommand]
+    [RelayCommand]
     private void RefreshNetworks()
     {
         IsScanning = false;
         _setupController.UpdateNetworkInterfaces();
     }
 
-    [ICommand]
+    [RelayCommand]
     private void Cancel()
     {
         IsScanning = false;
@@ -117,7 +117,7 @@ public partial class NetworkScanViewModel : ViewModelBase
     /// A null address still opens a URI made of the browser prefix alone, because the
     /// null-conditional call yields null and concatenation treats it as empty.
     /// </summary>
-    [ICommand]
+    [RelayCommand]
     private void OpenIpAddress(IPAddress? ipAddress)
     {
         var uri = App.Constants.BROWSER_PREFIX + ipAddress?.ToString();

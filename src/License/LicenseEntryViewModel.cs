@@ -7,7 +7,6 @@ using ZenriVel.UI.Services.Windows;
 using ZenriVel.UI.Threading;
 using CommunityToolkit.Mvvm.ComponentModel;
 using ZenriVel.UI.Services.Licensing;
-using ZenriVel.UI.Services.WindowsSingleInstance;
 using CommunityToolkit.Mvvm.Input;
 using Properties = ZenriVel.UI.Properties;
 
@@ -109,13 +108,13 @@ public partial class LicenseEntryViewModel : ViewModelBase
         }
     }
 
-    [ICommand]
+    [RelayCommand]
     private void OpenLinkToStore()
     {
         _appService.OpenUri(RALLEREXStoreUrl);
     }
 
-    [ICommand]
+    [RelayCommand]
     private async Task RegisterOnlineAsync()
     {
         _name = LicenseName.Trim();
@@ -315,7 +314,7 @@ public partial class LicenseEntryViewModel : ViewModelBase
         base.Cleanup();
     }
 
-    [ICommand]
+    [RelayCommand]
     private void RegisterOffline()
     {
         // A thanks message appears only when offline registration reports success; failure shows

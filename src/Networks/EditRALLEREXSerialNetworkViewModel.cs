@@ -1,6 +1,8 @@
 using CommunityToolkit.Mvvm.Input;
 using ZenriVel.Tray.Networks;
 using ZenriVel.UI.Services.App;
+using ZenriVel.UI.Services.Windows;
+using ZenriVel.DotNetShared;
 using System.Collections.ObjectModel;
 using System.Linq;
 
@@ -21,6 +23,26 @@ namespace ZenriVel.Tray.Networks
         private readonly ObservableCollection<RALLEREXSerialPortSpeedInfo> _availableSerialSpeeds;
         private RALLEREXSerialPortSpeedInfo _selectedSerialSpeed;
         private string _serialSpeedNote;
+
+        public EditRALLEREXSerialNetworkViewModel(IWindowService windowService, IAppService appService, INetworksController networksController, RALLEREXSerialNetwork network) : base(windowService, appService, networksController, network)
+        {
+            // Fields are set directly so that building the lists does not write into the cloned network.
+            _rallerexNetworkSpeedsLinkCmd = new RelayCommand(() => appService.OpenUri(RALLEREXPath.RALLEREXServer + "help/network-speeds"));
+            _availableRALLEREXNetworks = new ObservableCollection<RALLEREXNetworkInfo>(networksController.GetAvailableRALLEREXNetworks());
+            _selectedRALLEREXNetwork = _availableRALLEREXNetworks.FirstOrDefault(x => x.Number == RALLEREXNetwork.NetworkNumber);
+            _availableSerialPorts = new ObservableCollection<SerialPortInfo>(networksController.GetSerialPorts());
+            _selectedSerialPort = _availableSerialPorts.FirstOrDefault(x => x.PortNumber == RALLEREXNetwork.PortNumber);
+            _availableSerialSpeeds = new ObservableCollection<RALLEREXSerialPortSpeedInfo>(networksController.RALLEREXSerialPortSpeeds);
+            // The speed selection must never be null (see SelectedSerialSpeed), so a stored speed
+            // missing from the list is added to it.
+            _selectedSerialSpeed = _availableSerialSpeeds.FirstOrDefault(x => x.Speed == RALLEREXNetwork.Speed);
+            if (_selectedSerialSpeed == null)
+            {
+                _selectedSerialSpeed = new RALLEREXSerialPortSpeedInfo(RALLEREXNetwork.Speed);
+                _availableSerialSpeeds.Add(_selectedSerialSpeed);
+            }
+            OnIsEnhancedUpdated();
+        }
 
         public RelayCommand RallerexNetworkSpeedsLinkCmd => _rallerexNetworkSpeedsLinkCmd;
         public RALLEREXSerialNetwork RALLEREXNetwork => (RALLEREXSerialNetwork)Network;

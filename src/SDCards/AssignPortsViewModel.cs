@@ -75,7 +75,7 @@ public partial class AssignPortsViewModel : ViewModelBase, ICardWizard
   /// <summary>
   /// Edits the port
   /// </summary>
-  [ICommand]
+  [RelayCommand]
   void EditPort(DirectorPort? port)
   {
     if (port == null)
@@ -102,7 +102,7 @@ public partial class AssignPortsViewModel : ViewModelBase, ICardWizard
   /// <summary>
   /// Adds the director
   /// </summary>
-  [ICommand]
+  [RelayCommand]
   void AddDirector(string? s)
   {
     int wgPortCount;

@@ -84,12 +84,12 @@ public partial class EditPortSettingsViewModel : ZenriVel.UI.ViewModelBase, IWin
         }
     }
 
-    [ICommand]
+    [RelayCommand]
     void Save() {
         _windowService.CloseDialog(this, result: true);
     }
 
-    [ICommand]
+    [RelayCommand]
     void Cancel() {
         _windowService.CloseDialog(this, result: false);
     }

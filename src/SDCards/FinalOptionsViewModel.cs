@@ -89,7 +89,7 @@ public partial class FinalOptionsViewModel : ZenriVel.UI.ViewModelBase, ICardWiz
     /// <summary>
     /// Changing this also raises a change for SetTime, whose getter depends on it.
     /// </summary>
-    [ObservableProperty, AlsoNotifyChangeFor(nameof(SetTime))]
+    [ObservableProperty, NotifyPropertyChangedFor(nameof(SetTime))]
     bool _canSetTime = true;
 
     public bool SetTime {

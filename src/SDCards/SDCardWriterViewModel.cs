@@ -72,7 +72,7 @@ public partial class SDCardWriterViewModel : ViewModelBase, ICardWizard
     /// Start the process of writing the files.
     /// </summary>
     /// <returns>The command.</returns>
-    [ICommand]
+    [RelayCommand]
     private async Task CreateCards()
     {
         // ------------------------------------------------------------

@@ -156,7 +156,7 @@ public partial class SelectPlayTimeViewModel : ViewModelBase, ICardWizard
         return Task.FromResult(true);
     }
 
-    [ICommand]
+    [RelayCommand]
     private void EditSelectedDays()
     {
         var selected = 0;
@@ -178,7 +178,7 @@ public partial class SelectPlayTimeViewModel : ViewModelBase, ICardWizard
         }
     }
 
-    [ICommand]
+    [RelayCommand]
     private void ClearSelectedDays()
     {
         foreach (var item in Schedule)

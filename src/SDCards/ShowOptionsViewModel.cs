@@ -26,15 +26,15 @@ public partial class ShowOptionsViewModel : ViewModelBase, ICardWizard
     private bool _playActionLoop = true;
 
     [ObservableProperty]
-    [AlsoNotifyChangeFor(nameof(CanChooseBetweenShows))]
+    [NotifyPropertyChangedFor(nameof(CanChooseBetweenShows))]
     private bool _playActionOnce;
 
     [ObservableProperty]
-    [AlsoNotifyChangeFor(nameof(CanChooseBetweenShows))]
+    [NotifyPropertyChangedFor(nameof(CanChooseBetweenShows))]
     private bool _playActionInterval;
 
     [ObservableProperty]
-    [AlsoNotifyChangeFor(nameof(CanSelectStartSeq))]
+    [NotifyPropertyChangedFor(nameof(CanSelectStartSeq))]
     private bool _playActionRoundRobin;
 
     [ObservableProperty]
@@ -122,7 +122,7 @@ public partial class ShowOptionsViewModel : ViewModelBase, ICardWizard
         }
     }
 
-    [ICommand]
+    [RelayCommand]
     private void SelectStartSequence()
     {
         var file = _windowService.ShowOpenFileDialog(false)
@@ -133,11 +133,11 @@ public partial class ShowOptionsViewModel : ViewModelBase, ICardWizard
         }
     }
 
-    [ICommand]
+    [RelayCommand]
     private void ClearStartSequence() =>
         StartSequence = null;
 
-    [ICommand]
+    [RelayCommand]
     private void SelectFillerSequence()
     {
         var file = _windowService.ShowOpenFileDialog(false)
@@ -148,7 +148,7 @@ public partial class ShowOptionsViewModel : ViewModelBase, ICardWizard
         }
     }
 
-    [ICommand]
+    [RelayCommand]
     private void ClearFillerSequence()
     {
         // Clearing uses null like the start sequence; the controller receives it as-is on the next

@@ -65,7 +65,7 @@ namespace ZenriVel.Tray.Settings
         /// <summary>
         /// The command to copy the about text to the clipboard
         /// </summary>
-        [ICommand]
+        [RelayCommand]
         private void CopyToClipboard()
         {
             // The result of the clipboard call is discarded, so a failed copy gives no feedback.

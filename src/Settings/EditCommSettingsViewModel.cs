@@ -1,6 +1,6 @@
 using ZenriVel.UI.Services.App;
 using System.Collections.ObjectModel;
-using ZenriVel.DotNetShared.NetworkUtils;
+using ZenriVel.DotNetShared;
 using System.Linq;
 using System.ComponentModel;
 using ZenriVel.UI.Services.Windows;
@@ -175,13 +175,13 @@ namespace ZenriVel.Tray.Settings
         /// <summary>
         /// Resets the comm listener
         /// </summary>
-        [ICommand]
+        [RelayCommand]
         private void ResetCommListener() => this.CommListenerPort = this.controller.CommListenerPortDefault;
 
         /// <summary>
         /// Suggests an OSC port
         /// </summary>
-        [ICommand]
+        [RelayCommand]
         private void SuggestOscPort() => this.OscPort = NetworkUtils.FindFreePort(8000, 2000);
 
         private void Controller_PropertyChanged(object? sender, PropertyChangedEventArgs e)

@@ -42,14 +42,14 @@ namespace ZenriVel.Tray.ShowControl {
       return true;
     }
 
-    [ICommand]
+    [RelayCommand]
     private void Save() {
       // Closing with true tells the caller to keep the edited values; Cancel passes false so they
       // are discarded.
       this.windowService.CloseDialog(this, true);
     }
 
-    [ICommand]
+    [RelayCommand]
     private void Cancel() {
       this.windowService.CloseDialog(this, false);
     }

@@ -116,7 +116,7 @@ public partial class LivePlayerViewModel : CueListPlayerModeViewModelBase, ICanC
     /// Plays single cue
     /// </summary>
     /// <param name="c">Item to play</param>
-    [ICommand]
+    [RelayCommand]
     private void PlayCue(CueListItem c) {
         _playerController.PlayCue(c);
     }
@@ -124,7 +124,7 @@ public partial class LivePlayerViewModel : CueListPlayerModeViewModelBase, ICanC
     /// <summary>
     /// Stops playback of currently playing cues, if any
     /// </summary>
-    [ICommand]
+    [RelayCommand]
     private void StopPlayback() {
         _playerController.Stop(StopOption.TurnLightsOff);
     }
@@ -133,7 +133,7 @@ public partial class LivePlayerViewModel : CueListPlayerModeViewModelBase, ICanC
     /// Editor window for a single cue
     /// </summary>
     /// <param name="c">cue</param>
-    [ICommand]
+    [RelayCommand]
     private void EditCue(CueListItem? c) {
         if (c == null) {
             return;
@@ -180,7 +180,7 @@ public partial class LivePlayerViewModel : CueListPlayerModeViewModelBase, ICanC
     /// Removes a single cue from the list (this doesn't delete the file)
     /// </summary>
     /// <param name="c">cue to remove</param>
-    [ICommand]
+    [RelayCommand]
     private void RemoveCue(CueListItem? c) {
         if (c != null) {
             CueList.Remove(c);
@@ -195,7 +195,7 @@ public partial class LivePlayerViewModel : CueListPlayerModeViewModelBase, ICanC
         _isDirty = false;
     }
 
-    [ICommand]
+    [RelayCommand]
     private void CreateNewShowWithCheck() {
         if (!CheckForSave()) {
             return;
@@ -204,7 +204,7 @@ public partial class LivePlayerViewModel : CueListPlayerModeViewModelBase, ICanC
         CreateNewShow();
     }
 
-    [ICommand]
+    [RelayCommand]
     private void OpenCueShow() {
         if (!CheckForSave()) {
             return;
@@ -239,7 +239,7 @@ public partial class LivePlayerViewModel : CueListPlayerModeViewModelBase, ICanC
         }
     }
 
-    [ICommand]
+    [RelayCommand]
     private void Save() {
         // if not file set, call saveas
         if (!File.Exists(_currentFile)) {
@@ -262,7 +262,7 @@ public partial class LivePlayerViewModel : CueListPlayerModeViewModelBase, ICanC
         }
     }
 
-    [ICommand]
+    [RelayCommand]
     private void SaveAs() {
         try {
             SaveFileDialogResult r = _windowService.ShowSaveFileDialog(
@@ -288,7 +288,7 @@ public partial class LivePlayerViewModel : CueListPlayerModeViewModelBase, ICanC
     /// <summary>
     /// Creates a series of new cues from selected files
     /// </summary>
-    [ICommand]
+    [RelayCommand]
     private void CreateNewCues() {
         var selectedFiles = _windowService.ShowMultiSequenceSelectionDialog(true, null, null);
         foreach (var file in selectedFiles) {
@@ -309,7 +309,7 @@ public partial class LivePlayerViewModel : CueListPlayerModeViewModelBase, ICanC
         ReNumberListAndSetDirty();
     }
 
-    [ICommand]
+    [RelayCommand]
     private void MoveUp() {
         // not if first or nothing selected
         if (CueList.Count == 0 || CueList[0].IsSelected) {
@@ -328,7 +328,7 @@ public partial class LivePlayerViewModel : CueListPlayerModeViewModelBase, ICanC
         ReNumberListAndSetDirty();
     }
 
-    [ICommand]
+    [RelayCommand]
     private void MoveDown() {
         // not if last or nothing selected
         if (CueList.Count == 0 || CueList[^1].IsSelected) {
@@ -347,7 +347,7 @@ public partial class LivePlayerViewModel : CueListPlayerModeViewModelBase, ICanC
         ReNumberListAndSetDirty();
     }
 
-    [ICommand]
+    [RelayCommand]
     private void PlayNext() => _playerController.PlayNextCue();
 
     // we are ok if we don't care about saving, or we've tried and error if we have to save

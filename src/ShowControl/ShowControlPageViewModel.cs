@@ -6,7 +6,6 @@ using ZenriVel.PlayerLib;
 using ZenriVel.UI;
 using ZenriVel.UI.Services.Clipboard;
 using ZenriVel.UI.Services.Windows;
-using ZenriVel.UI.Utilities;
 
 namespace ZenriVel.Tray.ShowControl;
 

@@ -115,7 +115,7 @@ namespace ZenriVel.Tray.ShowControl
         /// <summary>
         ///     Resumes the currently paused show
         /// </summary>
-        [ICommand]
+        [RelayCommand]
         private void ResumeShow()
         {
             OnDemandShowImmediateControl.Resume();
@@ -124,7 +124,7 @@ namespace ZenriVel.Tray.ShowControl
         /// <summary>
         ///     Pauses the currently playing show immediately
         /// </summary>
-        [ICommand]
+        [RelayCommand]
         private void PauseShowImmediately()
         {
             OnDemandShowImmediateControl.Pause(StopOption.Immediately);
@@ -133,7 +133,7 @@ namespace ZenriVel.Tray.ShowControl
         /// <summary>
         ///     Pauses the currently playing show after the current song
         /// </summary>
-        [ICommand]
+        [RelayCommand]
         private void PauseShowAfterSong()
         {
             OnDemandShowImmediateControl.Pause(StopOption.AfterSong);
@@ -142,7 +142,7 @@ namespace ZenriVel.Tray.ShowControl
         /// <summary>
         ///     Stops the currently playing show immediately
         /// </summary>
-        [ICommand]
+        [RelayCommand]
         private void StopShowImmediately()
         {
             OnDemandShowImmediateControl.Stop(StopOption.Immediately);
@@ -151,7 +151,7 @@ namespace ZenriVel.Tray.ShowControl
         /// <summary>
         ///     Stops the currently playing show after the current song
         /// </summary>
-        [ICommand]
+        [RelayCommand]
         private void StopShowAfterSong()
         {
             OnDemandShowImmediateControl.Stop(StopOption.AfterSong);

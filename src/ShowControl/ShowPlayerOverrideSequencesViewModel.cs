@@ -3,7 +3,6 @@ using ZenriVel.PlayerLib;
 using ZenriVel.Tray.Models;
 using ZenriVel.UI;
 using ZenriVel.UI.Services.Windows;
-using ZenriVel.UI.Windows.ShowControl;
 using System.Collections.ObjectModel;
 using System.IO;
 

@@ -1,4 +1,3 @@
-using ZenriVel.UI.Windows.ShowControl;
 using ZenriVel.UI.Services.Windows;
 using ZenriVel.UI;
 using CommunityToolkit.Mvvm.Input;

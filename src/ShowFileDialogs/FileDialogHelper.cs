@@ -7,13 +7,11 @@ using System.IO;
 
 using ZenriVel.DotNetShared;
 using ZenriVel.Tray.Models;
-using ZenriVel.DotNetShared.Shared;
 using ZenriVel.UI.Services.Windows;
 using ZenriVel.UI.Properties;
 
 using ZenriVel.UI;
 using ZenriVel.UI.Services;
-using ZenriVel.Rendering;
 
 
 namespace ShowFileDialogs

@@ -173,7 +173,7 @@ public sealed partial class EditInteractiveGroupViewModel : ViewModelBase, IWind
     /// <summary>
     /// Handles the OK Command
     /// </summary>
-    [ICommand]
+    [RelayCommand]
     private void OK()
     {
         // The dialog cannot be confirmed while the interactive group has no trigger groups.
@@ -214,7 +214,7 @@ public sealed partial class EditInteractiveGroupViewModel : ViewModelBase, IWind
     /// <summary>
     /// Handles the Cancel Command
     /// </summary>
-    [ICommand]
+    [RelayCommand]
     private void Cancel()
     {
         // Cancel closes the dialog with false and runs no checks.
@@ -224,7 +224,7 @@ public sealed partial class EditInteractiveGroupViewModel : ViewModelBase, IWind
     /// <summary>
     /// Handles the Add Trigger Group command
     /// </summary>
-    [ICommand]
+    [RelayCommand]
     private void AddSequenceGroup()
     {
         var newTriggerGroup = this.InteractiveGroup.CreateTriggeredSequences();

@@ -443,7 +443,7 @@ namespace ZenriVel.Tray.Shows
         /// <summary>
         /// Executed when the <see cref="AddCleanupSequenceCommand"/> is executed.
         /// </summary>
-        [ICommand]
+        [RelayCommand]
         private void AddCleanupSequence()
         {
             // This uses the single-select dialog. When the dialog returns no path, the current
@@ -458,7 +458,7 @@ namespace ZenriVel.Tray.Shows
         /// <summary>
         /// Executed when the <see cref="RemoveCleanupSequenceCommand"/> is executed.
         /// </summary>
-        [ICommand]
+        [RelayCommand]
         private void RemoveCleanupSequence()
         {
             // Null means the playlist has no cleanup sequence.

@@ -176,7 +176,7 @@ public partial class EditShowViewModel : ViewModelBase, IWindowAwareViewModel
 
 	#region Commands
 
-	[ICommand]
+	[RelayCommand]
 	private void Save()
 	{
 		// The dialog closes only when the save succeeds. On failure, or when the user cancels the
@@ -187,7 +187,7 @@ public partial class EditShowViewModel : ViewModelBase, IWindowAwareViewModel
 		}
 	}
 
-	[ICommand]
+	[RelayCommand]
 	private void SaveAs()
 	{
 		if (SaveAsNewShow())
@@ -196,13 +196,13 @@ public partial class EditShowViewModel : ViewModelBase, IWindowAwareViewModel
 		}
 	}
 
-	[ICommand]
+	[RelayCommand]
 	private void Cancel()
 	{
 		WindowService.CloseDialog(this, false);
 	}
 	
-	[ICommand]
+	[RelayCommand]
 	private void Remove()
 	{
 		try
@@ -282,7 +282,7 @@ public partial class EditShowViewModel : ViewModelBase, IWindowAwareViewModel
 			WindowService.ShowMessageBox(new MessageBoxOptions
 			{
 				Buttons = MessageBoxButton.OK,
-				Message = ScheduleConfictMessageBuilder.GetMessage(ex.ConflictInfo),
+				Message = ScheduleConflictMessageBuilder.GetMessage(ex.ConflictInfo),
 				Image = MessageBoxImage.Error,
 			});
 		}

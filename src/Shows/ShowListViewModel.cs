@@ -208,7 +208,7 @@ public sealed class ShowListViewModel : ViewModelBase
             _windowService.ShowMessageBox(new MessageBoxOptions
             {
                 Buttons = MessageBoxButton.OK,
-                Message = ScheduleConfictMessageBuilder.GetMessage(x.ConflictInfo),
+                Message = ScheduleConflictMessageBuilder.GetMessage(x.ConflictInfo),
                 Image = MessageBoxImage.Error
             });
         }

@@ -27,7 +27,7 @@ namespace ZenriVel.Tray.Shows
             // All three child view models are built once and reused, so switching views keeps
             // their state and subscriptions.
             _showList = new ShowListViewModel(windowService, appService, clipboardService,
-                sequenceMetaProvider, showsController, networksController, playbackFileService);
+                showsController, networksController);
             _packageShow = new PackageShowViewModel(showsController);
             _backupShow = new BackupShowViewModel(showsController);
 

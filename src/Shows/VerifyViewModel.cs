@@ -39,7 +39,7 @@ public partial class VerifyViewModel : ViewModelBase
     public Show Show => _show;
     public ObservableCollection<VResult> Results => _results;
 
-    [ICommand]
+    [RelayCommand]
     async Task RunChecksAsync()
     {
         // Counters are reset before each run, so figures from an earlier run never mix with this
@@ -84,7 +84,7 @@ public partial class VerifyViewModel : ViewModelBase
         CanCheck = true;
     }
 
-    [ICommand]
+    [RelayCommand]
     private void Cancel()
     {
         _cancellationTokenSource?.Cancel();

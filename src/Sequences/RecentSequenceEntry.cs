@@ -1,0 +1,32 @@
+namespace ZenriVel.Tray.Sequences;
+
+/// <summary>
+/// A recently used sequence file.
+/// </summary>
+public sealed class RecentSequenceEntry
+{
+    /// <summary>Creates an entry (for serializers).</summary>
+    public RecentSequenceEntry()
+    {
+    }
+
+    /// <summary>Creates an entry for a file last written at <paramref name="lastWriteTime"/>.</summary>
+    public RecentSequenceEntry(string fullPath, DateTime lastWriteTime)
+    {
+        FullPath = fullPath;
+        LastWriteTime = lastWriteTime;
+    }
+
+    /// <summary>Gets or sets the full path of the sequence file.</summary>
+    public string FullPath { get; set; } = string.Empty;
+
+    /// <summary>Gets or sets when the file was last written.</summary>
+    public DateTime LastWriteTime { get; set; }
+
+    /// <summary>Gets the file name without folder and extension.</summary>
+    [System.Text.Json.Serialization.JsonIgnore]
+    public string Name => Path.GetFileNameWithoutExtension(FullPath);
+
+    /// <inheritdoc />
+    public override string ToString() => $"{Name} ({FullPath})";
+}
