@@ -80,7 +80,7 @@ namespace ZenriVel.Tray
             // not rethrown, so the window can still close.
             try
             {
-                await _bootstrapController.DisposeAsync().ConfigureAwait(false);
+                await _bootstrapController.DisposeAsync(progress).ConfigureAwait(false);
             }
             catch (Exception e)
             {

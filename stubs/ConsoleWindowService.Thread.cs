@@ -117,6 +117,8 @@ public sealed partial class ConsoleWindowService : IUIDispatcher
         task.ContinueWith(_ => { lock (_lock) Monitor.PulseAll(_lock); }, TaskContinuationOptions.ExecuteSynchronously);
         while (!task.IsCompleted)
             RunOne(50);
+        // What the work queued before it ended (e.g. its last progress reports) runs too.
+        while (RunOne(0)) { }
     }
 
     /// <summary>Keeps the UI thread running for the time given.</summary>

@@ -206,7 +206,7 @@ public sealed partial class ConsoleWindowService : WindowServiceBase
         {
             switch (command.ToLowerInvariant())
             {
-                case "help": _output.WriteLine(Help); break;
+                case "help": _output.WriteLine(Help + ConsoleCommands.Help); break;
                 case "pages": ListPages(); break;
                 case "page": GoToPage(FindPage(rest)); break;
                 case "show": ConsoleObjects.Print(_output, ResolvePath(rest)); break;
@@ -223,7 +223,10 @@ public sealed partial class ConsoleWindowService : WindowServiceBase
                         throw new ConsoleCommandException("a dialog is open: close it first");
                     Quit(force: false);
                     break;
-                default: throw new ConsoleCommandException($"unknown command {command} (type help)");
+                default:
+                    if (!ConsoleCommands.TryRun(command, rest, _output))
+                        throw new ConsoleCommandException($"unknown command {command} (type help)");
+                    break;
             }
         }
         catch (ConsoleCommandException e) { _output.WriteLine($"error: {e.Message}"); }
@@ -267,8 +270,11 @@ public sealed partial class ConsoleWindowService : WindowServiceBase
             throw new ConsoleCommandException("a dialog is open: close it first");
         if (_main is null)
             throw new ConsoleCommandException("the main window is not open");
+        var left = _main.Root == _mainViewModel ? null : _main.Root;
         _main.Root = ConsoleObjects.Invoke(() => _pages[index].GetValue(_mainViewModel))
                      ?? throw new ConsoleCommandException($"page {_pages[index].Name} is null");
+        var shown = _main.Root;
+        ConsoleObjects.Invoke(() => ConsoleCommands.PageChanged(left, shown));
         _main.Label = _pages[index].Name;
         _main.Path.Clear();
         _active = _main;

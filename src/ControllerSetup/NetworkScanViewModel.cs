@@ -35,6 +35,7 @@ public partial class NetworkScanViewModel : ViewModelBase
     #region Properties
 
     public ObservableCollection<NetworkInterfaceInfo> NetworkInterfaces => _setupController.NetworkInterfaces;
+    public NetworkInterfaceInfo? SelectedNetwork { get => _setupController.SelectedNetwork; set => _setupController.SelectedNetwork = value; }
     public ObservableCollection<ScanResultItem> ScanResults => _scanResults;
 
     [ObservableProperty]
@@ -137,6 +138,7 @@ public partial class NetworkScanViewModel : ViewModelBase
     private void SetupControllerOnSelectedNetworkChanged(object? sender, NetworkInterfaceInfo e)
     {
         IsItemSelected = _setupController.SelectedNetwork != null;
+        OnPropertyChanged(nameof(SelectedNetwork));
     }
 
     #endregion

@@ -60,6 +60,15 @@ public interface INetworksController
     /// <summary>Reads the stored networks again (after an import).</summary>
     void ReloadNetworks();
 
+    /// <summary>
+    /// Sets a stored network's runtime status (the outputs call this, from any thread); a change is
+    /// logged with the reason and raises <see cref="NetworkStatusChanged"/>. Unknown Ids are ignored.
+    /// </summary>
+    void ReportNetworkStatus(Guid networkId, CommunicationStatus status, string? reason);
+
+    /// <summary>A stored network's runtime status; Good until the outputs report otherwise.</summary>
+    CommunicationStatus GetNetworkStatus(Guid networkId);
+
     void ClearLog();
 
     /// <summary>The log as text, one line per entry.</summary>

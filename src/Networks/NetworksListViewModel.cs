@@ -113,7 +113,7 @@ public sealed class NetworksListViewModel : ViewModelBase
         EditNetworkViewModelBase? viewModel = null;
         // Only the four known network types get an editor; any other type leaves viewModel null
         // and the method returns without a dialog.
-        switch (networkToEdit)
+        switch (networkToEdit ?? SelectedNetwork)
         {
             case RALLEREXSerialNetwork rallerexNetwork:
                 viewModel = new EditRALLEREXSerialNetworkViewModel(_windowService,

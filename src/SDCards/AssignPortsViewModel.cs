@@ -94,6 +94,7 @@ public partial class AssignPortsViewModel : ViewModelBase, ICardWizard
       port.PortProtocol = portCopy.PortProtocol;
       port.PortSpeed = portCopy.PortSpeed;
       port.Comment = portCopy.Comment;
+      CountPortAssignments(); // an edited protocol may change whether a port is assigned
     }
 
     portVM.Cleanup();

@@ -17,6 +17,7 @@ public partial class EditPlaylistViewModel : ZenriVel.Tray.Shows.EditPlaylistVie
     public EditPlaylistViewModel(ZenriVel.UI.Services.Windows.IWindowService windowService, ZenriVel.UI.Services.App.IAppService appService, ZenriVel.UI.Services.Clipboard.IClipboardService clipboardService, ISDCardsController cardsController, ZenriVel.Tray.Shows.Playlist playlist) : base(windowService, appService, clipboardService, playlist) {
         _windowService = windowService;
         _cardsController = cardsController;
+        IsNextEnabled = _cardsController.Playlist.Sequences.Count > 0; // edit mode starts with the stored sequences
 
         // Next becomes available only while the playlist holds at least one sequence, and is
         // re-evaluated on every add, remove or reset. Until the first change it keeps its initial

@@ -126,6 +126,7 @@ public partial class SDCardWriterViewModel : ViewModelBase, ICardWizard
                 Caption = AppStrings.Error,
                 Message = "The port assignments do not appear to be valid.",
             });
+            result.AddError("The port assignments do not appear to be valid."); // else the refusal reads as a success
         }
 
         // Reached only when the write returns or completes without throwing; a thrown exception

@@ -82,6 +82,8 @@ public partial class SelectCardViewModel : ViewModelBase, ICardWizard
             // IsNextEnabled is not recomputed for them.
             this.UpdateText();
         }
+        // A changed choice of drive keeps the count, so Next is checked on every change.
+        this.IsNextEnabled = this.RemovableDrives.Any(d => d.IsSelected);
     }
 
     #endregion Event Handlers

@@ -55,6 +55,11 @@ public partial class SelectPlayTimeViewModel : ViewModelBase, ICardWizard
         cardsController.PropertyChanged += Controller_PropertyChanged;
         cardsController.ScheduleSelectionChanged += CardsController_ScheduleSelectionChanged;
         InitControls();
+        // Edit mode: start from the stored play type rather than the defaults.
+        PlayWhenScheduled = cardsController.PlayType == SDPlayType.OnSchedule;
+        PlayWhenTriggered = cardsController.PlayType is SDPlayType.OnTrigger or SDPlayType.OnTriggerAndPower;
+        PlayWhenHasPower = !PlayWhenScheduled && !PlayWhenTriggered;
+        TriggerTypeIndex = cardsController.PlayType == SDPlayType.OnTriggerAndPower ? 1 : 0;
     }
 
     private void CardsController_ScheduleSelectionChanged(object? sender, EventArgs e)

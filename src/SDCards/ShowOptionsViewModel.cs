@@ -61,6 +61,17 @@ public partial class ShowOptionsViewModel : ViewModelBase, ICardWizard
         // Defaults to the first repeat option, so the controller must expose at least one or
         // construction throws.
         SelectedRepeatOption = cardsController.RepeatOptions[0];
+        // Edit mode: start from the stored choices rather than the defaults.
+        SelectedRepeatOption = cardsController.RepeatOptions.FirstOrDefault(o => o.ScheduleType == cardsController.ScheduleType) ?? SelectedRepeatOption;
+        PlayActionRoundRobin = cardsController.ScheduleType == SDScheduleType.RoundRobin;
+        PlayActionOnce = cardsController.ScheduleType == SDScheduleType.Once;
+        PlayActionInterval = RepeatOption.GetInterval(cardsController.ScheduleType) is not null;
+        PlayActionLoop = cardsController.ScheduleType == SDScheduleType.Infinite;
+        BetweenShowsFiller = cardsController.BetweenShows == SDBetweenShows.Filler;
+        BetweenShowsOn = cardsController.BetweenShows == SDBetweenShows.Off;
+        BetweenShowsOff = cardsController.BetweenShows == SDBetweenShows.Continue;
+        StartSequence = cardsController.StartSequencePath;
+        FillerSequence = cardsController.FillerSequencePath;
         _cardsController.PropertyChanged += (_, args) => //just to have only one event handler
         {
             switch (args.PropertyName)

@@ -76,8 +76,8 @@ public sealed class FolderSettingsViewModel : ViewModelBase
     this._mediaLinkCmd = new RelayCommand(() => appService.ExploreFolder(MediaFolder));
     this._commonDataLinkCmd = new RelayCommand(() => appService.ExploreFolder(CommonDataFolder));
 
-    // Changing the folder goes through the app service; the path properties here raise no change
-    // notification of their own.
-    this._changeFolderCmd = new RelayCommand(() => appService.ChangeRALLEREXFolder());
+    // Changing the folder goes through the app service; after a change the path properties are
+    // announced again, so the paths shown follow.
+    this._changeFolderCmd = new RelayCommand(() => { if (appService.ChangeRALLEREXFolder()) OnPropertyChanged(string.Empty); });
   }
 }

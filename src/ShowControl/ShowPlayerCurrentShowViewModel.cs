@@ -191,6 +191,8 @@ namespace ZenriVel.Tray.ShowControl
             {
                 case nameof(ShowPlayerStatus.OnDemandShow):
                 case nameof(ShowPlayerStatus.ScheduledShow):
+                case nameof(ShowPlayerStatus.PendingStopOption):
+                case nameof(ShowPlayerStatus.IsStopped):
                     // The pending stop option is copied from the status only when a show event
                     // changes; other status changes leave the local copy as it was.
                     PendingStopOption = ShowPlayerStatus.PendingStopOption;

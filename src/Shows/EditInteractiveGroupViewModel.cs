@@ -110,7 +110,7 @@ public sealed partial class EditInteractiveGroupViewModel : ViewModelBase, IWind
                 if (_SelectedTriggerGroup is not null)
                 {
                     // Get the network the trigger group is assigned to
-                    this.SelectedRALLEREXNetwork = AvailableRALLEREXNetworks.First(c => c.Number == _SelectedTriggerGroup.Trigger.Network);
+                    this.SelectedRALLEREXNetwork = AvailableRALLEREXNetworks.FirstOrDefault(c => c.Number == _SelectedTriggerGroup.Trigger.Network);
                 }
 
                 if (_SelectedTriggerGroup is not null)

@@ -200,11 +200,12 @@ namespace ZenriVel.Tray.Shows
             }
 
             // These commands' CanExecute depends on the selection, so the buttons stay stale until
-            // this is raised. EditSequenceCmd is not raised here.
+            // this is raised.
             this.RemoveSequenceCmd.NotifyCanExecuteChanged();
             this.ReplaceSequenceCmd.NotifyCanExecuteChanged();
             this.MoveSequenceUpCmd.NotifyCanExecuteChanged();
             this.MoveSequenceDownCmd.NotifyCanExecuteChanged();
+            this.EditSequenceCmd.NotifyCanExecuteChanged();
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using CommunityToolkit.Mvvm.ComponentModel;
 
 namespace ZenriVel.Tray.Shows;
@@ -9,10 +10,12 @@ namespace ZenriVel.Tray.Shows;
 public sealed class Playlist : ObservableObject
 {
     private string? _cleanupSequenceFilepath;
+    private ObservableCollection<Sequence> _sequences = new();
 
     /// <summary>Creates an empty playlist.</summary>
     public Playlist()
     {
+        _sequences.CollectionChanged += OnSequencesChanged;
     }
 
     /// <summary>Deep copy: every entry is copied.</summary>
@@ -22,8 +25,20 @@ public sealed class Playlist : ObservableObject
         _cleanupSequenceFilepath = other._cleanupSequenceFilepath;
     }
 
-    /// <summary>Gets or sets the sequences in play order.</summary>
-    public ObservableCollection<Sequence> Sequences { get; set; } = new();
+    /// <summary>
+    /// Gets or sets the sequences in play order. An entry added to it later (the playlist editor)
+    /// reads its meta information at once.
+    /// </summary>
+    public ObservableCollection<Sequence> Sequences
+    {
+        get => _sequences;
+        set
+        {
+            _sequences.CollectionChanged -= OnSequencesChanged;
+            _sequences = value ?? new();
+            _sequences.CollectionChanged += OnSequencesChanged;
+        }
+    }
 
     /// <summary>Gets or sets the sequence played after the playlist ends, or null for none.</summary>
     public string? CleanupSequenceFilepath
@@ -36,6 +51,14 @@ public sealed class Playlist : ObservableObject
     public void RefreshMetaInformation()
     {
         foreach (var sequence in Sequences)
+        {
+            sequence.RefreshMetaInformation();
+        }
+    }
+
+    private static void OnSequencesChanged(object? sender, NotifyCollectionChangedEventArgs e)
+    {
+        foreach (var sequence in e.NewItems?.OfType<Sequence>() ?? [])
         {
             sequence.RefreshMetaInformation();
         }

@@ -20,7 +20,7 @@ public class JsonSettingsManager<T> where T : new()
     }
 
     /// <summary>The JSON file the settings are kept in.</summary>
-    public string FilePath { get; }
+    public string FilePath { get; private set; }
 
     /// <summary>The current settings (defaults until <see cref="Load"/>).</summary>
     public T Settings { get; private set; }
@@ -51,6 +51,14 @@ public class JsonSettingsManager<T> where T : new()
                 return false;
             }
         }
+    }
+
+    /// <summary>Keeps the settings in another file from now on (the data folder moved); nothing is written.</summary>
+    public void Relocate(string filePath)
+    {
+        ArgumentException.ThrowIfNullOrEmpty(filePath);
+        lock (_lock)
+            FilePath = filePath;
     }
 
     /// <summary>Writes <see cref="Settings"/> to the file, replacing it only once fully written.</summary>

@@ -44,10 +44,20 @@ public sealed class RALLEREXPath : ILORPath
         }
         set
         {
+            string before, after;
             lock (_lock)
+            {
+                before = _dataFolder ?? DefaultDataFolder();
                 _dataFolder = string.IsNullOrWhiteSpace(value) ? null : Path.GetFullPath(value);
+                after = _dataFolder ?? DefaultDataFolder();
+            }
+            if (before != after)
+                DataFolderChanged?.Invoke(null, EventArgs.Empty);
         }
     }
+
+    /// <summary>Raised (on the setter's thread) when <see cref="DataFolder"/> names another folder.</summary>
+    public static event EventHandler? DataFolderChanged;
 
     /// <summary>Full path of the folder; the folder is created when missing.</summary>
     public static string GetDirectory(PathIds id)

@@ -73,6 +73,9 @@ public sealed partial class ShowPlayerStatus : ObservableObject, IPlayerStatusWr
         set => SetShowEvent(ref _activeShow, value);
     }
 
+    /// <summary>Raises PropertyChanged for a value that did not change (a refused mode, so pickers snap back).</summary>
+    public void Refresh(string propertyName) => OnPropertyChanged(propertyName);
+
     public void SetUpcomingShows(IEnumerable<IShowPlayerEvent> shows)
     {
         var list = shows.ToList();

@@ -1,3 +1,6 @@
+using System.Text;
+using System.Text.Json;
+
 namespace ZenriVel.DotNetShared.Activation;
 
 /// <summary>
@@ -7,7 +10,14 @@ namespace ZenriVel.DotNetShared.Activation;
 /// </summary>
 public sealed class ActivationInet
 {
+    /// <summary>Address used until the settings name one: the activation server's stand-in on this machine.</summary>
+    public const string DefaultServerUrl = "http://127.0.0.1:47810/activate";
+
+    private static readonly HttpClient _http = new() { Timeout = TimeSpan.FromSeconds(15) };
     private CancellationTokenSource _cancellation = new();
+
+    /// <summary>The activation server's address (a setting; the licence controller sets it).</summary>
+    public static string ServerUrl { get; set; } = DefaultServerUrl;
 
     /// <summary>The server accepted the request; <see cref="ActivationEventArgs.Text"/> is the token.</summary>
     public event EventHandler<ActivationEventArgs>? AuthTokenReceived;
@@ -32,10 +42,37 @@ public sealed class ActivationInet
             _cancellation = new CancellationTokenSource();
         var token = _cancellation.Token;
 
-        // No activation server is set up in this version: the request is refused.
+        // The answer comes on a worker thread: 200 carries the token, anything else the reason.
         await Task.Yield();
-        if (!token.IsCancellationRequested)
-            RegistrationError?.Invoke(this, new ActivationEventArgs("The activation server could not be reached."));
+        string? tokenText = null, error;
+        try
+        {
+            using var content = new StringContent(JsonSerializer.Serialize(new { name, key, computerId, deactivate }),
+                Encoding.UTF8, "application/json");
+            using var response = await _http.PostAsync(ServerUrl, content, token).ConfigureAwait(false);
+            var text = (await response.Content.ReadAsStringAsync(token).ConfigureAwait(false)).Trim();
+            if (response.IsSuccessStatusCode)
+            {
+                tokenText = text;
+                error = null;
+            }
+            else
+                error = text.Length > 0 ? text : $"The activation server refused the request ({(int)response.StatusCode}).";
+        }
+        catch (OperationCanceledException) when (token.IsCancellationRequested)
+        {
+            return;
+        }
+        catch (Exception e) when (e is HttpRequestException or TaskCanceledException or InvalidOperationException)
+        {
+            error = $"The activation server could not be reached: {e.Message}";
+        }
+        if (token.IsCancellationRequested)
+            return;
+        if (tokenText is not null)
+            AuthTokenReceived?.Invoke(this, new ActivationEventArgs(tokenText));
+        else
+            RegistrationError?.Invoke(this, new ActivationEventArgs(error!));
     }
 
     /// <summary>Drops any answer still pending.</summary>

@@ -22,6 +22,9 @@ public class RALLEREXSerialBase
     /// <summary>Gives a unit a new unit id; the data is the new id.</summary>
     public const byte ChangeUnitIdCommand = 0x03;
 
+    /// <summary>Sets one channel of a unit; the data is the channel (two bytes, high first, from 1) and the level.</summary>
+    public const byte SetLevelCommand = 0x10;
+
     private readonly object _lock = new();
     private ISerialConnection? _connection;
 
@@ -56,6 +59,10 @@ public class RALLEREXSerialBase
     public void Unlock(byte unitId) => Send(unitId, UnlockCommand);
 
     public void ChangeUnitId(byte oldUnitId, byte newUnitId) => Send(oldUnitId, ChangeUnitIdCommand, newUnitId);
+
+    /// <summary>Sets channel <paramref name="channel"/> (1..65535) of a unit to <paramref name="level"/> (0..255).</summary>
+    public void SetLevel(byte unitId, int channel, byte level) =>
+        Send(unitId, SetLevelCommand, (byte)(channel >> 8), (byte)channel, level);
 
     /// <summary>
     /// Sends poll <paramref name="command"/> to a unit and waits up to <paramref name="delay"/>
