@@ -121,9 +121,14 @@ public sealed partial class ShowPlayerController : IShowPlayerController, ISeque
                     break;
             }
 
-            if (mode != PlayerMode.None)
-                _timer.Change(TickPeriod, TickPeriod);
-            Publish();
+            if (mode == PlayerMode.None)
+            {
+                Publish();
+                return;
+            }
+
+            _timer.Change(TickPeriod, TickPeriod);
+            Run(Now);
         }
     }
 

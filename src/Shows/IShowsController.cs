@@ -66,11 +66,11 @@ public interface IShowsController
     Show? ImportShow(string filepath);
 
     /// <summary>
-    /// Writes the show to its file and registers it (added for a new Id, updated for a known one).
+    /// Writes the show to its file and registers it (added, inactive, for a new Id; updated for a known one).
     /// </summary>
     /// <exception cref="ZenriVel.DotNetShared.Shows.ScheduleConflictException">The show is active and its schedule overlaps another active show's.</exception>
     void SaveShow(Show show);
 
-    /// <summary>Unregisters the show.</summary>
+    /// <summary>Unregisters the show (its file stays); throws when it is not registered.</summary>
     void RemoveShow(Show show);
 }
