@@ -129,10 +129,8 @@ namespace ZenriVel.Tray.Networks
             }
             if (res == MessageBoxResult.Yes)
             {
-                // If validation or saving fails, OnSave keeps the dialog open, but the close still
-                // goes ahead because true is returned.
-                OnSave();
-                return true;
+                // If validation or saving fails, the dialog stays open.
+                return VerifyNetworkValuesForSave() && SaveNetwork();
             }
             return true;
         }

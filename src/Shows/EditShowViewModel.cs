@@ -327,9 +327,8 @@ public partial class EditShowViewModel : ViewModelBase, IWindowAwareViewModel
 		}
 		else if ((result == MessageBoxResult.Yes))
 		{
-			// Yes saves, No discards, and both let the window close.
-			SaveShow();
-			return true;
+			// Yes saves and lets the window close once saved; No discards.
+			return SaveShow();
 		}
 
 		return true;

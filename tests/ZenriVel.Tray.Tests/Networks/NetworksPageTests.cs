@@ -73,10 +73,11 @@ public class NetworksPageTests
     }
 
     [Theory]
-    [InlineData(MessageBoxResult.Yes, 9, true)]
-    [InlineData(MessageBoxResult.No, 1, true)]
-    [InlineData(MessageBoxResult.Cancel, 1, false)]
-    public async Task Closing_with_unsaved_changes_asks_whether_to_save(MessageBoxResult answer, int storedEnd, bool closes)
+    [InlineData(MessageBoxResult.Yes, 9, 9, true)]
+    [InlineData(MessageBoxResult.Yes, 70000, 1, false)] // a refused save keeps the dialog open
+    [InlineData(MessageBoxResult.No, 9, 1, true)]
+    [InlineData(MessageBoxResult.Cancel, 9, 1, false)]
+    public async Task Closing_with_unsaved_changes_asks_whether_to_save(MessageBoxResult answer, int end, int storedEnd, bool closes)
     {
         await using var host = await HostWith(new E131Network());
         var list = host.Main.NetworksPage.NetworkList;
@@ -85,14 +86,14 @@ public class NetworksPageTests
         host.Windows.Answer(Dialog<EditE131NetworkViewModel>(vm =>
         {
             Assert.True(vm.CanCloseWindow());
-            vm.E131Network.EndDmxUniverse = 9;
+            vm.E131Network.EndDmxUniverse = end;
             host.Windows.Answer(answer);
             canClose = vm.CanCloseWindow();
         }, null));
         list.EditNetworkCmd.Execute(list.Networks[0]);
 
         Assert.Equal(closes, canClose);
-        Assert.Equal(MessageBoxButton.YesNoCancel, Assert.Single(host.Windows.Messages).Buttons);
+        Assert.Equal(MessageBoxButton.YesNoCancel, host.Windows.Messages[0].Buttons);
         Assert.Equal(storedEnd, ((E131Network)host.Bootstrap.NetworksController.GetNetworks().Single()).EndDmxUniverse);
         Assert.Equal(storedEnd, ((E131Network)list.Networks[0]).EndDmxUniverse);
     }

@@ -97,6 +97,24 @@ public class ShowsPageTests
     }
 
     [Fact]
+    public async Task Closing_a_new_show_with_yes_and_a_cancelled_save_keeps_the_editor_open()
+    {
+        await using var host = await TestHost.CreateAsync();
+        bool? yesClose = null;
+
+        host.Windows.Answer(Dialog<EditShowViewModel>(host, e =>
+        {
+            e.Show.Name = "Changed";
+            host.Windows.Answer(MessageBoxResult.Yes, null);
+            yesClose = e.CanCloseWindow();
+        }));
+        host.Main.ShowsPage.ShowList.AddNewShowCmd.Execute(null);
+
+        Assert.False(yesClose);
+        Assert.Empty(host.Main.ShowsPage.ShowList.Shows);
+    }
+
+    [Fact]
     public async Task Playlist_editing_adds_moves_replaces_removes_and_reaches_the_sequencer_folder_and_clipboard()
     {
         await using var host = await TestHost.CreateAsync();
