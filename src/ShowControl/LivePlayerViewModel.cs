@@ -103,9 +103,10 @@ public partial class LivePlayerViewModel : CueListPlayerModeViewModelBase, ICanC
             }
 
             if (res == MessageBoxResult.Yes) {
-                // If saving fails or the Save As dialog is cancelled, this method still returns
-                // true. The pending action then goes ahead and the changes are lost.
+                // If saving fails or the Save As dialog is cancelled, the list stays dirty and the
+                // pending action stops, so the changes are kept.
                 Save();
+                return !_isDirty;
             }
         }
 

@@ -32,5 +32,5 @@ public sealed partial class CueListItem : ObservableObject
 
     public bool IsPlaying => PlayItem is not null;
 
-    public override string ToString() => $"{Number}. {Cue.Name}";
+    public override string ToString() => $"{Number}. {Cue.Name}{(IsPlaying ? " (playing)" : string.Empty)}";
 }

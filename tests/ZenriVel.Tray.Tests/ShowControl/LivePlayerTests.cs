@@ -37,6 +37,10 @@ public class LivePlayerTests
         rig.Host.Windows.Answer(MessageBoxResult.Cancel);
         rig.PlayerVm.DisablePlayerCmd.Execute(null);
         Assert.Equal(PlayerMode.LivePlayer, page.PlayerMode);
+        // Yes with a cancelled Save As keeps the changes and the player on too.
+        rig.Host.Windows.Answer(MessageBoxResult.Yes, null);
+        rig.PlayerVm.DisablePlayerCmd.Execute(null);
+        Assert.Equal(PlayerMode.LivePlayer, page.PlayerMode);
 
         rig.Host.Windows.Answer(MessageBoxResult.No);
         rig.PlayerVm.DisablePlayerCmd.Execute(null);
