@@ -1,8 +1,9 @@
 // Stand-in for the WPF window layer: the console window layer. It shows any view model by reflection
 // and reads typed commands, one a line (see README and ../shared/design.md "The console window layer"):
-// pages, page N|Name, show [path], cd path, set path value|=path, run path [value|=path], close,
+// pages, page N|Name, show [path], cd path, set path value|=path, run path [value|=path], call path.Method [args], close,
 // windows, window N, wait seconds, clipboard, quit (end of input acts as quit). Message boxes, file
 // dialogs and modal dialogs are printed and answered from the next input lines.
+using System.Collections;
 using System.Globalization;
 using System.Reflection;
 using System.Windows.Input;
@@ -161,18 +162,17 @@ public sealed partial class ConsoleWindowService : WindowServiceBase
             return OnUIThread(() => ShowOpenFileDialog(options));
         _output.WriteLine($"[open file] {options.Title} (filter {options.Filter}) in {options.InitialDirectory}"
                           + (options.Multiselect ? "; several joined by |" : string.Empty));
-        while (true)
-        {
-            var line = ReadLine("file> ")?.Trim();
-            if (string.IsNullOrEmpty(line))
-                return OpenFileDialogResult.Cancelled;
-            var files = line.Split('|', StringSplitOptions.TrimEntries | StringSplitOptions.RemoveEmptyEntries)
-                .Select(f => FullPath(f, options.InitialDirectory)).Take(options.Multiselect ? int.MaxValue : 1).ToList();
-            var missing = options.CheckFileExists ? files.Where(f => !File.Exists(f)).ToList() : [];
-            if (missing.Count == 0)
-                return new OpenFileDialogResult(true, files);
-            _output.WriteLine($"  not found: {string.Join(" | ", missing)}");
-        }
+        var line = ReadLine("file> ")?.Trim();
+        if (string.IsNullOrEmpty(line))
+            return OpenFileDialogResult.Cancelled;
+        var files = line.Split('|', StringSplitOptions.TrimEntries | StringSplitOptions.RemoveEmptyEntries)
+            .Select(f => FullPath(f, options.InitialDirectory)).Take(options.Multiselect ? int.MaxValue : 1).ToList();
+        var missing = options.CheckFileExists ? files.Where(f => !File.Exists(f)).ToList() : [];
+        if (missing.Count == 0)
+            return new OpenFileDialogResult(true, files);
+        // The next line is the answer: a missing file cancels (the commands after it stay commands).
+        _output.WriteLine($"  not found: {string.Join(" | ", missing)}; cancelled");
+        return OpenFileDialogResult.Cancelled;
     }
 
     public override SaveFileDialogResult ShowSaveFileDialog(SaveFileDialogOptions options)
@@ -213,6 +213,7 @@ public sealed partial class ConsoleWindowService : WindowServiceBase
                 case "cd": ChangeObject(rest); break;
                 case "set": SetValue(rest); break;
                 case "run": RunCommand(rest); break;
+                case "call": CallMethod(rest); break;
                 case "close": Close(); break;
                 case "windows": ListWindows(); break;
                 case "window": GoToWindow(rest); break;
@@ -240,6 +241,8 @@ public sealed partial class ConsoleWindowService : WindowServiceBase
         cd path                   make that object the current one (.. back, / the window's root)
         set path value|=path      set a property (text converted to its type; null for none)
         run path [value|=path]    execute a command with that parameter (run Save finds SaveCommand)
+        call path.Method [arg..]  call a method as the view did (e.g. a list's selection); arg: value, =path or []
+                                  (an empty list); a list parameter given =path of one item or of a list gets those
         close                     close the top dialog or window as its close box would
         windows; window N         list the open windows; go to one (0 is the main window)
         wait seconds              keep the program running that long
@@ -329,9 +332,10 @@ public sealed partial class ConsoleWindowService : WindowServiceBase
         var (path, argument) = SplitFirst(text);
         object? target;
         try { target = ResolvePath(path); }
-        catch (ConsoleCommandException) when (!path.EndsWith("Command", StringComparison.OrdinalIgnoreCase))
+        catch (ConsoleCommandException e) when (!path.EndsWith("Command", StringComparison.OrdinalIgnoreCase))
         {
-            target = ResolvePath(path + "Command"); // `run Save` finds SaveCommand
+            try { target = ResolvePath(path + "Command"); } // `run Save` finds SaveCommand
+            catch (ConsoleCommandException) { throw e; } // the error names the path as typed
         }
         if (target is not ICommand command)
             throw new ConsoleCommandException($"{path} is no command");
@@ -357,6 +361,41 @@ public sealed partial class ConsoleWindowService : WindowServiceBase
         }
         else
             command.Execute(parameter);
+    }
+
+    /// <summary>
+    /// Calls a public method of a view model, as a WPF view's code did (e.g. a list's selection changes);
+    /// arguments are split at spaces.
+    /// </summary>
+    private void CallMethod(string text)
+    {
+        var (path, argumentText) = SplitFirst(text);
+        var (ownerPath, name) = ConsoleObjects.SplitLast(path.TrimStart('/'));
+        var owner = ResolvePath(path.StartsWith('/') ? "/" + ownerPath : ownerPath) ?? throw new ConsoleCommandException($"{ownerPath} is null");
+        var arguments = argumentText.Split([' ', '\t'], StringSplitOptions.RemoveEmptyEntries);
+        var method = owner.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                         .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == arguments.Length)
+                     ?? throw new ConsoleCommandException($"{ConsoleObjects.TypeName(owner.GetType())} has no method {name} of {arguments.Length} arguments");
+        var values = method.GetParameters().Zip(arguments, (p, a) => Argument(a, p.ParameterType)).ToArray();
+        var result = ConsoleObjects.Invoke(() => method.Invoke(owner, values));
+        if (method.ReturnType != typeof(void))
+            _output.WriteLine(ConsoleObjects.Describe(result));
+    }
+
+    /// <summary>An argument of <see cref="CallMethod"/>; a list parameter gets a new array of the items given.</summary>
+    private object? Argument(string text, Type type)
+    {
+        var item = type.IsArray ? type.GetElementType()
+            : type.IsInterface && type.GenericTypeArguments.Length == 1 && type.IsAssignableFrom(type.GenericTypeArguments[0].MakeArrayType()) ? type.GenericTypeArguments[0]
+            : null;
+        if (item is null)
+            return text.StartsWith('=') ? CheckType(ResolvePath(text[1..]), type) : ConsoleObjects.Convert(text, type);
+        var value = text == "[]" ? Array.Empty<object>() : text.StartsWith('=') ? ResolvePath(text[1..]) : ConsoleObjects.Convert(text, item);
+        List<object?> items = value is IEnumerable list and not string ? list.Cast<object?>().ToList() : [value];
+        var array = Array.CreateInstance(item, items.Count);
+        for (var i = 0; i < items.Count; i++)
+            array.SetValue(CheckType(items[i], item), i);
+        return array;
     }
 
     private void Close()

@@ -98,12 +98,6 @@ public sealed class SimulatedPort
         get { lock (this) return _open != null; }
     }
 
-    /// <summary>The unit with that id, or null.</summary>
-    public SimulatedUnit? Unit(int id)
-    {
-        lock (this) return _units.FirstOrDefault(u => u.Id == id);
-    }
-
     /// <summary>A unit's level of a channel (1-based); 0 when the unit or channel is absent.</summary>
     public byte Level(int unitId, int channel)
     {

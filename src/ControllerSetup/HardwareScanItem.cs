@@ -42,8 +42,5 @@ public sealed class HardwareScanItem
 
     public string NetworkIndex { get; }
 
-    /// <summary>The eight fields in constructor order, as the config command takes them.</summary>
-    public List<string> Fields => new() { Name, Details, UnitId, UnitRange, Port, Extra1, Extra2, NetworkIndex };
-
     public override string ToString() => $"{UnitId} {Name} {Details} {Port}".Trim();
 }

@@ -66,9 +66,6 @@ public interface INetworksController
     /// </summary>
     void ReportNetworkStatus(Guid networkId, CommunicationStatus status, string? reason);
 
-    /// <summary>A stored network's runtime status; Good until the outputs report otherwise.</summary>
-    CommunicationStatus GetNetworkStatus(Guid networkId);
-
     void ClearLog();
 
     /// <summary>The log as text, one line per entry.</summary>

@@ -129,7 +129,7 @@ public sealed class NetworksController : INetworksController
             _log.Log(LogLevel.Information, LogSource, $"Removed {n}");
         NetworksRemoved?.Invoke(this, new NetworksEventArgs(removed));
         if (before != after)
-            NetworkStatusChanged?.Invoke(this, new NetworkStatusChangedEventArgs(null, after));
+            NetworkStatusChanged?.Invoke(this, new NetworkStatusChangedEventArgs());
     }
 
     public void ReloadNetworks()
@@ -146,7 +146,7 @@ public sealed class NetworksController : INetworksController
             NetworksRemoved?.Invoke(this, new NetworksEventArgs(old));
         if (loaded.Count > 0)
             NetworksAdded?.Invoke(this, new NetworksEventArgs(loaded.Select(n => n.DeepClone())));
-        NetworkStatusChanged?.Invoke(this, new NetworkStatusChangedEventArgs(null, OverallStatus));
+        NetworkStatusChanged?.Invoke(this, new NetworkStatusChangedEventArgs());
     }
 
     /// <summary>
@@ -171,13 +171,7 @@ public sealed class NetworksController : INetworksController
             _ => LogLevel.Error,
         };
         _log.Log(level, LogSource, $"{network}: {status}{(string.IsNullOrEmpty(reason) ? "" : " - " + reason)}");
-        UIDispatcher.QueueAction(() => NetworkStatusChanged?.Invoke(this, new NetworkStatusChangedEventArgs(network, status)));
-    }
-
-    /// <summary>The status of a stored network (Good when unknown).</summary>
-    public CommunicationStatus GetNetworkStatus(Guid networkId)
-    {
-        lock (_lock) return _status.GetValueOrDefault(networkId);
+        UIDispatcher.QueueAction(() => NetworkStatusChanged?.Invoke(this, new NetworkStatusChangedEventArgs()));
     }
 
     public void ClearLog() => _log.Clear();

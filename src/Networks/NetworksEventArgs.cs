@@ -22,15 +22,4 @@ public sealed class NetworksEventArgs : EventArgs
 /// </summary>
 public sealed class NetworkStatusChangedEventArgs : EventArgs
 {
-    public NetworkStatusChangedEventArgs(NetworkBase? network, CommunicationStatus status)
-    {
-        Network = network;
-        Status = status;
-    }
-
-    /// <summary>The network whose status changed, or null for a change of all of them.</summary>
-    public NetworkBase? Network { get; }
-
-    /// <summary>The new status of <see cref="Network"/> (or the overall status when null).</summary>
-    public CommunicationStatus Status { get; }
 }

@@ -20,8 +20,7 @@ public partial class EditPlaylistViewModel : ZenriVel.Tray.Shows.EditPlaylistVie
         IsNextEnabled = _cardsController.Playlist.Sequences.Count > 0; // edit mode starts with the stored sequences
 
         // Next becomes available only while the playlist holds at least one sequence, and is
-        // re-evaluated on every add, remove or reset. Until the first change it keeps its initial
-        // false, even if the playlist already has songs.
+        // re-evaluated on every add, remove or reset.
         _cardsController.Playlist.Sequences.CollectionChanged += (sender, c) => {
             IsNextEnabled = _cardsController.Playlist.Sequences.Count > 0;
         };

@@ -21,11 +21,6 @@ public sealed class RepeatOption
     public string Name { get; }
 
     /// <summary>
-    /// The time between two starts, or null when the type is not an interval.
-    /// </summary>
-    public TimeSpan? Interval => GetInterval(ScheduleType);
-
-    /// <summary>
     /// The interval options, shortest first.
     /// </summary>
     public static RepeatOption[] CreateIntervalOptions() =>

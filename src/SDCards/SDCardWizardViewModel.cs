@@ -16,7 +16,7 @@ namespace ZenriVel.Tray.SDCards;
 /// A page is created when it is first entered, so it reads the controller state that the earlier
 /// steps made (the play-time page needs the chosen show). The show choice and the pages after it
 /// are created again once a new show session starts (new or edit chosen); the pages after the show
-/// choice also when another show slot is chosen.
+/// choice also when another show slot is chosen, or a show on the card is read again for editing.
 /// </remarks>
 public sealed partial class SDCardWizardViewModel : ViewModelBase
 {
@@ -92,11 +92,6 @@ public sealed partial class SDCardWizardViewModel : ViewModelBase
     public int StepCount => _steps.Count;
 
     /// <summary>
-    /// The pages created so far, in step order (null for a page not yet entered).
-    /// </summary>
-    public IReadOnlyList<ICardWizard?> Pages => _pages;
-
-    /// <summary>
     /// Whether Next may be pressed: the page allows it and a later step exists.
     /// </summary>
     public bool CanGoNext => !IsDeviceChanged && CurrentPage.IsNextEnabled && NextStepIndex(_stepIndex) is not null;
@@ -130,7 +125,8 @@ public sealed partial class SDCardWizardViewModel : ViewModelBase
         }
         else if (page is SelectShowViewModel)
         {
-            if (!ReferenceEquals(_pagesBuiltForShow, _cardsController.SelectedShow))
+            // Editing reads the stored show again, so pages holding earlier choices are stale.
+            if (!_cardsController.IsNewShow || !ReferenceEquals(_pagesBuiltForShow, _cardsController.SelectedShow))
                 DiscardPagesAfter(_selectShowStep);
             _pagesBuiltForShow = _cardsController.SelectedShow;
         }
@@ -152,7 +148,7 @@ public sealed partial class SDCardWizardViewModel : ViewModelBase
         }
 
         LeaveWriter();
-        GoTo(PreviousStepIndex(_stepIndex) ?? 0);
+        GoTo(Math.Max(_stepIndex - 1, 0));
     }
 
     /// <summary>
@@ -210,35 +206,7 @@ public sealed partial class SDCardWizardViewModel : ViewModelBase
         throw new InvalidOperationException($"The wizard has no {pageType.Name} step.");
     }
 
-    /// <summary>
-    /// Editing a show on the card keeps its device kind and port count, so those steps are skipped.
-    /// </summary>
-    private bool IsSkipped(int stepIndex)
-    {
-        var type = _steps[stepIndex].PageType;
-        return !_cardsController.IsNewShow && stepIndex > _selectShowStep
-            && (type == typeof(SelectDeviceViewModel) || type == typeof(NumberOfPortsViewModel));
-    }
-
-    private int? NextStepIndex(int stepIndex)
-    {
-        for (int i = stepIndex + 1; i < _steps.Count; i++)
-        {
-            if (!IsSkipped(i))
-                return i;
-        }
-        return null;
-    }
-
-    private int? PreviousStepIndex(int stepIndex)
-    {
-        for (int i = stepIndex - 1; i >= 0; i--)
-        {
-            if (!IsSkipped(i))
-                return i;
-        }
-        return null;
-    }
+    private int? NextStepIndex(int stepIndex) => stepIndex + 1 < _steps.Count ? stepIndex + 1 : null;
 
     private void DiscardPagesAfter(int stepIndex)
     {

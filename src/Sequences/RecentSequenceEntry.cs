@@ -5,11 +5,6 @@ namespace ZenriVel.Tray.Sequences;
 /// </summary>
 public sealed class RecentSequenceEntry
 {
-    /// <summary>Creates an entry (for serializers).</summary>
-    public RecentSequenceEntry()
-    {
-    }
-
     /// <summary>Creates an entry for a file last written at <paramref name="lastWriteTime"/>.</summary>
     public RecentSequenceEntry(string fullPath, DateTime lastWriteTime)
     {
@@ -17,14 +12,13 @@ public sealed class RecentSequenceEntry
         LastWriteTime = lastWriteTime;
     }
 
-    /// <summary>Gets or sets the full path of the sequence file.</summary>
-    public string FullPath { get; set; } = string.Empty;
+    /// <summary>Gets the full path of the sequence file.</summary>
+    public string FullPath { get; }
 
-    /// <summary>Gets or sets when the file was last written.</summary>
-    public DateTime LastWriteTime { get; set; }
+    /// <summary>Gets when the file was last written.</summary>
+    public DateTime LastWriteTime { get; }
 
     /// <summary>Gets the file name without folder and extension.</summary>
-    [System.Text.Json.Serialization.JsonIgnore]
     public string Name => Path.GetFileNameWithoutExtension(FullPath);
 
     /// <inheritdoc />

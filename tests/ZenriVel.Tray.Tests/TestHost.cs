@@ -1,3 +1,5 @@
+using System.Net;
+using System.Net.Sockets;
 using ZenriVel.DotNetShared;
 using ZenriVel.Tray.Stubs;
 using ZenriVel.UI.Services.App;
@@ -43,6 +45,9 @@ public sealed class TestHost : IAsyncDisposable
         seed?.Invoke(folder);
         host.Settings = new JsonSettingsManager<TraySettings>(Program.SettingsFilePath);
         host.Settings.Load();
+        // The comm listener binds at the start: on a port the OS gives, not the default another copy may hold.
+        if (host.Settings.Settings.CommListenerPort == TraySettings.DefaultCommListenerPort)
+            host.Settings.Settings.CommListenerPort = FreePort();
         settings?.Invoke(host.Settings.Settings);
         host.App = new AppService(host.Windows);
         host.Bootstrap = await BootstrapController.CreateAsync(CancellationToken.None, host.Settings, host.MediaPlayer,
@@ -50,6 +55,15 @@ public sealed class TestHost : IAsyncDisposable
         host.Bootstrap.AppService = host.App;
         host.App.Bootstrap = host.Bootstrap;
         return host;
+    }
+
+    /// <summary>A loopback port that the OS gives as free now (TCP, or UDP when asked).</summary>
+    public static int FreePort(bool udp = false)
+    {
+        using var socket = udp ? new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp)
+            : new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+        socket.Bind(new IPEndPoint(IPAddress.Loopback, 0));
+        return ((IPEndPoint)socket.LocalEndPoint!).Port;
     }
 
     public async ValueTask DisposeAsync()

@@ -27,14 +27,15 @@ public class StartTests
     }
 
     [Fact]
-    public void The_start_opens_on_the_licence_page_lists_the_pages_and_ends_at_the_end_of_input()
+    public void The_start_opens_on_the_licence_page_shows_every_page_and_ends_at_the_end_of_input()
     {
+        var script = "pages\n" + string.Concat(Enumerable.Range(0, 9).Select(i => $"page {i}\nshow\n")) + "cd SettingsEntry\nshow\n";
         RALLEREXPath.DataFolder = Directory.CreateTempSubdirectory("zenrivel-test-").FullName;
         var context = SynchronizationContext.Current;
         var output = new StringWriter();
         try
         {
-            Assert.Equal(0, Program.Run(new StringReader("pages\npage 1\nshow\n"), output));
+            Assert.Equal(0, Program.Run(new StringReader(script), output));
         }
         finally
         {
@@ -44,15 +45,18 @@ public class StartTests
         }
         var text = output.ToString();
         Assert.Contains("[startup] 100% Ready.", text);
-        Assert.Contains("LicensePage", text[..text.IndexOf("[end of input]")]);
+        Assert.Matches(@"\[main window\][^\n]*\n\[page 7\] LicensePage", text);
         Assert.Contains("[8] SettingsPage", text);
         Assert.Contains("NetworksPageViewModel", text);
+        Assert.Contains("SettingsEntry = SettingsEntryViewModel", text);
+        Assert.Contains("AboutSettings = AboutViewModel", text);
+        Assert.DoesNotMatch(@"\[error\]|error:|<error", text);
         Assert.Contains("[shutdown] 100%", text);
         Assert.EndsWith("[exit]" + Environment.NewLine, text);
     }
 
     [Fact]
-    public async Task A_failing_controller_stops_the_start_and_closes_what_was_created()
+    public async Task Cancelling_the_start_stops_it_with_the_cancellation()
     {
         var folder = Directory.CreateTempSubdirectory("zenrivel-test-").FullName;
         RALLEREXPath.DataFolder = folder;

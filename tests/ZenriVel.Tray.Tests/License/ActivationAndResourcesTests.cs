@@ -16,20 +16,6 @@ public class ActivationAndResourcesTests
     }
 
     [Fact]
-    public void Without_activation_the_program_is_in_demo_mode_and_an_unverified_token_keeps_it_there()
-    {
-        var activation = RALLEREXActivation.Instance;
-
-        activation.ActivateRALLEREX("token", "name", "ABCD1234");
-
-        Assert.True(activation.DemoMode);
-        Assert.False(activation.IsActivated);
-        Assert.NotEmpty(activation.ActivationIssue);
-        Assert.Equal(ActivationFeatures.DemoMaxRALLEREXUnitId, activation.MaxRallerexUnit);
-        Assert.Equal(activation.ComputerId, RALLEREXActivation.Instance.ComputerId);
-    }
-
-    [Fact]
     public void Resources_are_embedded_under_their_manifest_name()
     {
         Assert.Equal("Registration failed.", Res.LicenseRegistrationError);

@@ -105,7 +105,7 @@ public class LicensePageTests
     [InlineData("OTHER-COMPUTER", "Jo", "another name")]
     [InlineData("THIS-COMPUTER", "Someone else", "another name")]
     [InlineData("THIS-COMPUTER", "jo", "signature")]
-    public void A_token_the_check_does_not_verify_leaves_demo_mode_with_its_reason(string? computer, string name, string reason)
+    public void A_token_the_check_does_not_verify_keeps_demo_mode_with_its_reason(string? computer, string name, string reason)
     {
         var activation = RALLEREXActivation.Instance;
         var token = computer switch
@@ -124,7 +124,7 @@ public class LicensePageTests
     }
 
     [Fact]
-    public async Task A_stored_activation_that_does_not_pass_is_read_at_start_and_leaves_demo_mode()
+    public async Task A_stored_activation_that_does_not_pass_is_read_at_start_and_keeps_demo_mode()
     {
         await using var host = await TestHost.CreateAsync(seed: _ => File.WriteAllText(RALLEREXActivation.StoredActivationPath,
             JsonSerializer.Serialize(new { Name = "Jo", Key = "ABCD", Token = Token("Jo", "ABCD", RALLEREXActivation.Instance.ComputerId) })));

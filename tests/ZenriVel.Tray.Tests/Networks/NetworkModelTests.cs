@@ -7,7 +7,7 @@ namespace ZenriVel.Tray.Tests.Networks;
 public class NetworkModelTests
 {
     [Fact]
-    public void DeepClone_keeps_type_id_and_values_and_equality_follows_values()
+    public void DeepClone_keeps_type_id_and_values_and_equality_follows_kind_id_and_values()
     {
         var net = new E131Network { IPAddress = "127.0.0.1", StartDmxUniverse = 3, EndDmxUniverse = 5 };
 
@@ -21,19 +21,11 @@ public class NetworkModelTests
         ((E131Network)clone).EndDmxUniverse = 6;
         Assert.NotEqual<NetworkBase>(net, clone);
         Assert.Equal(net.GetHashCode(), clone.GetHashCode());
-        Assert.NotEqual(net.Id, new E131Network().Id);
-    }
 
-    [Fact]
-    public void Networks_of_other_kind_or_id_are_not_equal()
-    {
-        var a = new RALLEREXSerialNetwork { NetworkNumber = 1, PortNumber = 3 };
-        var b = new RALLEREXSerialNetwork { NetworkNumber = 1, PortNumber = 3 };
+        // Another Id or another kind is another network, whatever the values.
         var art = new ArtNetNetwork();
-        var e131 = new E131Network { Id = art.Id, Port = art.Port, StartDmxUniverse = 0, EndDmxUniverse = 0 };
-
-        Assert.NotEqual(a, b);
-        Assert.NotEqual<NetworkBase>(art, e131);
+        Assert.NotEqual<NetworkBase>(net, new E131Network { IPAddress = "127.0.0.1", StartDmxUniverse = 3, EndDmxUniverse = 5 });
+        Assert.NotEqual<NetworkBase>(art, new E131Network { Id = art.Id, Port = art.Port, StartDmxUniverse = 0, EndDmxUniverse = 0 });
     }
 
     [Theory]
@@ -43,18 +35,6 @@ public class NetworkModelTests
     public void E131_multicast_address_follows_universe(int universe, string expected)
     {
         Assert.Equal(expected, NetworkUtils.GetE131MulticastAddress(universe).ToString());
-    }
-
-    [Theory]
-    [InlineData("127.0.0.1", true)]
-    [InlineData("255.255.255.255", true)]
-    [InlineData("256.1.1.1", false)]
-    [InlineData("1.2.3", false)]
-    [InlineData("1.2.3.x", false)]
-    [InlineData("", false)]
-    public void IPv4_address_check(string text, bool valid)
-    {
-        Assert.Equal(valid, NetworkUtils.IsValidIPv4Address(text));
     }
 
     [Fact]

@@ -72,6 +72,30 @@ public class NetworksPageTests
         Assert.Equal(edited, host.Bootstrap.NetworksController.GetNetworks().ElementAt(1));
     }
 
+    [Fact]
+    public async Task Editing_a_RALLEREX_serial_network_starts_on_its_values_and_stores_the_new_choices()
+    {
+        var stored = new RALLEREXSerialNetwork { NetworkNumber = 1, PortNumber = 2, Speed = 38400 };
+        await using var host = await HostWith(stored);
+        var list = host.Main.NetworksPage.NetworkList;
+
+        host.Windows.Answer(Dialog<EditRALLEREXSerialNetworkViewModel>(vm =>
+        {
+            Assert.Equal((1, 2, 38400), (vm.SelectedRALLEREXNetwork.Number, vm.SelectedSerialPort.PortNumber, vm.SelectedSerialSpeed.Speed));
+            Assert.True(vm.SelectedSerialPort.InUse);
+            vm.SelectedRALLEREXNetwork = vm.AvailableRALLEREXNetworks.Single(n => n.Number == 3);
+            vm.SelectedSerialPort = vm.AvailableSerialPorts.Single(p => p.PortNumber == 3);
+            vm.SelectedSerialSpeed = vm.AvailableSerialSpeeds.Single(s => s.Speed == 115200);
+            vm.IsEnhanced = true;
+            vm.SaveCmd.Execute(null);
+        }));
+        list.EditNetworkCmd.Execute(list.Networks[0]);
+
+        var saved = (RALLEREXSerialNetwork)Assert.Single(new NetworksController(host.Bootstrap).GetNetworks());
+        Assert.Equal((stored.Id, 3, 3, 115200, true), (saved.Id, saved.NetworkNumber, saved.PortNumber, saved.Speed, saved.IsEnhanced));
+        Assert.Equal(saved, list.Networks[0]);
+    }
+
     [Theory]
     [InlineData(MessageBoxResult.Yes, 9, 9, true)]
     [InlineData(MessageBoxResult.Yes, 70000, 1, false)] // a refused save keeps the dialog open
@@ -149,6 +173,9 @@ public class NetworksPageTests
         var list = host.Main.NetworksPage.NetworkList;
         var zip = Path.Combine(host.DataFolder, "export.zip");
 
+        host.Windows.Answer(Path.Combine(host.DataFolder, "missing", "export.zip"));
+        list.ExportCmd.Execute(null);
+        Assert.Contains("could not be exported", Assert.Single(host.Windows.Messages).Message);
         host.Windows.Answer(zip);
         list.ExportCmd.Execute(null);
         list.RemoveNetworkCmd.Execute(list.Networks[0]);

@@ -69,8 +69,8 @@ public sealed class SDCardWizardTests : IAsyncLifetime
             switch (Wizard.CurrentPage)
             {
                 case CreateOrEditViewModel p: p.CardNew = !edit; p.CardEdit = edit; break;
-                case SelectDeviceViewModel p: p.IsMiniDirector = false; p.IsMp3Director = true; break;
-                case NumberOfPortsViewModel p: p.IsTwo = true; break;
+                case SelectDeviceViewModel p when !edit: p.IsMiniDirector = false; p.IsMp3Director = true; break;
+                case NumberOfPortsViewModel p when !edit: p.IsTwo = true; break;
                 case EditPlaylistViewModel p when p.Playlist.Sequences.Count == 0:
                     Windows.Answer(Seq("a.rxmus") + "|" + Seq("b.rxani"));
                     p.AddSequenceCmd.Execute(null);
@@ -260,7 +260,8 @@ public sealed class SDCardWizardTests : IAsyncLifetime
 
         // A second session edits the show: every stored choice comes back.
         Wizard.CancelCommand.Execute(null);
-        await WalkTo<SelectShowViewModel>(edit: true);
+        Assert.True((await WalkTo<SelectDeviceViewModel>(edit: true)).IsMp3Director);
+        Assert.True((await WalkTo<NumberOfPortsViewModel>(edit: true)).IsTwo);
         var playlist = await WalkTo<EditPlaylistViewModel>(edit: true);
         Assert.Equal(["a", "b"], playlist.Playlist.Sequences.Select(s => s.Name));
         Assert.True(Wizard.CanGoNext);
@@ -274,7 +275,13 @@ public sealed class SDCardWizardTests : IAsyncLifetime
         Assert.Equal("front", ports.PortAssignments[0].Comment);
         final = await WalkTo<FinalOptionsViewModel>(edit: true);
         Assert.True(final.StripMp3Tags && final.LightsOffAtEnd && final.NoInterruptions);
-        Assert.Equal((DirectorKind.Mp3MediaPlayer, 2), (Cards.DirectorKind, Cards.FirstDirectorPortCount));
+
+        // Choosing the show again reads it again: the pages show what will be written.
+        final.StripMp3Tags = false;
+        while (Wizard.CurrentPage is not SelectShowViewModel)
+            Wizard.BackCommand.Execute(null);
+        final = await WalkTo<FinalOptionsViewModel>(edit: true);
+        Assert.True(final.StripMp3Tags && Cards.StripMp3Tags);
     }
 
     [Fact]

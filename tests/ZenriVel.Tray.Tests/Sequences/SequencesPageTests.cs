@@ -55,9 +55,10 @@ public class SequencesPageTests
         var list = host.Main.SequencesPage.StartPage.RecentSequences;
         Assert.Equal(new[] { seq }, list.Select(r => r.FullPath));
 
+        var listed = new TaskCompletionSource(TaskCreationOptions.RunContinuationsAsynchronously);
+        list.CollectionChanged += (_, _) => { if (list.Count == 2) listed.TrySetResult(); };
         var added = Write(host.DataFolder, "new.rxmus", now);
-        for (var i = 0; i < 100 && list.Count < 2; i++)
-            await Task.Delay(50);
+        await listed.Task.WaitAsync(TimeSpan.FromSeconds(30));
 
         Assert.Equal(new[] { added, seq }, list.Select(r => r.FullPath));
     }

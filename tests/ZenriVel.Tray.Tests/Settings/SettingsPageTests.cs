@@ -17,9 +17,6 @@ public class SettingsPageTests
     private static TraySettings Stored() =>
         JsonSerializer.Deserialize<TraySettings>(File.ReadAllText(Program.SettingsFilePath))!;
 
-    // A random start, so test runs in other processes seldom pick the same port.
-    private static int FreePort() => NetworkUtils.FindFreePort(20000 + Random.Shared.Next(30000), 2000);
-
     private static bool CanBindTcp(int port) => Try(() => new TcpListener(IPAddress.Loopback, port).Start());
 
     private static bool CanBindUdp(int port) => Try(() => new UdpClient(new IPEndPoint(IPAddress.Loopback, port)).Dispose());
@@ -43,7 +40,7 @@ public class SettingsPageTests
     {
         await using var host = await TestHost.CreateAsync();
         var comm = Comm(host);
-        var port = FreePort();
+        var port = TestHost.FreePort();
 
         comm.CommListenerPort = port;
         comm.OldMCP = true;
@@ -78,16 +75,34 @@ public class SettingsPageTests
         Assert.Contains("out of range", comm.ListenerPortErrorMessage);
         Assert.Contains("out of range", comm.OscErrorMessage);
 
-        comm.OscPort = FreePort();
+        comm.OscPort = TestHost.FreePort(udp: true);
         Assert.Null(comm.OscErrorMessage);
 
+        // The reset binds the default port again; it is held here (or by another copy of the
+        // program), so the listener reports it in use.
+        using var holder = Hold(TraySettings.DefaultCommListenerPort);
         comm.ResetCommListenerCommand.Execute(null);
         Assert.Equal(TraySettings.DefaultCommListenerPort, comm.CommListenerPort);
         Assert.False(comm.ResetButtonVisible);
         Assert.Equal(TraySettings.DefaultCommListenerPort, Stored().CommListenerPort);
-        // Another running copy of the program may hold the default port; then that is the message.
-        Assert.True(comm.ListenerPortErrorMessage is null || comm.ListenerPortErrorMessage.Contains("in use"),
-            comm.ListenerPortErrorMessage);
+        Assert.Contains("in use", comm.ListenerPortErrorMessage);
+    }
+
+    /// <summary>Listens on the port when it is free; null when something else holds it already.</summary>
+    private static Socket? Hold(int port)
+    {
+        var socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+        try
+        {
+            socket.Bind(new IPEndPoint(IPAddress.Loopback, port));
+            socket.Listen();
+            return socket;
+        }
+        catch (SocketException)
+        {
+            socket.Dispose();
+            return null;
+        }
     }
 
     [Fact]
@@ -95,11 +110,10 @@ public class SettingsPageTests
     {
         await using var host = await TestHost.CreateAsync();
         var comm = Comm(host);
-        var tcpPort = FreePort();
-        var udpPort = FreePort();
-        var tcp = new TcpListener(IPAddress.Loopback, tcpPort);
+        var tcp = new TcpListener(IPAddress.Loopback, 0);
         tcp.Start();
-        var udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, udpPort));
+        var udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+        var (tcpPort, udpPort) = (((IPEndPoint)tcp.LocalEndpoint).Port, ((IPEndPoint)udp.Client.LocalEndPoint!).Port);
 
         comm.CommListenerPort = tcpPort;
         comm.OscPort = udpPort;
@@ -193,7 +207,7 @@ public class SettingsPageTests
     public async Task Settings_and_the_theme_come_back_at_the_next_start()
     {
         string file;
-        var port = FreePort();
+        var port = TestHost.FreePort();
         await using (var first = await TestHost.CreateAsync())
         {
             var page = Page(first);

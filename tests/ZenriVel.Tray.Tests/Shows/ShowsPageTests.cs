@@ -200,13 +200,15 @@ public class ShowsPageTests
     }
 
     [Fact]
-    public async Task Interactive_group_needs_a_trigger_group_with_sequences_before_ok()
+    public async Task Startup_network_and_interactive_groups_need_a_trigger_group_with_sequences_before_ok()
     {
         await using var host = await TestHost.CreateAsync();
         var seq = Seq(host, "a.rxmus", 3);
 
         var show = AddShow(host, Path.Combine(host.DataFolder, "a.rxshow"), e =>
         {
+            var options = e.EditOptionsViewModel;
+            options.SelectedRALLEREXNetwork = options.AvailableRALLEREXNetworks[1];
             var groups = e.InteractiveViewModel;
             Assert.True(groups.IsEditable);
             host.Windows.Answer(
@@ -221,12 +223,18 @@ public class ShowsPageTests
                 }),
                 seq);
             groups.AddInteractiveGroupCmd.Execute(null);
+            host.Windows.Answer(Dialog<EditInteractiveGroupViewModel>(host, g => { g.InteractiveGroup.Name = "Gone"; g.CancelCommand.Execute(null); }),
+                Dialog<EditInteractiveGroupViewModel>(host, g => { g.InteractiveGroup.Name = "Board"; g.OKCommand.Execute(null); }));
+            groups.EditInteractiveGroupCmd.Execute(e.Show.InteractiveGroups[0]);
+            groups.EditInteractiveGroupCmd.Execute(e.Show.InteractiveGroups[0]);
+            groups.AddInteractiveGroupCmd.Execute(null); // cancelled: nothing added
         });
 
         Assert.Equal([Res.NoTriggerGroupsError, string.Format(Res.EmptyTriggerGroupErrorFormatString, "Trigger 1")],
             host.Windows.Messages.Select(m => m.Message));
+        Assert.Equal(host.Bootstrap.NetworksController.GetAvailableRALLEREXNetworks().ElementAt(1).Number, show.StartupTrigger.Network);
         var group = Assert.Single(show.InteractiveGroups);
-        Assert.Equal(InteractiveGroupType.Soundboard, group.Type);
+        Assert.Equal((InteractiveGroupType.Soundboard, "Board"), (group.Type, group.Name));
         Assert.Equal(seq, group.TriggeredSequences.Single().Playlist.Sequences.Single().Filepath);
     }
 
@@ -271,13 +279,16 @@ public class ShowsPageTests
     }
 
     [Fact]
-    public async Task Remove_from_the_list_keeps_the_file_and_an_unsaved_show_cannot_be_removed()
+    public async Task Remove_from_the_list_or_editor_keeps_the_file_and_an_unsaved_show_cannot_be_removed()
     {
         await using var host = await TestHost.CreateAsync();
         var list = host.Main.ShowsPage.ShowList;
         var show = AddShow(host, Path.Combine(host.DataFolder, "a.rxshow"));
+        AddShow(host, Path.Combine(host.DataFolder, "b.rxshow"));
 
         list.RemoveShowCmd.Execute(show);
+        host.Windows.Answer(Dialog<EditShowViewModel>(host, e => e.RemoveCommand.Execute(null)));
+        list.EditShowCmd.Execute(list.Shows[0]);
         host.Windows.Answer(Dialog<EditShowViewModel>(host, e => e.RemoveCommand.Execute(null)));
         list.AddNewShowCmd.Execute(null);
 

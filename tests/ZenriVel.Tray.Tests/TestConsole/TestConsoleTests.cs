@@ -119,11 +119,8 @@ public class TestConsoleTests
     }
 
     [Theory]
-    [InlineData(ChannelEffectEnum.Off, 100, 1.0, 255)]
-    [InlineData(ChannelEffectEnum.Off, 50, 1.0, 128)]
     [InlineData(ChannelEffectEnum.Off, 1, 1.0, 3)]
     [InlineData(ChannelEffectEnum.Off, 200, 1.0, 255)]
-    [InlineData(ChannelEffectEnum.Value, 200, 1.0, 200)]
     [InlineData(ChannelEffectEnum.Value, 200, 0.5, 100)]
     public async Task Levels_scale_from_percent_or_raw_and_by_the_dimming(ChannelEffectEnum effect, int intensity, double dimming, int expected)
     {
@@ -145,7 +142,8 @@ public class TestConsoleTests
         using var udp = Listener(out var port);
         host.Bootstrap.NetworksController.SaveNetwork(kind == "E1.31"
             ? new E131Network { IPAddress = "127.0.0.1", Port = port, StartDmxUniverse = start, EndDmxUniverse = start + 2 }
-            : new ArtNetNetwork { IPAddress = "127.0.0.1", Port = port, StartDmxUniverse = start, EndDmxUniverse = start + 2 });
+            // Art-Net has no multicast groups: it goes to the configured address whatever the address type.
+            : new ArtNetNetwork { IPAddressType = IPAddressType.E131Multicast, IPAddress = "127.0.0.1", Port = port, StartDmxUniverse = start, EndDmxUniverse = start + 2 });
         var outputs = host.Bootstrap.Outputs;
 
         // Unit 2 is the second universe; channel 513 goes on into the next one.

@@ -15,10 +15,7 @@ public interface ILORActivation
     /// <summary>True when a verified activation is in force.</summary>
     bool IsActivated { get; }
 
-    /// <summary>The activated level (<see cref="DotNetShared.Activation.FeatureLevel.Demo"/> when none).</summary>
-    FeatureLevel FeatureLevel { get; }
-
-    /// <summary>Display name of <see cref="FeatureLevel"/>.</summary>
+    /// <summary>Display name of the activated level.</summary>
     string FeatureLevelName { get; }
 
     /// <summary>Display name of the SuperStar level (none when no ribbons are licensed).</summary>

@@ -44,9 +44,6 @@ public sealed class RALLEREXActivation : ILORActivation
     public bool DemoMode => !IsActivated;
 
     /// <inheritdoc />
-    public FeatureLevel FeatureLevel => _featureLevel;
-
-    /// <inheritdoc />
     public string FeatureLevelName => _featureLevel.ToString();
 
     /// <inheritdoc />

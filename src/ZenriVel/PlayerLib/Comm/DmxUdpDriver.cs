@@ -57,7 +57,7 @@ public abstract class DmxUdpDriver : OutputDriver
         _address = IPNetwork.IPAddressType switch
         {
             IPAddressType.Loopback => IPAddress.Loopback,
-            IPAddressType.E131Multicast => IPAddress.None, // one group per universe, see Destination
+            IPAddressType.E131Multicast when Network is E131Network => IPAddress.None, // one group per universe, see E131Driver.Destination
             _ => IPAddress.TryParse(IPNetwork.IPAddress?.Trim(), out var a) && a.AddressFamily == AddressFamily.InterNetwork
                  && IPNetwork.IPAddress!.Trim().Count(c => c == '.') == 3
                 ? a

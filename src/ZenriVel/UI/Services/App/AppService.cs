@@ -215,7 +215,8 @@ public sealed class AppService : IAppService
         }
         catch (Exception e) when (e is IOException or UnauthorizedAccessException)
         {
-            File.Delete(temp);
+            if (File.Exists(temp))
+                File.Delete(temp);
             ShowMessage(NetworkSettingsCaption, $"The network settings could not be exported: {e.Message}");
         }
     }
