@@ -20,7 +20,6 @@ internal sealed class SequenceVoice
     public SequenceVoice(PlaybackItem item, SequenceFile file, Outputs? outputs, DateTime start, bool isBackground)
     {
         Item = item;
-        File = file;
         _outputs = outputs;
         Start = start;
         IsBackground = isBackground;
@@ -34,7 +33,6 @@ internal sealed class SequenceVoice
     }
 
     public PlaybackItem Item { get; }
-    public SequenceFile File { get; }
     public DateTime Start { get; private set; }
     public bool IsBackground { get; }
     public TimeSpan MarkIn { get; }

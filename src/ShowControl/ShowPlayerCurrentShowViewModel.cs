@@ -193,8 +193,7 @@ namespace ZenriVel.Tray.ShowControl
                 case nameof(ShowPlayerStatus.ScheduledShow):
                 case nameof(ShowPlayerStatus.PendingStopOption):
                 case nameof(ShowPlayerStatus.IsStopped):
-                    // The pending stop option is copied from the status only when a show event
-                    // changes; other status changes leave the local copy as it was.
+                    // The pending stop option is copied from the status when it or a show event changes.
                     PendingStopOption = ShowPlayerStatus.PendingStopOption;
                     // ExtendShowCmd has no CanExecute predicate, so this re-query always reports
                     // true.

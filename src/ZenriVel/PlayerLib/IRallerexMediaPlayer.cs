@@ -21,8 +21,6 @@ public interface IRallerexMediaPlayer
     /// <summary>Position in the media; setting it seeks.</summary>
     TimeSpan Position { get; set; }
 
-    bool IsPlaying { get; }
-
     /// <summary>Volume, 0..100.</summary>
     int Volume { get; set; }
 

@@ -19,12 +19,8 @@ public sealed class PlaybackQueue
     /// <summary>The items in order, first is next (or the main one playing).</summary>
     public NotifyingReadOnlyObservableCollection<IPlaybackItem> Items { get; }
 
-    public int Count => _items.Count;
-
     /// <summary>The item with this Id, or null.</summary>
     public IPlaybackItem? Find(Guid id) => _items.FirstOrDefault(i => i.Id == id);
-
-    public bool Contains(Guid id) => Find(id) is not null;
 
     /// <summary>Adds one item at the top or the bottom.</summary>
     public void Add(IPlaybackItem item, QueueLocation location = QueueLocation.AtBottom)

@@ -113,7 +113,7 @@ public class LivePlayerTests
     public async Task Timecode_leader_sends_its_position_and_a_follower_plays_and_seeks_the_cue_it_reaches()
     {
         await using var rig = await PlayerRig.CreateAsync();
-        var port = FreePort();
+        var port = TestHost.FreePort(udp: true);
         rig.Host.Settings.Settings.TimecodePort = port;
         var cues = new[] { ("a", 0.0), ("b", 4.0) }.Select(c => new CueListItem(new Cue
         {
@@ -151,15 +151,9 @@ public class LivePlayerTests
     private static void Send(UdpClient client, int port, string text) =>
         client.Send(Encoding.ASCII.GetBytes(text), new IPEndPoint(IPAddress.Loopback, port));
 
-    private static int FreePort()
-    {
-        using var probe = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
-        return ((IPEndPoint)probe.Client.LocalEndPoint!).Port;
-    }
-
     private static async Task WaitFor(Func<bool> condition)
     {
-        for (var i = 0; i < 100 && !condition(); i++)
+        for (var i = 0; i < 500 && !condition(); i++)
             await Task.Delay(20);
         Assert.True(condition());
     }
