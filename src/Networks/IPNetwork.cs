@@ -1,9 +1,9 @@
 namespace ZenriVel.Tray.Networks;
 
 /// <summary>
-/// A network sent over UDP/IP to an address and port.
+/// A network sent over UDP/IP to an address and port, carrying a range of DMX universes.
 /// </summary>
-public abstract class IPNetwork : NetworkBase
+public abstract class IPNetwork : NetworkBase, IDmxNetwork
 {
     /// <summary>Address given to a manual address when none was entered.</summary>
     public static string DefaultIPAddress => "127.0.0.1";
@@ -17,10 +17,13 @@ public abstract class IPNetwork : NetworkBase
     private IPAddressType _ipAddressType;
     private string _ipAddress = DefaultIPAddress;
     private int _port;
+    private int _startDmxUniverse;
+    private int _endDmxUniverse;
 
-    protected IPNetwork(int port)
+    protected IPNetwork(int port, int firstUniverse)
     {
         _port = port;
+        _startDmxUniverse = _endDmxUniverse = firstUniverse;
     }
 
     protected IPNetwork(IPNetwork other) : base(other)
@@ -28,6 +31,8 @@ public abstract class IPNetwork : NetworkBase
         _ipAddressType = other._ipAddressType;
         _ipAddress = other._ipAddress;
         _port = other._port;
+        _startDmxUniverse = other._startDmxUniverse;
+        _endDmxUniverse = other._endDmxUniverse;
     }
 
     public IPAddressType IPAddressType
@@ -51,11 +56,25 @@ public abstract class IPNetwork : NetworkBase
         set => SetProperty(ref _port, value);
     }
 
+    public int StartDmxUniverse
+    {
+        get => _startDmxUniverse;
+        set => SetProperty(ref _startDmxUniverse, value);
+    }
+
+    public int EndDmxUniverse
+    {
+        get => _endDmxUniverse;
+        set => SetProperty(ref _endDmxUniverse, value);
+    }
+
     protected override bool ValuesEqual(NetworkBase other)
     {
         return other is IPNetwork n
                && n.IPAddressType == IPAddressType
                && n.IPAddress == IPAddress
-               && n.Port == Port;
+               && n.Port == Port
+               && n.StartDmxUniverse == StartDmxUniverse
+               && n.EndDmxUniverse == EndDmxUniverse;
     }
 }
