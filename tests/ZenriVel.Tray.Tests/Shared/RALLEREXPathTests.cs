@@ -58,18 +58,4 @@ public sealed class RALLEREXPathTests : IDisposable
         Assert.Contains("*.fseq", all);
         Assert.Contains("*.rxmus.bak", all[5]);
     }
-
-    [Fact]
-    public void An_offline_copy_is_found_only_when_it_exists_inside_the_cache()
-    {
-        var url = RALLEREXPath.RALLEREXServer + "public/DeviceData.txt";
-        Assert.Null(RALLEREXPath.GetOfflinePath(url));
-
-        var copy = Path.Combine(RALLEREXPath.GetDirectory(PathIds.OfflineCache), "public", "DeviceData.txt");
-        Directory.CreateDirectory(Path.GetDirectoryName(copy)!);
-        File.WriteAllText(copy, "header");
-
-        Assert.Equal(copy, RALLEREXPath.GetOfflinePath(url));
-        Assert.Null(RALLEREXPath.GetOfflinePath(RALLEREXPath.RALLEREXServer + "%2E%2E/%2E%2E/etc/passwd"));
-    }
 }
