@@ -10,6 +10,20 @@ namespace ZenriVel.DotNetShared;
 public static class NetworkUtils
 {
     /// <summary>
+    /// Each IPv4 address of the interfaces that are up (loopback included), with its interface.
+    /// </summary>
+    /// <exception cref="NetworkInformationException">The interfaces cannot be read.</exception>
+    public static IEnumerable<(NetworkInterface Nic, UnicastIPAddressInformation Address)> GetIPv4Addresses()
+    {
+        return NetworkInterface.GetAllNetworkInterfaces()
+            .Where(nic => nic.OperationalStatus == OperationalStatus.Up || nic.NetworkInterfaceType == NetworkInterfaceType.Loopback)
+            .SelectMany(nic => nic.GetIPProperties().UnicastAddresses
+                .Where(unicast => unicast.Address.AddressFamily == AddressFamily.InterNetwork)
+                .Select(unicast => (nic, unicast)))
+            .ToList();
+    }
+
+    /// <summary>
     /// The IPv4 addresses of the interfaces that are up, loopback last. Loopback alone when no
     /// interface can be read.
     /// </summary>
@@ -18,19 +32,9 @@ public static class NetworkUtils
         var result = new List<InterfaceInfo>();
         try
         {
-            foreach (var nic in NetworkInterface.GetAllNetworkInterfaces())
+            foreach (var (nic, unicast) in GetIPv4Addresses())
             {
-                if (nic.OperationalStatus != OperationalStatus.Up && nic.NetworkInterfaceType != NetworkInterfaceType.Loopback)
-                {
-                    continue;
-                }
-                foreach (var unicast in nic.GetIPProperties().UnicastAddresses)
-                {
-                    if (unicast.Address.AddressFamily == AddressFamily.InterNetwork)
-                    {
-                        result.Add(new InterfaceInfo(nic.Name, unicast.Address));
-                    }
-                }
+                result.Add(new InterfaceInfo(nic.Name, unicast.Address));
             }
         }
         catch (NetworkInformationException)
