@@ -302,13 +302,17 @@ public sealed partial class ConsoleWindowService : WindowServiceBase
             if (window.Path.Count == 0)
                 throw new ConsoleCommandException("already at the window's root");
             window.Path.RemoveAt(window.Path.Count - 1);
-            return;
         }
-        var value = ResolvePath(path) ?? throw new ConsoleCommandException($"{path} is null");
-        if (path.StartsWith('/'))
-            window.Path.Clear();
-        if (path.Trim('/').Length > 0)
-            window.Path.Add((path.Trim('/'), value));
+        else
+        {
+            var value = ResolvePath(path) ?? throw new ConsoleCommandException($"{path} is null");
+            if (path.StartsWith('/'))
+                window.Path.Clear();
+            if (path.Trim('/').Length > 0)
+                window.Path.Add((path.Trim('/'), value));
+        }
+        if (window == _main && _main.Root != _mainViewModel)
+            ConsoleObjects.Invoke(() => ConsoleCommands.Entered(window.Root, window.Current));
     }
 
     private void SetValue(string text)

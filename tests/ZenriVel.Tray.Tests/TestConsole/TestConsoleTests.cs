@@ -28,7 +28,7 @@ public class TestConsoleTests
     private static int[] Levels(int unit, params int[] channels) => channels.Select(c => (int)Com3.Level(unit, c)).ToArray();
 
     [Fact]
-    public async Task Channels_reach_the_unit_in_both_ranges_and_go_off_when_the_page_is_left()
+    public async Task Channels_reach_the_unit_in_both_ranges_go_off_when_the_page_is_left_and_come_back_when_shown()
     {
         await using var host = await StartAsync();
         var page = host.Main.TestConsolePage.TestMenu.TestChannels;
@@ -36,6 +36,10 @@ public class TestConsoleTests
         host.Bootstrap.NetworksController.SaveNetwork(Rallerex());
         page.SelectedNetwork = page.NetworkList.Single();
         page.UnitId = 2;
+        // The pixel part, not shown, picks the same unit: showing the page again must not send its levels.
+        var pixels = host.Main.TestConsolePage.TestMenu.TestPixels;
+        pixels.SelectedNetwork = pixels.NetworkList.Single();
+        pixels.UnitId = 2;
 
         page.ChannelList[2].Intensity = 50;
         page.Range255 = true;
@@ -44,8 +48,10 @@ public class TestConsoleTests
 
         page.AllOnCmd.Execute(null);
         Assert.All(Levels(2, Enumerable.Range(1, 16).ToArray()), l => Assert.Equal(255, l));
-        page.VisibilityChangedCmd.Execute(false);
+        ConsoleCommands.PageChanged(host.Main.TestConsolePage, null);
         Assert.All(Levels(2, Enumerable.Range(1, 16).ToArray()), l => Assert.Equal(0, l));
+        ConsoleCommands.PageChanged(null, host.Main.TestConsolePage);
+        Assert.All(Levels(2, Enumerable.Range(1, 16).ToArray()), l => Assert.Equal(255, l));
     }
 
     [Fact]
