@@ -522,7 +522,7 @@ public sealed class SDCardsController : ObservableObject, ISDCardsController
     /// <summary>
     /// Writes the show to slot <see cref="SelectedShow"/> of the chosen card: into a new folder
     /// first, which then replaces the slot's folder, so a failed or cancelled write leaves the
-    /// card as it was. The other slots are not touched.
+    /// card as it was. The other slots are not touched. When it has ended, the card's shows are read again.
     /// </summary>
     public async Task WriteSingleSD(RALLEREXResult result, IProgress<int> progress, CancellationToken cancellationToken)
     {
@@ -549,6 +549,11 @@ public sealed class SDCardsController : ObservableObject, ISDCardsController
         catch (Exception e)
         {
             result.AddError(e.Message);
+        }
+        finally
+        {
+            // The slot page lists the card as it is now: a written slot is taken.
+            UIDispatcher.SendAction(ReadCardShows);
         }
     }
 

@@ -288,8 +288,9 @@ public sealed class SDCardWizardTests : IAsyncLifetime
     public async Task A_new_show_on_a_written_slot_asks_before_it_is_overwritten()
     {
         await Write(await WalkTo<SDCardWriterViewModel>());
-        Wizard.CancelCommand.Execute(null);
-        var page = await WalkTo<SelectShowViewModel>();
+        while (Wizard.CurrentPage is not SelectShowViewModel)
+            Wizard.BackCommand.Execute(null); // the slot page follows the card after a write
+        var page = (SelectShowViewModel)Wizard.CurrentPage;
         Assert.True(page.CardShows[0].IsSelected && page.CardShows[0].Exists);
 
         Windows.Answer(MessageBoxResult.Cancel);
