@@ -111,7 +111,7 @@ namespace ZenriVel.Tray
         /// <summary>
         /// Precedence is the existing file's folder, then the last folder used, then the default.
         /// For example, "C:\Shows\a.lms" gives "C:\Shows" whatever was used last. An empty
-        /// existingFilepath skips straight to the remembered folder.
+        /// existingFilepath, or a bare file name, skips straight to the remembered folder.
         /// </summary>
         private static string GetInitialDirectory(string? existingFilepath, string? lastDirectory, string? defaultDirectory)
         {
@@ -120,7 +120,7 @@ namespace ZenriVel.Tray
                 dialogDirectory = Path.GetDirectoryName(existingFilepath);
             // The null-forgiving operator only silences the compiler. The result can still be null
             // when no documents directory was found.
-            return dialogDirectory ?? lastDirectory ?? defaultDirectory!;
+            return string.IsNullOrEmpty(dialogDirectory) ? lastDirectory ?? defaultDirectory! : dialogDirectory;
         }
     }
 }

@@ -50,10 +50,8 @@ namespace ZenriVel.Tray.ControllerSetup
                 // also counts as invalid.
                 if (NewUnitId != "" && int.TryParse(NewUnitId, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out _))
                 {
-                    // Both sides are parsed as decimal, not hex, so an ID containing A-F throws
-                    // here and the catch returns false with no message. "0A" and "A" differ only
-                    // by padding and would not match.
-                    if (int.Parse(UnitId) == int.Parse(NewUnitId))
+                    // Both sides are parsed as hex, so "0A" and "A" name the same unit.
+                    if (int.Parse(UnitId, NumberStyles.HexNumber, CultureInfo.InvariantCulture) == int.Parse(NewUnitId, NumberStyles.HexNumber, CultureInfo.InvariantCulture))
                     {
                         _windowService.ShowMessageBox(new MessageBoxOptions() { Caption = ZenriVel.UI.Properties.Resources.HardwareUtility, Message = $"Unit Id {NewUnitId} already changed." });
                         return false;
@@ -97,9 +95,10 @@ namespace ZenriVel.Tray.ControllerSetup
                 // Reached only on the failure paths; every success returns true earlier.
                 status = false;
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                // Any exception is swallowed and reported only as false, with no message box.
+                // The error is shown, and the change reported as failed.
+                _windowService.ShowMessageBox(new MessageBoxOptions() { Caption = ZenriVel.UI.Properties.Resources.HardwareUtility, Message = e.Message });
                 status = false;
             }
             return status;

@@ -99,7 +99,7 @@ namespace ZenriVel.Tray.ControllerSetup
         }
 
         [ObservableProperty]
-        private string scanRange = "15" + 99.ToString();
+        private string scanRange = "15.." + 99.ToString();
 
         [ObservableProperty]
         private bool optionAllDefined;
@@ -324,17 +324,18 @@ namespace ZenriVel.Tray.ControllerSetup
             }
             // port[i] is paired with HardwareNetworks[i] through the shared index described in
             // GetComPortsFTDI. A port that fails to connect is skipped, and the other ports are
-            // still scanned.
-            for (int i = 0; i < HardwareNetworks.Count; i++)
+            // still scanned. A refresh ends the scan, as the lists are then rebuilt.
+            int refresh = RefreshCount;
+            for (int i = 0; i < HardwareNetworks.Count && refresh == RefreshCount; i++)
             {
                 if (!await ConnectToPort(i, port[i], baudrate))
                     continue;
 
                 // IDs 1 through MaxUnitId are polled one at a time. With the default of 153, that
                 // is 153 lookups per port, each making up to 5 attempts.
-                for (int j = 1; j <= MaxUnitId; j++)
+                for (int j = 1; j <= MaxUnitId && refresh == RefreshCount; j++)
                 {
-                    await LookupPort(i, (byte) j, RefreshCount); //Scan single controller ID
+                    await LookupPort(i, (byte) j, refresh); //Scan single controller ID
                 }
             }
 
@@ -350,7 +351,8 @@ namespace ZenriVel.Tray.ControllerSetup
                 port.Add(new ComPortId((byte)p.PortNumber));
             }
             
-            for (int i = 0; i < HardwareNetworks.Count; i++)
+            int refresh = RefreshCount;
+            for (int i = 0; i < HardwareNetworks.Count && refresh == RefreshCount; i++)
             {
                 // Only ports already held by a show network are scanned here.
                 if (ComPorts[i].InUse)
@@ -358,9 +360,9 @@ namespace ZenriVel.Tray.ControllerSetup
                     if (!await ConnectToPort(i, port[i], baudrate))
                         continue;
 
-                    for (int j = 1; j <= MaxUnitId; j++)
+                    for (int j = 1; j <= MaxUnitId && refresh == RefreshCount; j++)
                     {
-                        await LookupPort(i, (byte) j, RefreshCount); //Scan single controller ID
+                        await LookupPort(i, (byte) j, refresh); //Scan single controller ID
                     }
                 }
             }
@@ -410,6 +412,7 @@ namespace ZenriVel.Tray.ControllerSetup
             }
 
             //For a specific port
+            int refresh = RefreshCount;
             for (int i = 0; i < HardwareNetworks.Count; i++)
             {
                 try
@@ -425,16 +428,16 @@ namespace ZenriVel.Tray.ControllerSetup
                         if (specificUnitId == -1)
                         {
                             //Do all the controllers on the selected port
-                            for (int j = 1; j <= MaxUnitId; j++)
+                            for (int j = 1; j <= MaxUnitId && refresh == RefreshCount; j++)
                             {
-                                await LookupPort(i, (byte) j, RefreshCount); //Scan single controller ID
+                                await LookupPort(i, (byte) j, refresh); //Scan single controller ID
                             }
                         }
                         else
                         {
                             //Do a specific controller
                             await LookupPort(i, (byte) specificUnitId,
-                                             RefreshCount); //Scan single controller ID
+                                             refresh); //Scan single controller ID
                         }
                         
                         break; //We found the port so no need to scan more

@@ -43,9 +43,9 @@ public partial class SettingsPageViewModel : ViewModelBase
 
   private void MakeObj()
   {
-    // Both branches yield an empty string, so the badge is empty whatever the two messages hold.
+    // The badge signals an OSC or comm listener port error.
     SettingsBadge = string.IsNullOrEmpty(controller.OscErrorMessage) && string.IsNullOrEmpty(controller.CommListenerPortMessage) 
-                    ? string.Empty : string.Empty;
+                    ? string.Empty : ZenriVel.UI.Properties.Resources.Error;
   }
 
   private void OtherController_PropertyChanged(object? sender, System.ComponentModel.PropertyChangedEventArgs c)

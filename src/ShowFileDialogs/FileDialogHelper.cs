@@ -186,9 +186,9 @@ namespace ShowFileDialogs
             }
 
             // An existing path's folder wins, then the folder last used in this dialog kind, then
-            // the default. Path.GetDirectoryName gives null for a root path such as "C:\", so that
-            // case also falls through to the last folder.
-            return possibleFolder ?? lastFolder ?? defaultFolder!;
+            // the default. Path.GetDirectoryName gives null for a root path such as "C:\" and an
+            // empty string for a bare file name, so those cases also fall through to the last folder.
+            return string.IsNullOrEmpty(possibleFolder) ? lastFolder ?? defaultFolder! : possibleFolder;
         }
 
     }

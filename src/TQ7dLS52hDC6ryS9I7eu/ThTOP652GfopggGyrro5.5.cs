@@ -245,23 +245,30 @@ namespace TQ7dLS52hDC6ryS9I7eu
 					NT95ZdQDrOZ = tGf5L35x05F(path, NT95ZdQDrOZ.Trim());
 				}
 				// protect selects plain text output or the protected byte block from nuF5L9EKy23.
-				if (protect == false)
+				// The full paths are put back even when the write fails.
+				try
 				{
-					x8m5LkUKBdd(false, false).SpE5rI1dGMS(path);
+					if (protect == false)
+					{
+						x8m5LkUKBdd(false, false).SpE5rI1dGMS(path);
+					}
+					else
+					{
+						byte[] data = nuF5L9EKy23();
+						using FileStream output = new FileStream(path, FileMode.Create, FileAccess.ReadWrite);
+						output.Write(data, 0, data.Length);
+						output.Close();
+					}
 				}
-				else
+				finally
 				{
-					byte[] data = nuF5L9EKy23();
-					FileStream output = new FileStream(path, FileMode.Create, FileAccess.ReadWrite);
-					output.Write(data, 0, data.Length);
-					output.Close();
+					vLu5ZJRXXaO = savedRelocatedPath;
+					HZp5LUDyDw6 = savedFullPath;
+					NT95ZdQDrOZ = savedAsset;
+					JaN5Zrj1u8u = savedModuleFile;
+					aOg5LMOaUqN = savedGroup;
+					iFb5LxB7w1c = savedGroupSubtree;		
 				}
-				vLu5ZJRXXaO = savedRelocatedPath;
-				HZp5LUDyDw6 = savedFullPath;
-				NT95ZdQDrOZ = savedAsset;
-				JaN5Zrj1u8u = savedModuleFile;
-				aOg5LMOaUqN = savedGroup;
-				iFb5LxB7w1c = savedGroupSubtree;		
 			}
 		}
 	}

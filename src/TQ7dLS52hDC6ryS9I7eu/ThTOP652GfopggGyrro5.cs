@@ -74,9 +74,8 @@ namespace TQ7dLS52hDC6ryS9I7eu
 		public static void U2652rILtLo(string c)
 		{
 			byte[] data = ThTOP652GfopggGyrro5.AqXAmS5LB3cKp2sdWpgx.h0O5LfVduxm(e2852iALAHM());
-			// Close is not reached if Write throws, and the handle stays open until the stream is
-			// finalized.
-			FileStream fileStream = new FileStream(c, FileMode.Create, FileAccess.ReadWrite);
+			// The stream is disposed even if Write throws, so the file is not left open.
+			using FileStream fileStream = new FileStream(c, FileMode.Create, FileAccess.ReadWrite);
 			fileStream.Write(data, 0, data.Length);
 			fileStream.Close();
 		}

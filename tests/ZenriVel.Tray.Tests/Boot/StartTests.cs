@@ -51,7 +51,7 @@ public class StartTests
         Assert.Contains("SettingsEntry = SettingsEntryViewModel", text);
         Assert.Contains("AboutSettings = AboutViewModel", text);
         Assert.DoesNotMatch(@"\[error\]|error:|<error", text);
-        Assert.Contains("[shutdown] 100%", text);
+        Assert.Contains("[shutdown] 100% Closed.", text);
         Assert.EndsWith("[exit]" + Environment.NewLine, text);
     }
 

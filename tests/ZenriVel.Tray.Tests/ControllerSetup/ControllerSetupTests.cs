@@ -181,4 +181,39 @@ public class ControllerSetupTests
         Assert.Same(page.SetupUtilitiesList, page.CurrentView);
         Assert.Equal(new[] { ControllerSetupMode.Scanning, ControllerSetupMode.ViewInformation }, modes);
     }
+
+    [Fact]
+    public async Task Changing_a_unit_id_reads_hex_ids_and_shows_an_error()
+    {
+        await using var host = await TestHost.CreateAsync();
+        var utility = new HardwareUtilityViewModel(host.Windows, host.App, host.Bootstrap.SetupController, host.Bootstrap);
+        var config = new HardwareConfigViewModel(host.Windows, host.App, host.Bootstrap.SetupController, utility)
+        {
+            UnitId = "0A", NewUnitId = "A",
+        };
+
+        await config.ChangeUnitIdCommand.ExecuteAsync(null);
+        config.UnitId = "0B";
+        await config.ChangeUnitIdCommand.ExecuteAsync(null); // no network index: the change fails
+
+        Assert.Equal("Unit Id A already changed.", host.Windows.Messages[0].Message);
+        Assert.Equal(2, host.Windows.Messages.Count);
+    }
+
+    [Fact]
+    public async Task Refreshing_the_ports_ends_a_running_hardware_scan()
+    {
+        await using var host = await TestHost.CreateAsync();
+        var utility = new HardwareUtilityViewModel(host.Windows, host.App, host.Bootstrap.SetupController, host.Bootstrap)
+        {
+            OptionAllDefined = true,
+        };
+
+        var scan = utility.PerformHardwareScanCommand.ExecuteAsync(null);
+        await Task.Delay(200);
+        utility.RefreshPortsCommand.Execute(null);
+
+        Assert.Same(scan, await Task.WhenAny(scan, Task.Delay(10_000)));
+        await utility.CancelCommand.ExecuteAsync(null);
+    }
 }

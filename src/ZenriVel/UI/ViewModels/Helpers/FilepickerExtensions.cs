@@ -131,9 +131,9 @@ namespace ZenriVel.UI.ViewModels.Helpers
 				parsedDir = Path.GetDirectoryName(filename);
 			}
 			// Path.GetDirectoryName returns null for a root path such as "C:\" but an empty string
-			// for a bare file name such as "show.xml", so a bare name yields "" and neither the
-			// last-used folder nor the default folder is ever reached.
-			return parsedDir ?? lastDir ?? backUpDir;
+			// for a bare file name such as "show.xml"; both fall through to the last-used folder
+			// and then the default folder.
+			return string.IsNullOrEmpty(parsedDir) ? lastDir ?? backUpDir : parsedDir;
 		}
 
 		/// <summary>
