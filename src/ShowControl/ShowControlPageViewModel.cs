@@ -21,7 +21,8 @@ public sealed partial class ShowControlPageViewModel : ViewModelBase
         Window_Initialized();
 
         _showPlayerController.Status.PropertyChanged += Status_PropertyChanged;
-        // The count stays 0 until the queue first changes, because it is not read here.
+        // The queue may already hold sequences, so the count is read here as well.
+        PlayingSequencesCount = _showPlayerController.Status.PlayingQueue.Items.Count();
         _showPlayerController.Status.PlayingQueue.Items.CollectionChanged += Items_CollectionChanged;
     }
 
@@ -47,7 +48,7 @@ public sealed partial class ShowControlPageViewModel : ViewModelBase
 
     public override void Cleanup()
     {
-        // Only the queue handler is removed; the status subscription stays attached.
+        _showPlayerController.Status.PropertyChanged -= Status_PropertyChanged;
         _showPlayerController.Status.PlayingQueue.Items.CollectionChanged -= Items_CollectionChanged;
     }
 

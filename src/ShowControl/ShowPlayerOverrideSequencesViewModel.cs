@@ -59,7 +59,7 @@ public sealed class ShowPlayerOverrideSequencesViewModel : ViewModelBase
         ShowPlayerCtrl.ScheduledShowOverridesUpdated -= PlayerCtrl_ScheduledShowOverridesUpdated;
         ShowPlayerCtrl.ScheduledShowOverridesRemoved -= PlayerCtrl_ScheduledShowOverridesRemoved;
         // Empties the mirrored list by Id so bound views show nothing after cleanup.
-        RemoveOverrides(Overrides);
+        RemoveOverrides(Overrides.ToList());
     }
     
     private void HandleAddClicked()

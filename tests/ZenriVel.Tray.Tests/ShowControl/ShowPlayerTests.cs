@@ -29,6 +29,10 @@ public class ShowPlayerTests
         rig.Step(2);
         Assert.Equal(new[] { "a1", "bg" }, rig.Playing);
         Assert.Equal(new[] { "m1" }, rig.Upcoming);
+        // A page made while sequences play counts them; once cleaned up it no longer follows the status.
+        var page = new ShowControlPageViewModel(rig.Host.Windows, rig.Player, rig.Host.Clipboard);
+        Assert.Equal(2, page.PlayingSequencesCount);
+        page.Cleanup();
         rig.Step(2);
         Assert.EndsWith("m1.mp3", rig.Host.MediaPlayer.Media);
         Assert.Equal(PlaybackState.Playing, rig.Host.Main.ShowControlPage.PlaybackState);
@@ -40,6 +44,7 @@ public class ShowPlayerTests
         Assert.Empty(rig.Playing);
         Assert.True(rig.Status.IsStopped);
         Assert.True(current.NoActiveShow);
+        Assert.Equal(PlaybackState.Playing, page.PlaybackState);
         Assert.Equal(PlayerRig.Start.Date.AddDays(1).AddHours(18), rig.Status.UpcomingShows[0].StartTime);
     }
 
@@ -144,6 +149,21 @@ public class ShowPlayerTests
     }
 
     [Fact]
+    public async Task An_on_demand_show_set_to_start_later_reports_the_player_running_when_it_starts()
+    {
+        await using var rig = await PlayerRig.CreateAsync();
+        var show = rig.Show("later", 60, [rig.Seq("one", 2)], [], at: new TimeSpan(23, 0, 0));
+        var current = rig.ShowMode.CurrentShow;
+        rig.PlayerVm.SelectedPlayerViewModel = rig.ShowMode;
+        rig.Player.SetOnDemandShow(StopOption.Immediately, show.Filepath!, rig.Time.AddSeconds(1), null);
+        var raised = new List<string?>();
+        current.PropertyChanged += (_, e) => raised.Add(e.PropertyName);
+        rig.Step(1.1);
+        Assert.Equal(new[] { "one" }, rig.Playing);
+        Assert.Contains(nameof(current.IsNotStopped), raised);
+    }
+
+    [Fact]
     public async Task Queue_operations_act_on_the_items_with_the_given_ids()
     {
         await using var rig = await PlayerRig.CreateAsync();
@@ -205,6 +225,12 @@ public class ShowPlayerTests
         overrides.RemoveCmd.Execute(overrides.Overrides[0]);
         Assert.Empty(overrides.Overrides);
         Assert.Empty(rig.Player.GetShowOverrides());
+
+        // Cleanup empties the list it mirrors.
+        rig.Host.Windows.Answer(Override(flash, now: true));
+        overrides.AddCmd.Execute(null);
+        overrides.Cleanup();
+        Assert.Empty(overrides.Overrides);
     }
 
     [Fact]
