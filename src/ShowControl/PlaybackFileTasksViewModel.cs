@@ -59,7 +59,7 @@ public sealed partial class PlaybackFileTasksViewModel : ViewModelBase
 		backgroundTaskManager.TaskCompleted += BackgroundTaskManager_OnTaskCompleted;
 
 		// Tasks that were already running before this view model existed are shown as well; the
-		// events are hooked first, so a task added in between may appear twice.
+		// events are hooked first, so a task added in between is reported twice and gets one row.
 		foreach (var task in backgroundTaskManager.RunningTasks)
 			BackgroundTaskManager_OnTaskAdded(backgroundTaskManager, task);
 	}
@@ -72,6 +72,8 @@ public sealed partial class PlaybackFileTasksViewModel : ViewModelBase
 	{
 		UIDispatcher.QueueAction(() =>
 		{
+			if (BackgroundTasks.Any(m => m.Task == c))
+				return;
 			HasTasks = true;
 			BackgroundTasks.Add(new ObservableBackgroundTaskViewModel(c));
 			UpdateStatus();
@@ -80,13 +82,12 @@ public sealed partial class PlaybackFileTasksViewModel : ViewModelBase
 
 	private void BackgroundTaskManager_OnTaskCompleted(object? sender, BackgroundTask c)
 	{
-		// The lookup runs on the raising thread, while adds are only queued to the UI dispatcher;
-		// a task that completes before its queued add has run is not found here and its row is
-		// never removed.
-		var taskViewModel = BackgroundTasks.FirstOrDefault(m => m.Task == c);
-		if (taskViewModel != null)
+		// The lookup is queued to the UI dispatcher as well, behind the add queued before it, so a
+		// task that completes before its add has run is still found.
+		UIDispatcher.QueueAction(() =>
 		{
-			UIDispatcher.QueueAction(() =>
+			var taskViewModel = BackgroundTasks.FirstOrDefault(m => m.Task == c);
+			if (taskViewModel != null)
 			{
 				BackgroundTasks.Remove(taskViewModel);
 				taskViewModel.Cleanup();
@@ -94,8 +95,8 @@ public sealed partial class PlaybackFileTasksViewModel : ViewModelBase
 				// true while this list is already empty.
 				HasTasks = backgroundTaskManager?.RunningTasks.Any() ?? false;
 				UpdateStatus();
-			});
-		}
+			}
+		});
 	}
 
 	private void UpdateStatus()
@@ -119,8 +120,7 @@ public sealed partial class PlaybackFileTasksViewModel : ViewModelBase
 		if (showPlayerController == null)
 			return;
 
-		// The command stays disabled until all jobs finish. If a job throws, the flag is never
-		// reset, because the re-enable comes after the finally block.
+		// The command stays disabled until all jobs have ended, failed or not.
 		CanCreatePlaybackFile = false;
 		createPlaybackFilesCommand.NotifyCanExecuteChanged();
 
@@ -153,10 +153,10 @@ public sealed partial class PlaybackFileTasksViewModel : ViewModelBase
 			// after this method returns.
 			foreach (var job in jobs)
 				job.CancellationTokenSource.Dispose();
-		}
 
-		CanCreatePlaybackFile = true;
-		createPlaybackFilesCommand.NotifyCanExecuteChanged();
+			CanCreatePlaybackFile = true;
+			createPlaybackFilesCommand.NotifyCanExecuteChanged();
+		}
 	}
 
 	private List<(Task Task, CancellationTokenSource CancellationTokenSource)> GetLightOMusicLiveCreatePlaybackFileJobs(HashSet<string> generatedPlaybackFiles)

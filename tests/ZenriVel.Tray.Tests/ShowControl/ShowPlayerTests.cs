@@ -1,8 +1,12 @@
+using System.Collections.Concurrent;
+using ZenriVel.DotNetShared.Threading;
 using ZenriVel.PlayerLib;
+using ZenriVel.SequencerLib;
 using ZenriVel.Tray.Networks;
 using ZenriVel.Tray.ShowControl;
 using ZenriVel.Tray.Stubs;
 using ZenriVel.UI.Services.Windows;
+using ZenriVel.UI.Threading;
 using Xunit;
 
 namespace ZenriVel.Tray.Tests.ShowControl;
@@ -285,6 +289,50 @@ public class ShowPlayerTests
         Assert.Contains("Playing 'there'", rig.Host.Clipboard.Text);
         log.ClearCmd.Execute(null);
         Assert.Empty(log.LogItems);
+    }
+
+    [Fact]
+    public async Task Playback_file_tasks_leave_the_list_when_they_end_and_a_failed_build_enables_the_command_again()
+    {
+        await using var rig = await PlayerRig.CreateAsync();
+        var manager = new BackgroundTaskManager();
+        var ui = new QueuedDispatcher();
+        UIDispatcher.Dispatcher = ui;
+        var tasks = new PlaybackFileTasksViewModel(rig.Host.Windows, manager, rig.Player, rig.Host.Bootstrap.ShowsController, new FailingPlaybackFiles());
+        try
+        {
+            // The task ends before its queued row is added.
+            var work = new TaskCompletionSource();
+            var ended = new TaskCompletionSource();
+            manager.TaskCompleted += (_, _) => ended.SetResult();
+            manager.Add(new BackgroundTask("build", "", work.Task, new()));
+            work.SetResult();
+            await ended.Task;
+            while (ui.Queue.TryDequeue(out var action))
+                action();
+            Assert.Empty(tasks.BackgroundTasks);
+        }
+        finally { UIDispatcher.Dispatcher = null; }
+
+        var cues = CueShow.Create("list");
+        cues.ReplaceAllCues([new Cue { Filepath = rig.Seq("a", 1) }]);
+        cues.Save(Path.Combine(rig.Host.DataFolder, "list.rxcue"));
+        rig.Host.Windows.Answer(Path.Combine(rig.Host.DataFolder, "list.rxcue"));
+        await Assert.ThrowsAsync<IOException>(() => tasks.CreatePlaybackFilesCommand.ExecuteAsync(null));
+        Assert.True(tasks.CreatePlaybackFilesCommand.CanExecute(null));
+    }
+
+    private sealed class QueuedDispatcher : IUIDispatcher
+    {
+        public ConcurrentQueue<Action> Queue { get; } = new();
+        public void SendAction(Action action) => action();
+        public void QueueAction(Action action, UIDispatcherPriority priority) => Queue.Enqueue(action);
+    }
+
+    private sealed class FailingPlaybackFiles : IPlaybackFileService
+    {
+        public PlaybackFileCreateJob GetOrAddPlaybackFileCreateJob(PlaybackFileOptions options) =>
+            new(options, new Progress<double>(), Task.FromException<PlaybackFileCreateResult>(new IOException("The disk is full.")));
     }
 
     private static Func<object, bool?> Override(string path, bool now) => vm =>
