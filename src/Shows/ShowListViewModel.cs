@@ -75,7 +75,7 @@ public sealed class ShowListViewModel : ViewModelBase
         _showsController.ShowsRemoved -= ShowsRemoved;
 
         // Clears the selection along with the list, so nothing stays bound to shows after cleanup.
-        RemoveShows(Shows);
+        RemoveShows(Shows.ToList());
     }
 
     private void AddNewShow()

@@ -71,6 +71,8 @@ public class ShowsPageTests
         Assert.Equal((show.Id, "Renamed"), (list.Shows[0].Id, list.Shows[0].Name));
         Assert.NotEqual(show.Id, list.Shows[1].Id);
         Assert.Equal("Renamed", Show.Load(copyPath).Name);
+        list.Cleanup();
+        Assert.Empty(list.Shows);
     }
 
     [Fact]
@@ -129,7 +131,10 @@ public class ShowsPageTests
             Assert.Equal(TimeSpan.FromSeconds(7), p.Playlist.Sequences[1].Duration);
             Assert.Equal(Res.ShowSectionAnimationTitle + " (2)", e.AnimationTitle);
 
+            var editRequeried = false;
+            p.EditSequenceCmd.CanExecuteChanged += (_, _) => editRequeried = true;
             p.UpdateSelectedSequences([p.Playlist.Sequences[1]], []);
+            Assert.True(editRequeried);
             p.MoveSequenceUpCmd.Execute(null);
             Assert.False(p.MoveSequenceUpCmd.CanExecute(null));
             p.EditSequenceCmd.Execute(null);
