@@ -139,9 +139,10 @@ public partial class AssignPortsViewModel : ViewModelBase, ICardWizard
 
   void CardsController_PropertyChanged(object? sender, PropertyChangedEventArgs e)
   {
-    // Only DirectorKind changes trigger a recheck; changes to port count or generation alone do
-    // not refresh MultiDirectorEnabled.
-    if (e.PropertyName == nameof(ISDCardsController.DirectorKind))
+    // A change of the kind, the first director's port count or the generation rechecks
+    // MultiDirectorEnabled.
+    if (e.PropertyName is nameof(ISDCardsController.DirectorKind) or nameof(ISDCardsController.FirstDirectorPortCount)
+        or nameof(ISDCardsController.DirectorGen))
     {
       UpdateMultiDirector();
     }

@@ -78,8 +78,8 @@ public partial class SelectCardViewModel : ViewModelBase, ICardWizard
         if (count != this.cachedCount)
         {
             this.cachedCount = count;
-            // Selection changes that keep the count the same do not pass this check, so
-            // IsNextEnabled is not recomputed for them.
+            // Selection changes that keep the count the same do not pass this check; IsNextEnabled
+            // is recomputed for them below.
             this.UpdateText();
         }
         // A changed choice of drive keeps the count, so Next is checked on every change.

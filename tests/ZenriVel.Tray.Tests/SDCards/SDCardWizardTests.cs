@@ -230,6 +230,8 @@ public sealed class SDCardWizardTests : IAsyncLifetime
         Assert.False(Directory.Exists(Show1));
         Assert.True(writer.ButtonEnabled);
         Assert.Equal(Resource.CheckErrorsSD, writer.StatusMessage);
+        (Cards.DirectorKind, Cards.DirectorGen) = (DirectorKind.WG, DirectorGen.DIN14); // two ports: multi-director
+        Assert.True(page.MultiDirectorEnabled);
     }
 
     [Fact]
