@@ -47,12 +47,12 @@ public sealed class ShowPlayerUpcomingShowsViewModel : ViewModelBase
             // fixup the end date to show a reasonable time to be set if the end date/time is set to any time today
             var now = DateTime.Now;
             var itemEnd = item.EndTime.Value;
-            // Example: an end of yesterday 23:00 stays as it is; an end three days ahead at 23:00
+            // Example: an end of yesterday 23:00 becomes today 23:00; an end three days ahead at 23:00
             // becomes tomorrow 23:00.
             if (itemEnd.Date <= now.Date)
             {
                 // use today's date w/ end time
-                vm.EndTime = itemEnd;
+                vm.EndTime = now.Date.Add(itemEnd.TimeOfDay);
             }
             else
             {
