@@ -11,7 +11,7 @@ namespace TQ7dLS52hDC6ryS9I7eu
         {
             /// <summary>
             /// Builds a new document with three sections, added in a fixed order: first the one
-            /// opened below, then the one at line 134, then the one at line 176. When c is true it
+            /// opened below, then the second and the third opened further on. When c is true it
             /// takes precedence over d, so d only matters when c is false. Neither flag changes any
             /// entry except the single alternate-form entry near the end of the first section.
             /// </summary>
@@ -199,7 +199,7 @@ namespace TQ7dLS52hDC6ryS9I7eu
                 section.Omt5vb549N5(JNf9H35OxJQyyUQLvRCv.uPAfdB5OMIEGOERWMUix.wwq5Nl2S8DO(797919036 ^ 797901220), bks56TCmyMX.ToString(), "");
                 section.Omt5vb549N5(JNf9H35OxJQyyUQLvRCv.uPAfdB5OMIEGOERWMUix.wwq5Nl2S8DO(-86285208 ^ -86301994), ICe56RVJOvX.ToString(), "");
                 section.Omt5vb549N5(JNf9H35OxJQyyUQLvRCv.uPAfdB5OMIEGOERWMUix.wwq5Nl2S8DO(-544110345 ^ -544092641), WIs56H9csuR.ToString(), "");
-                // OsH5ZcsO9sy is also written at line 144 under a different key. Both keys
+                // OsH5ZcsO9sy is also written a few entries above under a different key. Both keys
                 // therefore always hold the same text.
                 section.Omt5vb549N5(JNf9H35OxJQyyUQLvRCv.uPAfdB5OMIEGOERWMUix.wwq5Nl2S8DO(-11708438 ^ -11726620), OsH5ZcsO9sy.ToString(), "");
                 // Year, month and day are formatted one by one and joined with no separator. Each
@@ -216,7 +216,7 @@ namespace TQ7dLS52hDC6ryS9I7eu
                 section.Omt5vb549N5(JNf9H35OxJQyyUQLvRCv.uPAfdB5OMIEGOERWMUix.wwq5Nl2S8DO(-195987672 ^ -196001804), g5v56DnFXT3.ToString(), "");
                 section.Omt5vb549N5(JNf9H35OxJQyyUQLvRCv.uPAfdB5OMIEGOERWMUix.wwq5Nl2S8DO(-1349085811 ^ -1349067603), qc856haPjFT.ToString(), "");
                 section.Omt5vb549N5(JNf9H35OxJQyyUQLvRCv.uPAfdB5OMIEGOERWMUix.wwq5Nl2S8DO(-1645205680 ^ -1645187584), HfU56gwIsik.ToString(), "");
-                // This is built from the same date as line 151, but with its own set of format
+                // This is built from the same date as the earlier date entry, but with its own set of format
                 // strings. The two entries can differ only by how those formats render the parts.
                 section.Omt5vb549N5(JNf9H35OxJQyyUQLvRCv.uPAfdB5OMIEGOERWMUix.wwq5Nl2S8DO(1840875599 ^ 1840890309), bgH5ZsI10C7.Year.ToString(JNf9H35OxJQyyUQLvRCv.uPAfdB5OMIEGOERWMUix.wwq5Nl2S8DO(-351045232 ^ -351053252)) + bgH5ZsI10C7.Month.ToString(JNf9H35OxJQyyUQLvRCv.uPAfdB5OMIEGOERWMUix.wwq5Nl2S8DO(528314126 ^ 528305338)) + bgH5ZsI10C7.Day.ToString(JNf9H35OxJQyyUQLvRCv.uPAfdB5OMIEGOERWMUix.wwq5Nl2S8DO(1098381737 ^ 1098373661)), "");
                 section.Omt5vb549N5(JNf9H35OxJQyyUQLvRCv.uPAfdB5OMIEGOERWMUix.wwq5Nl2S8DO(1469663096 ^ 1469648590), ILu56mZxyy4.ToString(), "");
