@@ -104,11 +104,11 @@ public partial class AssignPortsViewModel : ViewModelBase, ICardWizard
   /// Adds the director
   /// </summary>
   [RelayCommand]
-  void AddDirector(string? s)
+  void AddDirector(string? portCountText)
   {
     int wgPortCount;
     // A null or non-numeric parameter is ignored silently, so no director is added.
-    if (int.TryParse(s, out wgPortCount))
+    if (int.TryParse(portCountText, out wgPortCount))
     {
       cardsController.AddDirector(wgPortCount);
     }

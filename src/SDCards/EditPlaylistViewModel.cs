@@ -21,7 +21,7 @@ public partial class EditPlaylistViewModel : ZenriVel.Tray.Shows.EditPlaylistVie
 
         // Next becomes available only while the playlist holds at least one sequence, and is
         // re-evaluated on every add, remove or reset.
-        _cardsController.Playlist.Sequences.CollectionChanged += (sender, c) => {
+        _cardsController.Playlist.Sequences.CollectionChanged += (sender, e) => {
             IsNextEnabled = _cardsController.Playlist.Sequences.Count > 0;
         };
     }

@@ -30,7 +30,7 @@ public partial class EditPortSettingsViewModel : ZenriVel.UI.ViewModelBase, IWin
         _availableSerialSpeeds = new ObservableCollection<RALLEREXSerialPortSpeedInfo>(cardsController.RALLEREXSerialPortSpeeds);
         // Throws if the port's current speed is not in the controller's speed list, so every port
         // speed must be one of those entries.
-        _selectedSerialSpeed = AvailableSerialSpeeds.First(c => c.Speed == _directorPort.PortSpeed);
+        _selectedSerialSpeed = AvailableSerialSpeeds.First(speed => speed.Speed == _directorPort.PortSpeed);
 
         _availableProtocols = new ObservableCollection<PortProtocol>();
         // DMX512 and RALLEREX ports may switch between the two; a port with any other protocol is

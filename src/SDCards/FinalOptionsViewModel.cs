@@ -43,8 +43,8 @@ public partial class FinalOptionsViewModel : ZenriVel.UI.ViewModelBase, ICardWiz
 
         // Keeps the clock option in step with the controller type if it changes while this step is
         // alive.
-        _cardsController.PropertyChanged += (sender, c) => {
-            if (c.PropertyName == nameof(ISDCardsController.DirectorKind)) {
+        _cardsController.PropertyChanged += (sender, e) => {
+            if (e.PropertyName == nameof(ISDCardsController.DirectorKind)) {
                 CanSetTime = _cardsController.DirectorKind == DirectorKind.Classic;
             }
         };

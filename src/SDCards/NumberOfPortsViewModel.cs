@@ -34,7 +34,7 @@ public partial class NumberOfPortsViewModel : ViewModelBase, ICardWizard
 			{
 				sdCardController.FirstDirectorPortCount = 1;
 
-				// The controller raises no change for the count here, so this view model notifies
+				// This view model does not listen for the count's change, so it notifies
 				// its own property and refreshes the dependent state.
 				OnPropertyChanged();
 				UpdateProperties();

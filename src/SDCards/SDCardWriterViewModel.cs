@@ -95,7 +95,7 @@ public partial class SDCardWriterViewModel : ViewModelBase, ICardWizard
         // ------------------------------------------------------------
         // Collect the distinct director numbers of the port assignments.
         // ------------------------------------------------------------
-        var ports = (
+        var directorNumbers = (
             from p in this.cardsController.PortAssignments
             select p.DirectorNumber
         ).Distinct().OrderBy(n => n).ToArray();
@@ -106,7 +106,7 @@ public partial class SDCardWriterViewModel : ViewModelBase, ICardWizard
 
         // Exactly one distinct director number is required. No assignments (zero) or several
         // directors (two or more) both take the message box path and write nothing.
-        if (ports.Length == 1)
+        if (directorNumbers.Length == 1)
         {
             // ------------------------------------------------------------
             // A single director, so write the card.
@@ -144,7 +144,7 @@ public partial class SDCardWriterViewModel : ViewModelBase, ICardWizard
         {
             // Errors are copied even when a write finished, and HasErrors, set by this call, picks
             // the status text.
-            this.AssigErrorList(result.ErrorArray);
+            this.AssignErrorList(result.ErrorArray);
             this.StatusMessage = this.HasErrors
                 ? Resource.CheckErrorsSD
                 : AppStrings.SDWrittenSuccessfullyRestart;
@@ -193,7 +193,7 @@ public partial class SDCardWriterViewModel : ViewModelBase, ICardWizard
     private void ClearStatus()
     {
         this.StatusMessage = string.Empty;
-        this.AssigErrorList(Enumerable.Empty<string>());
+        this.AssignErrorList(Enumerable.Empty<string>());
     }
 
     /// <summary>
@@ -201,7 +201,7 @@ public partial class SDCardWriterViewModel : ViewModelBase, ICardWizard
     /// Clears the existing contents before assigning.
     /// </summary>
     /// <param name="list">The list.</param>
-    private void AssigErrorList(IEnumerable<string> list)
+    private void AssignErrorList(IEnumerable<string> list)
     {
         this.ErrorList.Clear();
         foreach (var s in list)

@@ -116,8 +116,7 @@ public partial class SelectCardViewModel : ViewModelBase, ICardWizard
         // the drive selected now.
         this.cardsController.UpdateSelectedDrivePath(); // Keep the path updated!
         // Moving on is refused when no drive is selected, even if Next was enabled.
-        var result = this.RemovableDrives.Any(d => d.IsSelected);
-        return Task.FromResult(result);
+        return Task.FromResult(this.RemovableDrives.Any(d => d.IsSelected));
     }
 
     /// <summary>

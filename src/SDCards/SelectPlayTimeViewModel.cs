@@ -164,17 +164,17 @@ public partial class SelectPlayTimeViewModel : ViewModelBase, ICardWizard
     [RelayCommand]
     private void EditSelectedDays()
     {
-        var selected = 0;
+        var selectedCount = 0;
         foreach (var item in Schedule)
         {
             if (item.IsSelected)
             {
                 item.StartTime = NewStartTime;
                 item.EndTime = NewEndTime;
-                selected++;
+                selectedCount++;
             }
         }
-        if (selected == 0)
+        if (selectedCount == 0)
         {
             windowService.ShowMessageBox(new MessageBoxOptions
             {

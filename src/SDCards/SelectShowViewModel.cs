@@ -81,12 +81,12 @@ public partial class SelectShowViewModel : ViewModelBase, ICardWizard
 	/// <param name="sender">
 	/// Ignored.
 	/// </param>
-	/// <param name="c">
+	/// <param name="e">
 	/// Ignored.
 	/// </param>
 	private void Controller_CardShowListUpdated(
 		object? sender,
-		EventArgs c)
+		EventArgs e)
 	{
 		UpdateFromController();
 	}
@@ -97,16 +97,16 @@ public partial class SelectShowViewModel : ViewModelBase, ICardWizard
 	/// <param name="sender">
 	/// Ignored.
 	/// </param>
-	/// <param name="c">
+	/// <param name="e">
 	/// A description of the event that occurred.
 	/// </param>
 	private void ControllerPropertyChanged(
 		object? sender,
-		PropertyChangedEventArgs c)
+		PropertyChangedEventArgs e)
 	{
 		// Only a change to SelectedShow rebuilds the list. A change to IsNewShow alone does not
 		// refilter until the show list or the selection changes.
-		if (c.PropertyName == nameof(_cardsController.SelectedShow))
+		if (e.PropertyName == nameof(_cardsController.SelectedShow))
 		{
 			UpdateFromController();
 		}

@@ -10,12 +10,12 @@ using Resources = ZenriVel.UI.Properties.Resources;
 
 namespace ZenriVel.Tray.SDCards;
 
+/// <summary>
+/// Wizard step that collects repeat, start and between-shows choices locally and writes them to
+/// the cards controller only when the user moves on.
+/// </summary>
 public partial class ShowOptionsViewModel : ViewModelBase, ICardWizard
 {
-    /// <summary>
-    /// Wizard step that collects repeat, start and between-shows choices locally and writes them to
-    /// the cards controller only when the user moves on.
-    /// </summary>
     [ObservableProperty]
     private RepeatOption? _selectedRepeatOption;
 
@@ -164,7 +164,7 @@ public partial class ShowOptionsViewModel : ViewModelBase, ICardWizard
     {
         // Clearing uses null like the start sequence; the controller receives it as-is on the next
         // step.
-        FillerSequence = null!;
+        FillerSequence = null;
     }
 
     public Task<bool> OnNextStepAsync()
