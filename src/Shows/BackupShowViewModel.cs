@@ -41,12 +41,12 @@ namespace ZenriVel.Tray.Shows
 
         private bool DoneCanExecute() => !IsProcessing;
 
-        private void OnBackupStatusChanged(object? sender, EventArgsProcessingShow c)
+        private void OnBackupStatusChanged(object? sender, EventArgsProcessingShow e)
         {
-            Show = c.Show;
+            Show = e.Show;
             // Any status other than Processing enables Done again, so the user can only leave this
             // view once the backup finishes or stops.
-            IsProcessing = c.Status == ProcessStatus.Processing;
+            IsProcessing = e.Status == ProcessStatus.Processing;
         }
     }
 }

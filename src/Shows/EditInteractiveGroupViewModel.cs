@@ -37,16 +37,16 @@ public sealed partial class EditInteractiveGroupViewModel : ViewModelBase, IWind
         AvailableRALLEREXNetworks = new ObservableCollection<RALLEREXNetworkInfo>(availableNetworks);
 
         _RemoveTriggerGroupCmd = new RelayCommand<TriggeredSequences>(
-        c =>
+        triggerGroup =>
         {
-            if (c != null)
+            if (triggerGroup != null)
             {
                 // Removing a group does not change SelectedTriggerGroup here, so the editors may
                 // still show the removed group.
-                InteractiveGroup.TriggeredSequences.Remove(c);
+                InteractiveGroup.TriggeredSequences.Remove(triggerGroup);
             }
         },
-        c => c != null);
+        triggerGroup => triggerGroup != null);
         // This must run after the services and AvailableRALLEREXNetworks are assigned, because the
         // SelectedTriggerGroup setter looks up the network and builds a playlist editor. It stays
         // null when there are no trigger groups.
@@ -110,7 +110,7 @@ public sealed partial class EditInteractiveGroupViewModel : ViewModelBase, IWind
                 if (_SelectedTriggerGroup is not null)
                 {
                     // Get the network the trigger group is assigned to
-                    this.SelectedRALLEREXNetwork = AvailableRALLEREXNetworks.FirstOrDefault(c => c.Number == _SelectedTriggerGroup.Trigger.Network);
+                    this.SelectedRALLEREXNetwork = AvailableRALLEREXNetworks.FirstOrDefault(network => network.Number == _SelectedTriggerGroup.Trigger.Network);
                 }
 
                 if (_SelectedTriggerGroup is not null)

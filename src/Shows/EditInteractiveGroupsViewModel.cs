@@ -31,9 +31,9 @@ public sealed class EditInteractiveGroupsViewModel : ViewModelBase
         this.showsController = showsController;
         this.networksController = networksController;
         theShow = show;
-        this.addInteractiveGroupCmd = new RelayCommand(v_AddInteractiveGroupCmd);
-        this.removeInteractiveGroupCmd = new RelayCommand<InteractiveGroup>(v_RemoveInteractiveGroupCmd, v_RemoveInteractiveGroupCanExecute);
-        this.editInteractiveGroupCmd = new RelayCommand<InteractiveGroup>(v_EditInteractiveGroupCmd, v_EditInteractiveGroupCanExecute);
+        this.addInteractiveGroupCmd = new RelayCommand(AddInteractiveGroupExec);
+        this.removeInteractiveGroupCmd = new RelayCommand<InteractiveGroup>(RemoveInteractiveGroupExec, RemoveInteractiveGroupCanExec);
+        this.editInteractiveGroupCmd = new RelayCommand<InteractiveGroup>(EditInteractiveGroupExec, EditInteractiveGroupCanExec);
     }
 
     public Show Show => theShow;
@@ -45,20 +45,20 @@ public sealed class EditInteractiveGroupsViewModel : ViewModelBase
     /// <summary>
     ///     Show the new interactive group type dialog to add a new new group to the show
     /// </summary>
-    private void v_AddInteractiveGroupCmd()
+    private void AddInteractiveGroupExec()
     {
-        var newItem = new NewInteractiveGroupTypeViewModel(_windowService);
+        var typeDialog = new NewInteractiveGroupTypeViewModel(_windowService);
 
         // ShowDialog returns a nullable bool, so only an explicit true counts as confirmed; false
         // or null means cancelled.
-        if (_windowService.ShowDialog(newItem) == true)
+        if (_windowService.ShowDialog(typeDialog) == true)
         {
             //created a new item, so go add it
-            var newGroup = theShow.CreateInteractiveGroup(newItem.NewInteractiveGroupType);
-            var viewModel = EditSelectedInteractiveGroup(newGroup);
-            if (viewModel is not null)
+            var newGroup = theShow.CreateInteractiveGroup(typeDialog.NewInteractiveGroupType);
+            var editedGroup = EditSelectedInteractiveGroup(newGroup);
+            if (editedGroup is not null)
             {
-                theShow.InteractiveGroups.Add(viewModel);
+                theShow.InteractiveGroups.Add(editedGroup);
             }
         }
     }
@@ -67,52 +67,52 @@ public sealed class EditInteractiveGroupsViewModel : ViewModelBase
     /// <summary>
     ///     Removes the interactive group from the show.
     /// </summary>
-    private void v_RemoveInteractiveGroupCmd(InteractiveGroup? c)
+    private void RemoveInteractiveGroupExec(InteractiveGroup? group)
     {
-        if (c is not null)
+        if (group is not null)
         {
-            theShow.InteractiveGroups.Remove(c);
+            theShow.InteractiveGroups.Remove(group);
         }
     }
 
-    private bool v_RemoveInteractiveGroupCanExecute(InteractiveGroup? arg) => arg is not null;
+    private bool RemoveInteractiveGroupCanExec(InteractiveGroup? arg) => arg is not null;
 
-    private void v_EditInteractiveGroupCmd(InteractiveGroup? c)
+    private void EditInteractiveGroupExec(InteractiveGroup? group)
     {
-        if (c is not null)
+        if (group is not null)
         {
             // The dialog edits a copy, so cancelling leaves the original group unchanged.
-            var clone = new InteractiveGroup(c);
-            var viewModel = EditSelectedInteractiveGroup(clone);
+            var clone = new InteractiveGroup(group);
+            var editedGroup = EditSelectedInteractiveGroup(clone);
 
-            if (viewModel is not null)
+            if (editedGroup is not null)
             {
                 //replace the one that was there
-                var loc = theShow.InteractiveGroups.IndexOf(c);
+                var loc = theShow.InteractiveGroups.IndexOf(group);
                 if (loc >= 0)
                 {
                     // Assigning by index keeps the group in the same position within the list.
-                    theShow.InteractiveGroups[loc] = viewModel;
+                    theShow.InteractiveGroups[loc] = editedGroup;
                 }
             }
         }
     }
 
-    private bool v_EditInteractiveGroupCanExecute(InteractiveGroup? arg) => arg is not null;
+    private bool EditInteractiveGroupCanExec(InteractiveGroup? arg) => arg is not null;
 
     /// <summary>
     ///     Shows the edit dialog with the selected InteractiveGroup, and will then return the changed value,
     ///     or null if the edit operation was cancelled.
     /// </summary>
-    private InteractiveGroup? EditSelectedInteractiveGroup(InteractiveGroup c)
+    private InteractiveGroup? EditSelectedInteractiveGroup(InteractiveGroup group)
     {
-        // The dialog changes c in place; when confirmed, the same instance is returned.
+        // The dialog changes the group in place; when confirmed, the same instance is returned.
         var viewModel = new EditInteractiveGroupViewModel(_windowService, this.appService, this.clipboardService,
-            this.networksController, c);
+            this.networksController, group);
 
         if (_windowService.ShowDialog(viewModel) == true)
         {
-            return c;
+            return group;
         }
 
         return null;

@@ -307,7 +307,7 @@ namespace ZenriVel.Tray.Shows
             int newIndex = Math.Max(0, startIndex.Value - 1);
             // Ascending order matters here: each Move puts the item into the next slot without
             // displacing an already placed selected item.
-            foreach (var item in this.Get_SelectedSequencesInIndexOrder())
+            foreach (var item in this.GetSelectedSequencesInIndexOrder())
             {
                 var idx = this.Playlist.Sequences.IndexOf(item);
                 this.Playlist.Sequences.Move(idx, newIndex);
@@ -326,7 +326,7 @@ namespace ZenriVel.Tray.Shows
             // Rules: no selection gives false; one item at the top gives false; any gap in the
             // selection gives true, since moving up gathers the items; a contiguous block gives
             // true unless it already starts at 0. So {0,2} gives true and {0,1} gives false.
-            var selected = this.Get_SelectedSequencesWithIndexInOrder();
+            var selected = this.GetSelectedSequencesWithIndexInOrder();
             if (selected.Any() == false)
             {
                 return false;
@@ -365,7 +365,7 @@ namespace ZenriVel.Tray.Shows
                 return;
             }
 
-            var selectedSequences = this.Get_SelectedSequencesInIndexOrder();
+            var selectedSequences = this.GetSelectedSequencesInIndexOrder();
             // The target is the slot just after the block's last item, clamped to the last valid
             // index and to at least 0. With 5 items and indices 1 and 2 selected, newIndex starts
             // at 3.
@@ -389,7 +389,7 @@ namespace ZenriVel.Tray.Shows
             // This mirrors MoveSequenceUpCanExec at the bottom end: empty gives false; one item at
             // the last index gives false; a gap gives true; a contiguous block gives true only if
             // it does not already end at the last index.
-            var selected = this.Get_SelectedSequencesWithIndexInOrder();
+            var selected = this.GetSelectedSequencesWithIndexInOrder();
             if (selected.Any() == false)
             {
                 return false;
@@ -495,7 +495,7 @@ namespace ZenriVel.Tray.Shows
         /// Gets the selected sequences in the order they appear in the playlist collection.
         /// </summary>
         /// <returns>A <see cref="List{T}"/> of <see cref="Sequence"/> instances seleceted in the UI.</returns>
-        private List<Sequence> Get_SelectedSequencesInIndexOrder()
+        private List<Sequence> GetSelectedSequencesInIndexOrder()
         {
             // This sorts by current playlist position, so callers can place items without
             // reordering them relative to each other.
@@ -507,7 +507,7 @@ namespace ZenriVel.Tray.Shows
         /// Gets the selected sequences paired with their index in the playlist.
         /// </summary>
         /// <returns>A list of <see cref="Sequence"/> indexes and the sequences at those indexes.</returns>
-        private List<(int Index, Sequence Sequence)> Get_SelectedSequencesWithIndexInOrder()
+        private List<(int Index, Sequence Sequence)> GetSelectedSequencesWithIndexInOrder()
         {
             // The tuples sort by index first, so the first and last entries give the lowest and
             // highest selected playlist positions. A selected item missing from the playlist would
@@ -533,11 +533,11 @@ namespace ZenriVel.Tray.Shows
 
             if (isStart)
             {
-                return this.Get_SelectedSequencesWithIndexInOrder().First().Index;
+                return this.GetSelectedSequencesWithIndexInOrder().First().Index;
             }
             else
             {
-                return this.Get_SelectedSequencesWithIndexInOrder().Last().Index;
+                return this.GetSelectedSequencesWithIndexInOrder().Last().Index;
             }
         }
 

@@ -41,7 +41,7 @@ namespace ZenriVel.Tray.Shows
         /// </summary>
         /// <param name="showsController"><see cref="IShowsController"/> to use with this view model.</param>
         /// <param name="networksController"><see cref="INetworksController"/> to use with this view model.</param>
-        /// <param name="show">The show to edit a copy of.</param>
+        /// <param name="show">The show to edit (changed in place).</param>
         public EditShowOptionsViewModel(IShowsController showsController, INetworksController networksController, Show show)
         {
             _showsController = showsController;

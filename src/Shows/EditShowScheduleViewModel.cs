@@ -49,7 +49,7 @@ namespace ZenriVel.Tray.Shows
         /// Initializes a new instance of the <see cref="EditShowScheduleViewModel" /> class.
         /// </summary>
         /// <param name="showsController"><see cref="IShowsController"/> to use with this view model.</param>
-        /// <param name="show">The show to edit a copy of.</param>
+        /// <param name="show">The show to edit (changed in place).</param>
         public EditShowScheduleViewModel(IShowsController showsController, Show show)
         {
             _showsController = showsController;
@@ -189,12 +189,12 @@ namespace ZenriVel.Tray.Shows
         /// <summary>
         /// Removes a schedule entry from the collection.
         /// </summary>
-        /// <param name="schedule">The schedule to be removed.</param>
-        private void RemoveEntryCore(ShowScheduleEntry schedule)
+        /// <param name="entry">The schedule entry to be removed.</param>
+        private void RemoveEntryCore(ShowScheduleEntry entry)
         {
             // Removing an entry that is not present does nothing, but the notification is still
             // raised.
-            this.Show.ScheduleEntries.Remove(schedule);
+            this.Show.ScheduleEntries.Remove(entry);
             _removeAllScheduleEntriesCmd.NotifyCanExecuteChanged();
         }
     }

@@ -51,9 +51,8 @@ public partial class EditShowViewModel : ViewModelBase, IWindowAwareViewModel
 		_showsController = showsController;
 
 		// The caller's instance is kept as the reference point, and edits go to the copy made on
-		// the next line. CanCloseWindow compares the two to detect unsaved changes, so this must
-		// run before the copy replaces _show.
-		SetShow(show);
+		// the next line. CanCloseWindow compares the two to detect unsaved changes.
+		SetOriginalShow(show);
 
 		_show = new Show(show);
 
@@ -95,7 +94,7 @@ public partial class EditShowViewModel : ViewModelBase, IWindowAwareViewModel
 
 	private Show _originalShow; 
 
-	private void SetShow(Show show) => _originalShow = show; 
+	private void SetOriginalShow(Show show) => _originalShow = show; 
 	
 	public Show Show
 	{
@@ -274,7 +273,7 @@ public partial class EditShowViewModel : ViewModelBase, IWindowAwareViewModel
 			Show = newShow;
 			// After a save the saved show becomes the baseline, so a later close does not warn
 			// about unsaved changes.
-			SetShow(newShow);
+			SetOriginalShow(newShow);
 			return true;
 		}
 		catch (ScheduleConflictException ex)

@@ -41,12 +41,12 @@ namespace ZenriVel.Tray.Shows
 
         private bool DoneCanExecute() => !IsProcessing;
 
-        private void OnPackagingStatusChanged(object? sender, EventArgsProcessingShow c)
+        private void OnPackagingStatusChanged(object? sender, EventArgsProcessingShow e)
         {
-            Show = c.Show;
+            Show = e.Show;
             // Done stays disabled while packaging reports Processing and is enabled again by any
             // other status.
-            IsProcessing = c.Status == ProcessStatus.Processing;
+            IsProcessing = e.Status == ProcessStatus.Processing;
         }
     }
 }

@@ -125,11 +125,10 @@ public sealed class ShowListViewModel : ViewModelBase
         return show is not null || SelectedShow is not null;
     }
 
-    private void ShowShowEditor(Show show, bool editShowSequences)
+    private void ShowShowEditor(Show show, bool isNewShow)
     {
-        // The true flag, passed only for a new default show, also opens the show's sequences for
-        // editing.
-        var viewModel = new EditShowViewModel(_windowService, _appService, _clipboardService, _showsController, _networksController, show, editShowSequences); 
+        // The true flag, passed only for a new default show, gives the editor the new-show title.
+        var viewModel = new EditShowViewModel(_windowService, _appService, _clipboardService, _showsController, _networksController, show, isNewShow); 
 
         _windowService.ShowDialog(viewModel);
 
@@ -173,8 +172,7 @@ public sealed class ShowListViewModel : ViewModelBase
             // The change is saved on a copy; the bound instance is only touched below when the
             // save fails.
             var newShow = new Show(show) { IsActive = true };
-            var result = UpdateShow(newShow);
-            if (!result)
+            if (!UpdateShow(newShow))
             {
                 //Unable to activate for some reason. Revert.
                 show.IsActive = false;

@@ -103,13 +103,13 @@ public sealed class ShowsController : IShowsController
         bool updated;
         lock (_lock)
         {
-            var samePath = _shows.FindIndex(s => SamePath(s.Filepath, show.Filepath));
-            updated = samePath >= 0;
+            var samePathIndex = _shows.FindIndex(s => SamePath(s.Filepath, show.Filepath));
+            updated = samePathIndex >= 0;
             if (updated)
             {
-                show.Id = _shows[samePath].Id;
-                show.IsActive = _shows[samePath].IsActive;
-                _shows[samePath] = new Show(show);
+                show.Id = _shows[samePathIndex].Id;
+                show.IsActive = _shows[samePathIndex].IsActive;
+                _shows[samePathIndex] = new Show(show);
             }
             else
             {

@@ -46,14 +46,14 @@ namespace ZenriVel.Tray.Shows
         /// Mode changes raised by the controller, such as Done in the package or backup views,
         /// arrive here and select the matching child view.
         /// </summary>
-        private void OnCreateModeChanged(object? sender, CreateMode c)
+        private void OnCreateModeChanged(object? sender, CreateMode mode)
         {
-            SetCurrentView(c);
+            SetCurrentView(mode);
         }
 
-        private void SetCurrentView(CreateMode c)
+        private void SetCurrentView(CreateMode mode)
         {
-            switch (c)
+            switch (mode)
             {
                 case CreateMode.PackageShow:
                     CurrentView = PackageShow;

@@ -9,10 +9,10 @@ namespace ZenriVel.Tray.Shows;
 
 public partial class VerifyViewModel : ViewModelBase
 {
+    private readonly IShowsController _showsController;
     /// <summary>
     /// Backs the Show property and is passed to every new Verifier run.
     /// </summary>
-    private readonly IShowsController _showsController;
     private readonly Show _show;
     private readonly ObservableCollection<VResult> _results;
 
