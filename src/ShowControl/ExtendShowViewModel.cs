@@ -33,9 +33,8 @@ namespace ZenriVel.Tray.ShowControl {
 
       // Without an original end time the picker starts 15 minutes from now, matching the default
       // 15-minute option, so switching to a custom time begins from a sensible value.
-      var originalTime = originalEndTime ?? DateTime.Now.AddMinutes(
+      this.EndTime = originalEndTime ?? DateTime.Now.AddMinutes(
           15);
-      this.EndTime = originalTime;
 
       this.okCmd = new RelayCommand(() => windowService.CloseDialog(
           this,

@@ -47,16 +47,16 @@ public partial class LivePlayerViewModel : CueListPlayerModeViewModelBase, ICanC
     public override PlayerMode PlayerMode => PlayerMode.LivePlayer;
 
     // used when loading a show from disk/etc
-    private void ReplaceShow(CueShow c) {
+    private void ReplaceShow(CueShow show) {
         // Loading the same instance again is skipped, so the list is not rebuilt and the dirty
         // flag is not touched.
-        if (ReferenceEquals(_currentShow, c)) {
+        if (ReferenceEquals(_currentShow, show)) {
             return;
         }
 
-        _currentShow = c;
+        _currentShow = show;
         // This goes through the property setter, which sets the dirty flag as a side effect.
-        CueListName = c.Name;
+        CueListName = show.Name;
 
         CueList.Clear();
         foreach (var cue in _currentShow.Cues) {
@@ -116,10 +116,10 @@ public partial class LivePlayerViewModel : CueListPlayerModeViewModelBase, ICanC
     /// <summary>
     /// Plays single cue
     /// </summary>
-    /// <param name="c">Item to play</param>
+    /// <param name="item">Item to play</param>
     [RelayCommand]
-    private void PlayCue(CueListItem c) {
-        _playerController.PlayCue(c);
+    private void PlayCue(CueListItem item) {
+        _playerController.PlayCue(item);
     }
 
     /// <summary>
@@ -133,30 +133,30 @@ public partial class LivePlayerViewModel : CueListPlayerModeViewModelBase, ICanC
     /// <summary>
     /// Editor window for a single cue
     /// </summary>
-    /// <param name="c">cue</param>
+    /// <param name="item">cue</param>
     [RelayCommand]
-    private void EditCue(CueListItem? c) {
-        if (c == null) {
+    private void EditCue(CueListItem? item) {
+        if (item == null) {
             return;
         }
 
         var editViewModel = new EditCueViewModel(_windowService) {
-            Name = c.Cue.Name,
-            Notes = c.Cue.Notes,
-            RepeatTimes = c.Cue.RepeatTimes,
-            IsActive = c.Cue.IsActive,
-            AutoFollow = c.Cue.AutoFollow,
-            LightsOffAtEnd = c.Cue.LightsOffAtEnd,
-            TimeCode = c.Cue.TimeCode,
-            MarkIn = c.Cue.MarkIn,
-            MarkOut = c.Cue.MarkOut
+            Name = item.Cue.Name,
+            Notes = item.Cue.Notes,
+            RepeatTimes = item.Cue.RepeatTimes,
+            IsActive = item.Cue.IsActive,
+            AutoFollow = item.Cue.AutoFollow,
+            LightsOffAtEnd = item.Cue.LightsOffAtEnd,
+            TimeCode = item.Cue.TimeCode,
+            MarkIn = item.Cue.MarkIn,
+            MarkOut = item.Cue.MarkOut
         };
 
         var dialogRes = _windowService.ShowDialog(editViewModel);
         if (dialogRes == true) {
             // A new Cue replaces the old one rather than being changed in place. It keeps the same
             // Id and Filepath, so playback matching and duration stay valid.
-            var newCue = new Cue(c.Cue.Id) {
+            var newCue = new Cue(item.Cue.Id) {
                 Name = editViewModel.Name,
                 Notes = editViewModel.Notes,
                 RepeatTimes = editViewModel.RepeatTimes,
@@ -166,9 +166,9 @@ public partial class LivePlayerViewModel : CueListPlayerModeViewModelBase, ICanC
                 TimeCode = editViewModel.TimeCode,
                 MarkIn = editViewModel.MarkIn,
                 MarkOut = editViewModel.MarkOut,
-                Filepath = c.Cue.Filepath
+                Filepath = item.Cue.Filepath
             };
-            c.Cue = newCue;
+            item.Cue = newCue;
 
             _isDirty = true;
         }
@@ -180,11 +180,11 @@ public partial class LivePlayerViewModel : CueListPlayerModeViewModelBase, ICanC
     /// <summary>
     /// Removes a single cue from the list (this doesn't delete the file)
     /// </summary>
-    /// <param name="c">cue to remove</param>
+    /// <param name="item">cue to remove</param>
     [RelayCommand]
-    private void RemoveCue(CueListItem? c) {
-        if (c != null) {
-            CueList.Remove(c);
+    private void RemoveCue(CueListItem? item) {
+        if (item != null) {
+            CueList.Remove(item);
             ReNumberListAndSetDirty();
         }
     }
@@ -212,7 +212,7 @@ public partial class LivePlayerViewModel : CueListPlayerModeViewModelBase, ICanC
         }
 
         try {
-            var r = _windowService.ShowOpenFileDialog(
+            var result = _windowService.ShowOpenFileDialog(
                 new() {
                     Filter = _cueFileFilter,
                     InitialDirectory = GetInitialFolder(),
@@ -221,14 +221,13 @@ public partial class LivePlayerViewModel : CueListPlayerModeViewModelBase, ICanC
                     CheckFileExists = true
                 });
 
-            if (r.DialogResult) {
+            if (result.DialogResult) {
                 // The folder is remembered before loading, so it persists even if the load then
                 // throws.
-                _playerController.LastCueFileDirectory = Path.GetDirectoryName(r.FileName);
+                _playerController.LastCueFileDirectory = Path.GetDirectoryName(result.FileName);
 
-                var show = CueShow.Load(r.FileName);
-                ReplaceShow(show);
-                _currentFile = r.FileName;
+                ReplaceShow(CueShow.Load(result.FileName));
+                _currentFile = result.FileName;
                 // A freshly loaded file is clean. This must come after ReplaceShow, which sets the
                 // flag.
                 _isDirty = false;
@@ -266,17 +265,17 @@ public partial class LivePlayerViewModel : CueListPlayerModeViewModelBase, ICanC
     [RelayCommand]
     private void SaveAs() {
         try {
-            SaveFileDialogResult r = _windowService.ShowSaveFileDialog(
+            SaveFileDialogResult result = _windowService.ShowSaveFileDialog(
                 new() { Filter = _cueFileFilter, InitialDirectory = GetInitialFolder(), Title = Resources.CueFileSaveCaption });
 
-            if (r.DialogResult) {
-                _playerController.LastCueFileDirectory = Path.GetDirectoryName(r.FileName);
+            if (result.DialogResult) {
+                _playerController.LastCueFileDirectory = Path.GetDirectoryName(result.FileName);
 
                 // save as the file
                 _currentShow!.ReplaceAllCues(CueList.Select(c => c.Cue));
                 _currentShow.Name = CueListName;
-                _currentShow.Save(r.FileName);
-                _currentFile = r.FileName;
+                _currentShow.Save(result.FileName);
+                _currentFile = result.FileName;
                 _isDirty = false;
             }
         } catch (Exception e) {
@@ -368,11 +367,11 @@ public partial class LivePlayerViewModel : CueListPlayerModeViewModelBase, ICanC
         _isDirty = true;
     }
 
-    private void AddCueToListWithDuration(Cue c) {
-        var meta = _playerController.SequenceMetaProvider.GetSequenceMeta(c.Filepath);
+    private void AddCueToListWithDuration(Cue cue) {
+        var meta = _playerController.SequenceMetaProvider.GetSequenceMeta(cue.Filepath);
         // Duration comes from the sequence metadata for the cue's file, looked up once when the
         // cue is added.
-        CueList.Add(new(c) { Duration = meta.Duration });
+        CueList.Add(new(cue) { Duration = meta.Duration });
     }
 
     // called when underlying playback queue changes
@@ -382,16 +381,16 @@ public partial class LivePlayerViewModel : CueListPlayerModeViewModelBase, ICanC
         if (sender is ReadOnlyObservableCollection<IPlaybackItem> pq) {
             var anyPlaybackQueueItems = pq.Count > 0;
             // link backto CueList items for coloring UI and "show playing" feature
-            foreach (var playbackItem in CueList) {
+            foreach (var cueItem in CueList) {
                 // Cues are matched to playback items by Id. EditCue keeps the old Id, so edited
                 // cues keep their link while playing.
-                var playing = pq.FirstOrDefault(p => p.Id == playbackItem.Cue.Id);
-                playbackItem.PlayItem = playing;
+                var playing = pq.FirstOrDefault(p => p.Id == cueItem.Cue.Id);
+                cueItem.PlayItem = playing;
                 // Selection follows playback only while something is queued. When the queue
                 // empties, selections are left as the user had them, but PlayItem is still
                 // cleared.
                 if (anyPlaybackQueueItems) {
-                    playbackItem.IsSelected = playing != null;
+                    cueItem.IsSelected = playing != null;
                 }
             }
 

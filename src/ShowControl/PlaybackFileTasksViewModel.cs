@@ -68,25 +68,25 @@ public sealed partial class PlaybackFileTasksViewModel : ViewModelBase
 
 	public AsyncRelayCommand CreatePlaybackFilesCommand => createPlaybackFilesCommand;
 
-	private void BackgroundTaskManager_OnTaskAdded(object? sender, BackgroundTask c)
+	private void BackgroundTaskManager_OnTaskAdded(object? sender, BackgroundTask task)
 	{
 		UIDispatcher.QueueAction(() =>
 		{
-			if (BackgroundTasks.Any(m => m.Task == c))
+			if (BackgroundTasks.Any(m => m.Task == task))
 				return;
 			HasTasks = true;
-			BackgroundTasks.Add(new ObservableBackgroundTaskViewModel(c));
+			BackgroundTasks.Add(new ObservableBackgroundTaskViewModel(task));
 			UpdateStatus();
 		});
 	}
 
-	private void BackgroundTaskManager_OnTaskCompleted(object? sender, BackgroundTask c)
+	private void BackgroundTaskManager_OnTaskCompleted(object? sender, BackgroundTask task)
 	{
 		// The lookup is queued to the UI dispatcher as well, behind the add queued before it, so a
 		// task that completes before its add has run is still found.
 		UIDispatcher.QueueAction(() =>
 		{
-			var taskViewModel = BackgroundTasks.FirstOrDefault(m => m.Task == c);
+			var taskViewModel = BackgroundTasks.FirstOrDefault(m => m.Task == task);
 			if (taskViewModel != null)
 			{
 				BackgroundTasks.Remove(taskViewModel);
@@ -284,13 +284,13 @@ public sealed partial class PlaybackFileTasksViewModel : ViewModelBase
 			var createJob = playbackFileService.GetOrAddPlaybackFileCreateJob(job);
 			// The lambda needs this loop-local copy: capturing totalShowProgress itself would read
 			// the value after later += 100 steps and push late reports past 100.
-			var totalShowProgress1 = totalShowProgress;
+			var finishedFilesProgress = totalShowProgress;
 			createJob.Progress.ProgressChanged += (_, p) =>
 			{
-				// The handler's progress p is per file, 0 to 100, and totalShowProgress1 freezes
+				// The handler's progress p is per file, 0 to 100, and finishedFilesProgress freezes
 				// the 100s of files already finished, so the show spans 0 to 100 overall. With
 				// three files, 40% into the second gives (100 + 40) / 3, about 46.7.
-				var jobProgress = (totalShowProgress1 + p) / distinctShowSequenceCount;
+				var jobProgress = (finishedFilesProgress + p) / distinctShowSequenceCount;
 				progress.Report(new BackgroundTaskProgress(jobProgress, sequenceName));
 			};
 			results.Add(await createJob.CreateTask);

@@ -49,8 +49,7 @@ public sealed class PlayerLogViewModel : ViewModelBase, IWindowAwareViewModel
     /// </summary>
     private void HandleCopy()
     {
-        var text = _playerController.GetFormattedLogText();
-        _clipboardService.SetUnicodeText(text);
+        _clipboardService.SetUnicodeText(_playerController.GetFormattedLogText());
     }
 
     private readonly IShowPlayerController _playerController;

@@ -18,7 +18,7 @@ public sealed partial class ShowControlPageViewModel : ViewModelBase
 
         Player = new PlayerViewModel(windowService, showPlayerController, clipboardService);
         // Copies the initial mode and playback state before any status change arrives.
-        Window_Initialized();
+        UpdatePlayerModeAndState();
 
         _showPlayerController.Status.PropertyChanged += Status_PropertyChanged;
         // The queue may already hold sequences, so the count is read here as well.
@@ -28,14 +28,14 @@ public sealed partial class ShowControlPageViewModel : ViewModelBase
 
     private void Status_PropertyChanged(object? sender, System.ComponentModel.PropertyChangedEventArgs e)
     {
-        Window_Initialized();
+        UpdatePlayerModeAndState();
     }
 
     /// <summary>
     /// Called for every status property change, so mode and state are reread whatever property
     /// changed.
     /// </summary>
-    private void Window_Initialized()
+    private void UpdatePlayerModeAndState()
     {
         PlayerMode = _showPlayerController.Status.PlayerMode;
         PlaybackState = _showPlayerController.Status.PlaybackState;

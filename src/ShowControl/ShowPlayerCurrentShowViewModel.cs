@@ -38,7 +38,7 @@ namespace ZenriVel.Tray.ShowControl
             // Cleanup must run to detach it, or the status keeps this object alive.
             m_windowService = windowService;
             m_showPlayerController = showPlayerController;
-            OnDemandShowImmediateControl.Status.PropertyChanged += Status_PropertyChanged;
+            PlayerController.Status.PropertyChanged += Status_PropertyChanged;
             OnDemandShowCmd = new RelayCommand(OnDemandShowExecute);
             ExtendShowCmd = new RelayCommand(ExtendShowExecute);
         }
@@ -71,12 +71,12 @@ namespace ZenriVel.Tray.ShowControl
         /// <summary>
         ///     Gets the show player controller
         /// </summary>
-        private IShowPlayerController OnDemandShowImmediateControl => m_showPlayerController;
+        private IShowPlayerController PlayerController => m_showPlayerController;
 
         /// <summary>
         ///     Gets the status of the show player
         /// </summary>
-        private IShowPlayerStatus ShowPlayerStatus => OnDemandShowImmediateControl.Status;
+        private IShowPlayerStatus ShowPlayerStatus => PlayerController.Status;
 
         /// <summary>
         ///     Gets or sets the pending stop option
@@ -118,7 +118,7 @@ namespace ZenriVel.Tray.ShowControl
         [RelayCommand]
         private void ResumeShow()
         {
-            OnDemandShowImmediateControl.Resume();
+            PlayerController.Resume();
         }
 
         /// <summary>
@@ -127,7 +127,7 @@ namespace ZenriVel.Tray.ShowControl
         [RelayCommand]
         private void PauseShowImmediately()
         {
-            OnDemandShowImmediateControl.Pause(StopOption.Immediately);
+            PlayerController.Pause(StopOption.Immediately);
         }
 
         /// <summary>
@@ -136,7 +136,7 @@ namespace ZenriVel.Tray.ShowControl
         [RelayCommand]
         private void PauseShowAfterSong()
         {
-            OnDemandShowImmediateControl.Pause(StopOption.AfterSong);
+            PlayerController.Pause(StopOption.AfterSong);
         }
 
         /// <summary>
@@ -145,7 +145,7 @@ namespace ZenriVel.Tray.ShowControl
         [RelayCommand]
         private void StopShowImmediately()
         {
-            OnDemandShowImmediateControl.Stop(StopOption.Immediately);
+            PlayerController.Stop(StopOption.Immediately);
         }
 
         /// <summary>
@@ -154,14 +154,14 @@ namespace ZenriVel.Tray.ShowControl
         [RelayCommand]
         private void StopShowAfterSong()
         {
-            OnDemandShowImmediateControl.Stop(StopOption.AfterSong);
+            PlayerController.Stop(StopOption.AfterSong);
         }
 
         /// <inheritdoc />
         public override void Cleanup()
         {
             base.Cleanup();
-            OnDemandShowImmediateControl.Status.PropertyChanged -= Status_PropertyChanged;
+            PlayerController.Status.PropertyChanged -= Status_PropertyChanged;
         }
 
         /// <summary>
@@ -224,7 +224,7 @@ namespace ZenriVel.Tray.ShowControl
         private void OnDemandShowExecute()
         {
             var viewModel = new ShowPlayerCreateOnDemandShowViewModel(m_windowService)
-                            { ShowFilepath = OnDemandShowImmediateControl.LastOnDemandShowFilepath };
+                            { ShowFilepath = PlayerController.LastOnDemandShowFilepath };
             if (m_windowService.ShowDialog(viewModel) != true)
             {
                 return;
@@ -243,7 +243,7 @@ namespace ZenriVel.Tray.ShowControl
             DateTime? end = viewModel.HasEndTime ? viewModel.EndTime : null;
             // Play next maps to AfterSong, so the new show waits for the current song to finish.
             var playOption = viewModel.IsPlayImmediately ? StopOption.Immediately : StopOption.AfterSong;
-            OnDemandShowImmediateControl.SetOnDemandShow(playOption, viewModel.ShowFilepath, start, end);
+            PlayerController.SetOnDemandShow(playOption, viewModel.ShowFilepath, start, end);
         }
 
         /// <summary>
@@ -260,8 +260,7 @@ namespace ZenriVel.Tray.ShowControl
                 return;
             }
 
-            var endTime = viewModel.GetEndTime();
-            OnDemandShowImmediateControl.SetCurrentShowEndTime(endTime);
+            PlayerController.SetCurrentShowEndTime(viewModel.GetEndTime());
         }
     }
 }

@@ -81,10 +81,10 @@ public sealed class ShowPlayerOverrideSequencesViewModel : ViewModelBase
                     seq
                 };
                 // create a new item
-                var s = new ScheduledShowOverride(Guid.NewGuid(), vm.Name, type, sequences);
+                var showOverride = new ScheduledShowOverride(Guid.NewGuid(), vm.Name, type, sequences);
                 // The new item is not added to Overrides here; it appears when the controller
                 // raises ScheduledShowOverridesAdded.
-                ShowPlayerCtrl.AddOrUpdateShowOverride(s);
+                ShowPlayerCtrl.AddOrUpdateShowOverride(showOverride);
             }
         }
 
@@ -118,8 +118,8 @@ public sealed class ShowPlayerOverrideSequencesViewModel : ViewModelBase
                 };
 
                 // update the item
-                var s = new ScheduledShowOverride(item.Id, vm.Name, type, sequences);
-                ShowPlayerCtrl.AddOrUpdateShowOverride(s);
+                var showOverride = new ScheduledShowOverride(item.Id, vm.Name, type, sequences);
+                ShowPlayerCtrl.AddOrUpdateShowOverride(showOverride);
             }
         }
     }
@@ -149,8 +149,7 @@ public sealed class ShowPlayerOverrideSequencesViewModel : ViewModelBase
             var startOptions = new PlayStartOptions(PlayPauseMode.AsIs);
             var runOptions = new PlayRunOptions(os.RunTimes, os.RepeatTimes, os.MarkIn, os.MarkOut);
             var endOptions = new PlayEndOptions(PlayPauseMode.AsIs, os.LightsOffAtEnd);
-            var opts = new PlayOptions(seqOptions, startOptions, runOptions, endOptions);
-            return opts;
+            return new PlayOptions(seqOptions, startOptions, runOptions, endOptions);
         }).ToArray();
 
         // PlayNow hands the sequences to Play at once; PlayNext queues them at the top of the

@@ -23,7 +23,7 @@ public sealed class ShowPlayerUpcomingSequencesViewModel : ViewModelBase
         // Only MoveToNext has a predicate; Remove is always enabled and ignores a null item.
         _moveToNextCmd = new RelayCommand<IPlaybackItem>(HandleMoveToNextClicked, CanHandleMoveToNextClicked);
 
-        ((INotifyCollectionChanged)ShowPlayerStatus.UpcomingQueue.Items).CollectionChanged += Items_CollectionChanged;
+        ShowPlayerStatus.UpcomingQueue.Items.CollectionChanged += Items_CollectionChanged;
     }
 
     private void Items_CollectionChanged(object? sender, NotifyCollectionChangedEventArgs e)
@@ -42,7 +42,7 @@ public sealed class ShowPlayerUpcomingSequencesViewModel : ViewModelBase
     public override void Cleanup()
     {
         base.Cleanup();
-        ((INotifyCollectionChanged)ShowPlayerStatus.UpcomingQueue.Items).CollectionChanged -= Items_CollectionChanged;
+        ShowPlayerStatus.UpcomingQueue.Items.CollectionChanged -= Items_CollectionChanged;
     }
 
     private void HandleRemoveClicked(IPlaybackItem? item)

@@ -70,8 +70,8 @@ public sealed class ShowPlayerUpcomingShowsViewModel : ViewModelBase
             // Start and end are sent only when their boxes are ticked; otherwise null is passed.
             var startTime = vm.HasStartTime == true ? vm.StartTime : (DateTime?)null;
             var endTime = vm.HasEndTime == true ? vm.EndTime : (DateTime?)null;
-            var showType = vm.IsPlayImmediately == true ? StopOption.Immediately : StopOption.AfterSequence;
-            ShowPlayerCtrl.SetOnDemandShow(showType, vm.ShowFilepath, startTime, endTime);
+            var stopOption = vm.IsPlayImmediately == true ? StopOption.Immediately : StopOption.AfterSequence;
+            ShowPlayerCtrl.SetOnDemandShow(stopOption, vm.ShowFilepath, startTime, endTime);
         }
     }
 }
