@@ -58,8 +58,8 @@ namespace ZenriVel.Tray.ControllerSetup
                     }
                     // The device result is treated as a status string: only "SUCCESS" counts, and
                     // any other text is shown to the user as the error.
-                    string rv = await HardwareUtility.ChangeUnitId(NetworkIndex, UnitId, NewUnitId, HardwareUtility.RefreshCount);
-                    if (rv == "SUCCESS")
+                    string result = await HardwareUtility.ChangeUnitId(NetworkIndex, UnitId, NewUnitId, HardwareUtility.RefreshCount);
+                    if (result == "SUCCESS")
                     {
                         // Normalises to upper case with at least two digits so the displayed ID
                         // matches the stored format, e.g. "a" becomes "0A".
@@ -74,7 +74,7 @@ namespace ZenriVel.Tray.ControllerSetup
                     }
                     else
                     {
-                        _windowService.ShowMessageBox(new MessageBoxOptions() { Caption = ZenriVel.UI.Properties.Resources.HardwareUtility, Message = rv });
+                        _windowService.ShowMessageBox(new MessageBoxOptions() { Caption = ZenriVel.UI.Properties.Resources.HardwareUtility, Message = result });
                     }
                 }
                 else

@@ -13,8 +13,8 @@ namespace ZenriVel.Tray.ControllerSetup
         private readonly IWindowService _windowService;
         private readonly WindowOptions _windowOptions;
         private readonly RelayCommand _cancelCmd;
-        private string _newDeviceName;
-        private string _newUnitID;
+        private string _deviceName;
+        private string _unitId;
         private string _windowTitle;
 
         public HardwareConfigViewModelAlt(IWindowService windowService, string deviceName, int unitId)
@@ -45,14 +45,14 @@ namespace ZenriVel.Tray.ControllerSetup
         /// </summary>
         public string DeviceName
         {
-            get => _newDeviceName;
-            set => _newDeviceName = value;
+            get => _deviceName;
+            set => _deviceName = value;
         }
 
         public string UnitId
         {
-            get => _newUnitID;
-            set => _newUnitID = value;
+            get => _unitId;
+            set => _unitId = value;
         }
 
         public string WindowTitle

@@ -99,7 +99,7 @@ namespace ZenriVel.Tray.ControllerSetup
         }
 
         [ObservableProperty]
-        private string scanRange = "15.." + 99.ToString();
+        private string scanRange = "15..99";
 
         [ObservableProperty]
         private bool optionAllDefined;
@@ -179,32 +179,32 @@ namespace ZenriVel.Tray.ControllerSetup
 
         public List<SerialPortInfo> GetSerialPorts(int? existingPortNumber = null)
         {
-            var serialPorts =
+            var serialNetworks =
                 bootstrapController.NetworksController.GetNetworks().OfType<SerialNetwork>()
                     .ToList();
             var ftdiSerialPorts = bootstrapController.AppService.GetFTDISerialPorts(); //Find all connected serial ports that are FTDI
 
             //Mark the serial ports that are associated with a serial network as in use
-            List<SerialPortInfo> restOfPorts = new List<SerialPortInfo>();
+            List<SerialPortInfo> ftdiPorts = new List<SerialPortInfo>();
             // Ports are walked in ascending number from 1 to MaxComPort, so the returned list is
             // always ordered by port number, and a port is reported only if it is an FTDI port.
             // InUse marks a port that a serial network of the running show already holds.
             for (int i = 1; i <= MaxComPort; i++)
             {
-                bool isInuse = serialPorts.Any(n => n.PortNumber == i);
+                bool isInuse = serialNetworks.Any(n => n.PortNumber == i);
                 var port = ftdiSerialPorts.FirstOrDefault(x => x.PortNumber == i);
                 if (port != null)
                 {
-                    restOfPorts.Add(new SerialPortInfo(port.PortNumber, port.Name, port.MaxSpeed, false, isInuse, false));
+                    ftdiPorts.Add(new SerialPortInfo(port.PortNumber, port.Name, port.MaxSpeed, false, isInuse, false));
                 }
             }
 
-            return restOfPorts;
+            return ftdiPorts;
         }
 
         public void GetComPortsFTDI()
         {
-            var restOfPorts = GetSerialPorts();
+            var ftdiPorts = GetSerialPorts();
             
             ComPorts.Clear();
             ComPortNames.Clear();
@@ -219,7 +219,7 @@ namespace ZenriVel.Tray.ControllerSetup
             HardwareNetworks.Clear();
             // ComPorts, ComPortNames and HardwareNetworks are filled in step, so index i names the
             // same port in all three. The scan and change-ID code relies on this pairing.
-            foreach (SerialPortInfo portinfo in restOfPorts)
+            foreach (SerialPortInfo portinfo in ftdiPorts)
             {
                 ComPorts.Add(portinfo);
                 ComPortNames.Add(portinfo.Name);
@@ -294,7 +294,7 @@ namespace ZenriVel.Tray.ControllerSetup
 
                     HardwareNetworks[networkIndex].Unlock(unitId);
 
-                    var data = HardwareNetworks[networkIndex].DoPoll(newUnitId, (byte) 43, pollDelay);
+                    var data = HardwareNetworks[networkIndex].DoPoll(newUnitId, PlayerPollCommands.DoGetUnitConfig, pollDelay);
 
                     if (data != null)
                         return ItemKYAmtGgTxsQMoSOi.GnEB69Am3TslNl7LIjuG.racArsnqWTA(-665115156 ^ -665122036); //Found!
@@ -316,19 +316,19 @@ namespace ZenriVel.Tray.ControllerSetup
         
         private async Task<bool> DoAllDefined()
         {
-            var port = new List<ComPortId>();
-            int baudrate = 19200;
+            var portIds = new List<ComPortId>();
+            int baudrate = RALLEREXSerialPortSpeedInfo.DefaultSpeed;
             foreach (var p in ComPorts)
             {
-                port.Add(new ComPortId((byte)p.PortNumber));
+                portIds.Add(new ComPortId((byte)p.PortNumber));
             }
-            // port[i] is paired with HardwareNetworks[i] through the shared index described in
+            // portIds[i] is paired with HardwareNetworks[i] through the shared index described in
             // GetComPortsFTDI. A port that fails to connect is skipped, and the other ports are
             // still scanned. A refresh ends the scan, as the lists are then rebuilt.
             int refresh = RefreshCount;
             for (int i = 0; i < HardwareNetworks.Count && refresh == RefreshCount; i++)
             {
-                if (!await ConnectToPort(i, port[i], baudrate))
+                if (!await ConnectToPort(i, portIds[i], baudrate))
                     continue;
 
                 // IDs 1 through MaxUnitId are polled one at a time. With the default of 153, that
@@ -344,11 +344,11 @@ namespace ZenriVel.Tray.ControllerSetup
 
         private async Task<bool> DoAllConnected()
         {
-            var port = new List<ComPortId>();
-            int baudrate = 19200;
+            var portIds = new List<ComPortId>();
+            int baudrate = RALLEREXSerialPortSpeedInfo.DefaultSpeed;
             foreach (var p in ComPorts)
             {
-                port.Add(new ComPortId((byte)p.PortNumber));
+                portIds.Add(new ComPortId((byte)p.PortNumber));
             }
             
             int refresh = RefreshCount;
@@ -357,7 +357,7 @@ namespace ZenriVel.Tray.ControllerSetup
                 // Only ports already held by a show network are scanned here.
                 if (ComPorts[i].InUse)
                 {
-                    if (!await ConnectToPort(i, port[i], baudrate))
+                    if (!await ConnectToPort(i, portIds[i], baudrate))
                         continue;
 
                     for (int j = 1; j <= MaxUnitId && refresh == RefreshCount; j++)
@@ -372,8 +372,8 @@ namespace ZenriVel.Tray.ControllerSetup
 
         private async Task<bool> DoManual()
         {
-            var port = new List<ComPortId>();
-            int baudrate = 19200;
+            var portIds = new List<ComPortId>();
+            int baudrate = RALLEREXSerialPortSpeedInfo.DefaultSpeed;
             
 
             if (ManualPort == null)
@@ -387,7 +387,7 @@ namespace ZenriVel.Tray.ControllerSetup
                 return false;
             }
 
-            port.Add(new ComPortId((byte)ManualPort.PortNumber));
+            portIds.Add(new ComPortId((byte)ManualPort.PortNumber));
             
             // -1 means no unit ID was entered, so every ID on the port is scanned.
             int specificUnitId = -1;
@@ -419,9 +419,9 @@ namespace ZenriVel.Tray.ControllerSetup
                 {
                     // A network with no PortId has not been connected yet and can take the manual
                     // port. The first match ends the loop, and a failed connect ends it too.
-                    if (HardwareNetworks[i].PortId == null || port[0].PortNumber == HardwareNetworks[i].PortId.PortNumber)
+                    if (HardwareNetworks[i].PortId == null || portIds[0].PortNumber == HardwareNetworks[i].PortId.PortNumber)
                     {
-                        if (!await ConnectToPort(i, port[0], baudrate))
+                        if (!await ConnectToPort(i, portIds[0], baudrate))
                             break;
 
                         //Either list all the controllers on the port or do a specific one
@@ -471,16 +471,16 @@ namespace ZenriVel.Tray.ControllerSetup
                                                               pollDelay) is { } data)
                     {
                         //Found!
-                        string spaces = "";
+                        string unitIdText = "";
                         // IDs up to 9 get a padded prefix so that one- and two-digit IDs line up
                         // in the results list.
                         if (unitId <= 9)
-                            spaces = ItemKYAmtGgTxsQMoSOi.GnEB69Am3TslNl7LIjuG.racArsnqWTA(131895687 >> 2 ^ 32968099) +
+                            unitIdText = ItemKYAmtGgTxsQMoSOi.GnEB69Am3TslNl7LIjuG.racArsnqWTA(131895687 >> 2 ^ 32968099) +
                                      unitId; //Add padding if 0-9
                         else
-                            spaces = unitId.ToString(ItemKYAmtGgTxsQMoSOi.GnEB69Am3TslNl7LIjuG.racArsnqWTA(-648681399 ^ -648691287));
+                            unitIdText = unitId.ToString(ItemKYAmtGgTxsQMoSOi.GnEB69Am3TslNl7LIjuG.racArsnqWTA(-648681399 ^ -648691287));
 
-                        string item = spaces;
+                        string unitRangeText = unitIdText;
                         string name = ItemKYAmtGgTxsQMoSOi.GnEB69Am3TslNl7LIjuG.racArsnqWTA(-1765819440 ^ -1765832394) + data[1];
                         string details = data[4] + ItemKYAmtGgTxsQMoSOi.GnEB69Am3TslNl7LIjuG.racArsnqWTA(-2129591320 ^ -2129582408) + data[5];
                         for (int i = 0; i < DeviceFile.Count; i++)
@@ -493,21 +493,21 @@ namespace ZenriVel.Tray.ControllerSetup
                                 // The description splits into a name and, optionally, a details
                                 // template. Only a split into exactly two parts replaces the
                                 // details.
-                                var tmp = DeviceFile[i].Description.Split(ItemKYAmtGgTxsQMoSOi.GnEB69Am3TslNl7LIjuG.racArsnqWTA(-1364514903 << 4 ^ -357414502));
-                                name = tmp[0].Trim();
-                                if (tmp.Length == 2)
+                                var descriptionParts = DeviceFile[i].Description.Split(ItemKYAmtGgTxsQMoSOi.GnEB69Am3TslNl7LIjuG.racArsnqWTA(-1364514903 << 4 ^ -357414502));
+                                name = descriptionParts[0].Trim();
+                                if (descriptionParts.Length == 2)
                                 {
-                                    details = tmp[1].Trim();
+                                    details = descriptionParts[1].Trim();
                                     if (details.Contains('?'))
                                     {
                                         // The data bytes are ASCII digits, so subtracting '0'
                                         // gives the value. For example, '3' becomes 3. Everything
                                         // from the first '?' on is replaced by subnet then
                                         // universe.
-                                        var good = data[4] - '0';
-                                        string subnet = good.ToString();
-                                        good = data[5] - '0';
-                                        string universe = good.ToString();
+                                        var digit = data[4] - '0';
+                                        string subnet = digit.ToString();
+                                        digit = data[5] - '0';
+                                        string universe = digit.ToString();
                                         details = details.Split('?')[0] + subnet + universe;
                                     }
                                 }
@@ -519,18 +519,18 @@ namespace ZenriVel.Tray.ControllerSetup
                                     // minus 1. For example, 4 ports at unit 10 gives 13.
                                     // Convert.ToInt32 throws on a non-numeric value, and that try
                                     // then counts as a failed attempt.
-                                    int num = Convert.ToInt32(ports) + unitId - 1;
-                                    if (num <= 9)
-                                        item = item + ItemKYAmtGgTxsQMoSOi.GnEB69Am3TslNl7LIjuG.racArsnqWTA(1564068480 ^ 1564080542) + num; //Add padding if 0-9
+                                    int lastUnitId = Convert.ToInt32(ports) + unitId - 1;
+                                    if (lastUnitId <= 9)
+                                        unitRangeText = unitRangeText + ItemKYAmtGgTxsQMoSOi.GnEB69Am3TslNl7LIjuG.racArsnqWTA(1564068480 ^ 1564080542) + lastUnitId; //Add padding if 0-9
                                     else
-                                        item = item + ItemKYAmtGgTxsQMoSOi.GnEB69Am3TslNl7LIjuG.racArsnqWTA(~-1622513554 ^ 1622508715) + num.ToString(ItemKYAmtGgTxsQMoSOi.GnEB69Am3TslNl7LIjuG.racArsnqWTA(unchecked(1558836025 + 1800892564) ^ -935245267));
+                                        unitRangeText = unitRangeText + ItemKYAmtGgTxsQMoSOi.GnEB69Am3TslNl7LIjuG.racArsnqWTA(~-1622513554 ^ 1622508715) + lastUnitId.ToString(ItemKYAmtGgTxsQMoSOi.GnEB69Am3TslNl7LIjuG.racArsnqWTA(unchecked(1558836025 + 1800892564) ^ -935245267));
                                 }
                             }
                         }
 
                         // Port text is empty if the network has no PortId. The network index is
                         // stored so that later actions on this item can find the same network.
-                        HardwareScanResults.Add(new HardwareScanItem(name, details, spaces, item,
+                        HardwareScanResults.Add(new HardwareScanItem(name, details, unitIdText, unitRangeText,
                                                                      HardwareNetworks[networkIndex].PortId?.ToString() ??
                                                                      "", "", "", networkIndex.ToString()));
                         return true;

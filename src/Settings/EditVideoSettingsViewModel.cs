@@ -47,8 +47,7 @@ namespace ZenriVel.Tray.Settings
                 if (SetProperty(ref this.videoPlaybackOption, value, "VideoPlaybackOption"))
                 {
                     this.controller.VideoPlaybackOption = this.videoPlaybackOption;
-                    // Each real change is saved at once, unlike the other settings pages, which
-                    // only set values on the controller.
+                    // Each real change is stored and saved.
                     this.controller.Save();
                 }
             }

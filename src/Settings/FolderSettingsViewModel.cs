@@ -7,13 +7,9 @@ using CommunityToolkit.Mvvm.Input;
 namespace ZenriVel.Tray.Settings;
 
 /// <summary>
-/// This attribute sits before the summary, so the summary is not attached as documentation to the
-/// class.
-/// </summary>
-[SuppressMessage("Microsoft.Performance", "CA1812:AvoidUninstantiatedInternalClasses")]
-/// <summary>
 /// The view-model for the "Export Folders" setting
 /// </summary>
+[SuppressMessage("Microsoft.Performance", "CA1812:AvoidUninstantiatedInternalClasses")]
 public sealed class FolderSettingsViewModel : ViewModelBase
 {
   private readonly IWindowService windowService;

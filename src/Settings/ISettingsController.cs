@@ -34,7 +34,7 @@ public interface ISettingsController : INotifyPropertyChanged
 
     int WebApiPort { get; set; }
 
-    /// <summary>Why the Web API could not start; null when it runs or is off.</summary>
+    /// <summary>Why the Web API port cannot be used (out of range); null when it can or the Web API is off.</summary>
     string? WebApiErrorMessage { get; }
 
     /// <summary>Name of the chosen theme.</summary>

@@ -42,7 +42,7 @@ namespace ZenriVel.Tray.Settings
             _webApiPort = controller.WebApiPort;
             _webApiErrorMessage = controller.WebApiErrorMessage;
 
-            _settingsController.PropertyChanged += OnPropertyChanged;
+            _settingsController.PropertyChanged += SettingsController_PropertyChanged;
         }
 
         private bool _oscEnabled;
@@ -124,11 +124,11 @@ namespace ZenriVel.Tray.Settings
         /// Only the error messages are pulled back from the controller; other settings are owned by
         /// this view model once loaded.
         /// </summary>
-        private void OnPropertyChanged(object? sender, System.ComponentModel.PropertyChangedEventArgs c)
+        private void SettingsController_PropertyChanged(object? sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            if (c.PropertyName == nameof(ISettingsController.OscErrorMessage))
+            if (e.PropertyName == nameof(ISettingsController.OscErrorMessage))
                 OscErrorMessage = _settingsController.OscErrorMessage;
-            else if (c.PropertyName == nameof(ISettingsController.WebApiErrorMessage))
+            else if (e.PropertyName == nameof(ISettingsController.WebApiErrorMessage))
                 WebApiErrorMessage = _settingsController.WebApiErrorMessage;
         }
     }

@@ -30,10 +30,10 @@ public partial class SettingsPageViewModel : ViewModelBase
     this.controller = controller;
     _settingsEntry = new SettingsEntryViewModel(windowService, appService, controller, clipboardService);
 
-    MakeObj();
+    UpdateSettingsBadge();
 
     // Any controller property change recomputes the badge, whichever property changed.
-    controller.PropertyChanged += OtherController_PropertyChanged;
+    controller.PropertyChanged += Controller_PropertyChanged;
   }
 
   /// <summary>
@@ -41,15 +41,15 @@ public partial class SettingsPageViewModel : ViewModelBase
   /// </summary>
   public SettingsEntryViewModel SettingsEntry => _settingsEntry;
 
-  private void MakeObj()
+  private void UpdateSettingsBadge()
   {
     // The badge signals an OSC or comm listener port error.
     SettingsBadge = string.IsNullOrEmpty(controller.OscErrorMessage) && string.IsNullOrEmpty(controller.CommListenerPortMessage) 
                     ? string.Empty : ZenriVel.UI.Properties.Resources.Error;
   }
 
-  private void OtherController_PropertyChanged(object? sender, System.ComponentModel.PropertyChangedEventArgs c)
+  private void Controller_PropertyChanged(object? sender, System.ComponentModel.PropertyChangedEventArgs e)
   {
-    MakeObj();
+    UpdateSettingsBadge();
   }
 }
