@@ -4,9 +4,8 @@ using FileDialogHelper = global::ShowFileDialogs.FileDialogHelper;
 namespace ZenriVel.Tray;
 
 /// <summary>
-/// The names the view models call the file pickers by, each forwarding to the existing helper
-/// that fits it best: <see cref="Services"/> for shows and sequences, <see cref="FileDialogHelper"/>
-/// for cue files. The folder memory is the helper's.
+/// File pickers for the view models: shows and sequences through <see cref="Services"/>, cue files
+/// through <see cref="FileDialogHelper"/>. The folder memory is the helper's.
 /// </summary>
 internal static class FileDialogExtensions
 {

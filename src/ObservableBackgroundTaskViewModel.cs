@@ -37,14 +37,14 @@ namespace ZenriVel.Tray
             _task.TaskProgress.ProgressChanged -= OnProgressChanged;
         }
 
-        private void OnProgressChanged(object? sender, BackgroundTaskProgress c)
+        private void OnProgressChanged(object? sender, BackgroundTaskProgress progress)
         {
             // Progress can be reported from a worker thread, so the bound properties are only
             // updated on the UI dispatcher, at background priority.
             UIDispatcher.QueueAction(() =>
             {
-                ProgressPercentComplete = c.PercentComplete;
-                ProgressDescription = c.Description;
+                ProgressPercentComplete = progress.PercentComplete;
+                ProgressDescription = progress.Description;
             }, UIDispatcherPriority.Background);
         }
     }

@@ -63,7 +63,7 @@ namespace ZenriVel.Tray
 
         public static string? SelectSaveShowFilepath(IWindowService windowService, string filename, string? windowTitle = null)
         {
-            var openFileDialog = new SaveFileDialogOptions
+            var saveFileDialog = new SaveFileDialogOptions
             {
                 Filter = RALLEREXPath.Instance.ShowFileFilter(),
                 InitialDirectory = GetInitialDirectory(filename, _showDirectory, _documentsDirectory),
@@ -71,9 +71,9 @@ namespace ZenriVel.Tray
                 FileName = filename ?? string.Empty,
             };
             if (!string.IsNullOrEmpty(_documentsDirectory))
-                openFileDialog.CustomPlaces.Add(new FileDialogCustomPlace(_documentsDirectory));
+                saveFileDialog.CustomPlaces.Add(new FileDialogCustomPlace(_documentsDirectory));
 
-            var dialogResult = windowService.ShowSaveFileDialog(openFileDialog);
+            var dialogResult = windowService.ShowSaveFileDialog(saveFileDialog);
             if (dialogResult.DialogResult)
             {
                 _showDirectory = Path.GetDirectoryName(dialogResult.FileName);
@@ -110,7 +110,7 @@ namespace ZenriVel.Tray
 
         /// <summary>
         /// Precedence is the existing file's folder, then the last folder used, then the default.
-        /// For example, "C:\Shows\a.lms" gives "C:\Shows" whatever was used last. An empty
+        /// For example, "C:\Shows\a.rxshow" gives "C:\Shows" whatever was used last. An empty
         /// existingFilepath, or a bare file name, skips straight to the remembered folder.
         /// </summary>
         private static string GetInitialDirectory(string? existingFilepath, string? lastDirectory, string? defaultDirectory)

@@ -4,8 +4,7 @@ using FileDialogHelper = global::ShowFileDialogs.FileDialogHelper;
 namespace ZenriVel.Tray;
 
 /// <summary>
-/// The name the show editor calls the show-file dialogs by; forwards to
-/// <see cref="FileDialogHelper"/>.
+/// The show editor's show-file dialogs; forwards to <see cref="FileDialogHelper"/>.
 /// </summary>
 internal static class ShowFileDialogHelper
 {

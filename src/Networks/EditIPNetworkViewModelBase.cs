@@ -20,7 +20,7 @@ namespace ZenriVel.Tray.Networks
         private string _lastIPAddress;
         private bool _isIPAddressEditEnabled;
 
-        protected EditIPNetworkViewModelBase(IWindowService windowService, IAppService appService, INetworksController devicesController, IPNetwork device) : base(windowService, appService, devicesController, device)
+        protected EditIPNetworkViewModelBase(IWindowService windowService, IAppService appService, INetworksController networksController, IPNetwork network) : base(windowService, appService, networksController, network)
         {
             // Seed the remembered manual address so that switching to another type and back
             // restores what was loaded.
@@ -99,9 +99,9 @@ namespace ZenriVel.Tray.Networks
             }
         }
 
-        private void UpdateE131MulticastAddress(int c)
+        private void UpdateE131MulticastAddress(int startUniverse)
         {
-            IPNetwork.IPAddress = NetworkUtils.GetE131MulticastAddress(c).ToString();
+            IPNetwork.IPAddress = NetworkUtils.GetE131MulticastAddress(startUniverse).ToString();
         }
 
         private void UpdateLoopbackAddress()

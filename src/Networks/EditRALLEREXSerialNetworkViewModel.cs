@@ -100,13 +100,13 @@ namespace ZenriVel.Tray.Networks
 
                     // Keep the selection across the rebuild; if the port is filtered out, the
                     // selection becomes null and the port number is reset to 0.
-                    var tmp = SelectedSerialPort;
+                    var previousPort = SelectedSerialPort;
                     AvailableSerialPorts.Clear();
                     foreach (var p in ports)
                     {
                         AvailableSerialPorts.Add(p);
                     }
-                    SelectedSerialPort = AvailableSerialPorts.FirstOrDefault(x => x.PortNumber == tmp?.PortNumber);
+                    SelectedSerialPort = AvailableSerialPorts.FirstOrDefault(x => x.PortNumber == previousPort?.PortNumber);
                 }
             }
         }

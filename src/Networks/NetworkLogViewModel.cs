@@ -47,9 +47,8 @@ namespace ZenriVel.Tray.Networks
 
         private void OnCopyLog()
         {
-            var logText = _networksController.GetFormattedLogText();
             // Copies the controller's formatted text, not the items as shown in the view.
-            _clipboardService.SetUnicodeText(logText);
+            _clipboardService.SetUnicodeText(_networksController.GetFormattedLogText());
         }
     }
 

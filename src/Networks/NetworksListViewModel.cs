@@ -210,14 +210,14 @@ public sealed class NetworksListViewModel : ViewModelBase
 
     private void RemoveNetworks(IEnumerable<NetworkBase> networksToRemove)
     {
-        foreach (var x in networksToRemove)
+        foreach (var network in networksToRemove)
         {
             // The selection is cleared before the entry is removed, so edit and remove never point
             // at a network that has gone.
             if (SelectedNetwork != null &&
-                SelectedNetwork.Id == x.Id)
+                SelectedNetwork.Id == network.Id)
                 SelectedNetwork = null;
-            var existing = Networks.FirstOrDefault(s => s.Id == x.Id);
+            var existing = Networks.FirstOrDefault(s => s.Id == network.Id);
             if (existing != null)
                 Networks.Remove(existing);
         }

@@ -81,8 +81,8 @@ public sealed class TestConsoleChannelViewModel : ViewModelBase
             ClearRALLEREXChannels();
             // MaxRALLEREXUnitId is always 240, so the value is always clamped to 1..240; for example 0
             // becomes 1 and 300 becomes 240.
-            var range = (MaxRALLEREXUnitId > 16) ? MathUtils.Clamp(value, 1, 240) : MathUtils.Clamp(value, 1, 16);
-            if (SetProperty(ref this.m_UnitId, range))
+            var clampedUnitId = (MaxRALLEREXUnitId > 16) ? MathUtils.Clamp(value, 1, 240) : MathUtils.Clamp(value, 1, 16);
+            if (SetProperty(ref this.m_UnitId, clampedUnitId))
             {
                 UpdateNames();
             }
@@ -249,25 +249,25 @@ public sealed class TestConsoleChannelViewModel : ViewModelBase
 
     private void UpdateNames()
     {
-        var name = string.Empty;
+        var prefix = string.Empty;
         if (this.SelectedNetwork is NetworkItem network)
         {
             switch (network.DeviceType)
             {
                 case RALLEREXDeviceType.RALLEREX:
                     // RALLEREX units are shown with two digits, for example unit 5 becomes "05"; any
-                    // other device type leaves the name empty.
-                    name = this.UnitId.ToString("D2");
+                    // other device type leaves the prefix empty.
+                    prefix = this.UnitId.ToString("D2");
                     break;
                 case RALLEREXDeviceType.Pixel:
-                    name = "Net: " + network.NetworkNumber.ToString();
+                    prefix = "Net: " + network.NetworkNumber.ToString();
                     break;
             }
         }
 
         foreach (var channel in this.ChannelList)
         {
-            channel.UpdateName(name);
+            channel.UpdateName(prefix);
         }
     }
 

@@ -24,7 +24,7 @@ public sealed partial class TestConsoleController : ObservableObject, ITestConso
     private const string LogSource = "Test console";
 
     private readonly BootstrapController _bootstrap;
-    private readonly INetworksController _networks;
+    private readonly INetworksController _networksController;
     private readonly object _testLock = new();
     private Timer? _chaseTimer;
     private int _chaseStep;
@@ -36,10 +36,10 @@ public sealed partial class TestConsoleController : ObservableObject, ITestConso
     public TestConsoleController(BootstrapController bootstrap)
     {
         _bootstrap = bootstrap;
-        _networks = bootstrap.NetworksController;
-        _networks.NetworksAdded += OnNetworksChanged;
-        _networks.NetworksUpdated += OnNetworksChanged;
-        _networks.NetworksRemoved += OnNetworksChanged;
+        _networksController = bootstrap.NetworksController;
+        _networksController.NetworksAdded += OnNetworksChanged;
+        _networksController.NetworksUpdated += OnNetworksChanged;
+        _networksController.NetworksRemoved += OnNetworksChanged;
         RefreshNetworkList();
         foreach (var name in new[] { AllOnTest, ChaseTest, RedTest, GreenTest, BlueTest })
         {
@@ -145,9 +145,9 @@ public sealed partial class TestConsoleController : ObservableObject, ITestConso
 
     public void Dispose()
     {
-        _networks.NetworksAdded -= OnNetworksChanged;
-        _networks.NetworksUpdated -= OnNetworksChanged;
-        _networks.NetworksRemoved -= OnNetworksChanged;
+        _networksController.NetworksAdded -= OnNetworksChanged;
+        _networksController.NetworksUpdated -= OnNetworksChanged;
+        _networksController.NetworksRemoved -= OnNetworksChanged;
         _testing = false;
         lock (_testLock)
         {
@@ -246,7 +246,7 @@ public sealed partial class TestConsoleController : ObservableObject, ITestConso
     /// <summary>Makes the network list match the stored networks, keeping the items that did not change.</summary>
     private void RefreshNetworkList()
     {
-        var items = Outputs.NumberNetworks(_networks.GetNetworks())
+        var items = Outputs.NumberNetworks(_networksController.GetNetworks())
             .Select(n => new NetworkItem(n.Network is RALLEREXSerialNetwork ? RALLEREXDeviceType.RALLEREX : RALLEREXDeviceType.Pixel,
                 n.Number, n.Network.ToString() ?? string.Empty))
             .ToList();

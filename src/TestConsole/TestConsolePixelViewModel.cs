@@ -83,8 +83,8 @@ public sealed class TestConsolePixelViewModel : ViewModelBase
             // command is addressed by the current id.
             ClearRALLEREXChannels();
             // MaxRALLEREXUnitId is always 240, so the range is always 1..240.
-            var range = (MaxRALLEREXUnitId > 16) ? MathUtils.Clamp(value, 1, 240) : MathUtils.Clamp(value, 1, 16);
-            if (SetProperty(ref this.m_UnitId, range))
+            var clampedUnitId = (MaxRALLEREXUnitId > 16) ? MathUtils.Clamp(value, 1, 240) : MathUtils.Clamp(value, 1, 16);
+            if (SetProperty(ref this.m_UnitId, clampedUnitId))
             {
                 UpdateNames();
             }
@@ -247,23 +247,23 @@ public sealed class TestConsolePixelViewModel : ViewModelBase
 
     private void UpdateNames()
     {
-        var name = string.Empty;
+        var prefix = string.Empty;
         if (this.SelectedNetwork is NetworkItem network)
         {
             switch (network.DeviceType)
             {
                 case RALLEREXDeviceType.RALLEREX:
-                    name = this.UnitId.ToString("D2");
+                    prefix = this.UnitId.ToString("D2");
                     break;
                 case RALLEREXDeviceType.Pixel:
-                    name = "Net: " + network.NetworkNumber.ToString();
+                    prefix = "Net: " + network.NetworkNumber.ToString();
                     break;
             }
         }
 
         foreach (var pixel in this.PixelList)
         {
-            pixel.UpdateName(name);
+            pixel.UpdateName(prefix);
         }
     }
 

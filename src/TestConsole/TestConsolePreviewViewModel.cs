@@ -17,7 +17,7 @@ public partial class TestConsolePreviewViewModel : ViewModelBase
     private readonly IWindowService _windowService;
     private readonly IAppService _appService;
     private readonly ITestConsoleController testConsoleController;
-    private readonly RelayCommand<bool> visibilityChanged;
+    private readonly RelayCommand<bool> visibilityChangedCmd;
     private PreviewClass? selectedPreview;
     private PropClass? selectedProp;
     [ObservablePropertyAttribute] private string? propName;
@@ -39,7 +39,7 @@ public partial class TestConsolePreviewViewModel : ViewModelBase
         this.testConsoleController = testConsoleController;
         // Tests start at full brightness of 100 unless the controller later reports another value.
         this.Intensity = 100;
-        this.visibilityChanged = new RelayCommand<bool>(v_VisibilityChanged);
+        this.visibilityChangedCmd = new RelayCommand<bool>(VisibilityChanged);
         // Controller changes are pushed back through the setters, so a change made elsewhere
         // updates this view too.
         this.testConsoleController.PropertyChanged += this.TestConsoleControllerPropertyChanged;
@@ -53,7 +53,7 @@ public partial class TestConsolePreviewViewModel : ViewModelBase
         }
     }
 
-    public RelayCommand<bool> VisibilityChangedCmd => visibilityChanged;
+    public RelayCommand<bool> VisibilityChangedCmd => visibilityChangedCmd;
 
     public ObservableCollection<PreviewClass> PreviewList => testConsoleController.PreviewList;
 
@@ -136,12 +136,11 @@ public partial class TestConsolePreviewViewModel : ViewModelBase
     /// Runs the selected test when the panel becomes visible and stops testing when it is hidden;
     /// with no test selected, RunTest receives null.
     /// </summary>
-    private void v_VisibilityChanged(bool value)
+    private void VisibilityChanged(bool isVisible)
     {
-        if (value)
+        if (isVisible)
         {
-            var item = TestList.FirstOrDefault(t => t.IsSelected);
-            this.testConsoleController.RunTest(item);
+            this.testConsoleController.RunTest(TestList.FirstOrDefault(t => t.IsSelected));
         }
         else
         {
