@@ -1,5 +1,6 @@
 using System.Net;
 using System.Net.Sockets;
+using ZenriVel.DotNetShared;
 using ZenriVel.Tray.Networks;
 using IPNetwork = ZenriVel.Tray.Networks.IPNetwork;
 
@@ -28,7 +29,7 @@ public abstract class DmxUdpDriver : OutputDriver
 
     private IPNetwork IPNetwork => (IPNetwork)Network;
 
-    private IDmxNetwork Universes => (IDmxNetwork)Network;
+    private IDmxNetwork DmxNetwork => (IDmxNetwork)Network;
 
     /// <summary>Lowest and highest universe number the protocol allows.</summary>
     protected abstract (int Min, int Max) UniverseRange { get; }
@@ -50,9 +51,9 @@ public abstract class DmxUdpDriver : OutputDriver
     protected override void OpenCore()
     {
         var (min, max) = UniverseRange;
-        if (Universes.StartDmxUniverse < min || Universes.EndDmxUniverse > max || Universes.StartDmxUniverse > Universes.EndDmxUniverse)
-            throw new InvalidOperationException($"The universes {Universes.StartDmxUniverse}-{Universes.EndDmxUniverse} are not in {min}-{max}.");
-        if (IPNetwork.Port is < 1 or > 65535)
+        if (DmxNetwork.StartDmxUniverse < min || DmxNetwork.EndDmxUniverse > max || DmxNetwork.StartDmxUniverse > DmxNetwork.EndDmxUniverse)
+            throw new InvalidOperationException($"The universes {DmxNetwork.StartDmxUniverse}-{DmxNetwork.EndDmxUniverse} are not in {min}-{max}.");
+        if (!NetworkUtils.IsValidPort(IPNetwork.Port))
             throw new InvalidOperationException($"The port {IPNetwork.Port} is not a UDP port.");
         _address = IPNetwork.IPAddressType switch
         {
@@ -74,7 +75,7 @@ public abstract class DmxUdpDriver : OutputDriver
 
     protected override void Send(int unit, int channel, byte level)
     {
-        if (!TryMap(Universes.StartDmxUniverse, Universes.EndDmxUniverse, unit, channel, out var universe, out var slot))
+        if (!TryMap(DmxNetwork.StartDmxUniverse, DmxNetwork.EndDmxUniverse, unit, channel, out var universe, out var slot))
             return;
         if (!_universes.TryGetValue(universe, out var slots))
             _universes[universe] = slots = new byte[UniverseSize];

@@ -1,6 +1,7 @@
 using System.Buffers.Binary;
 using System.Net;
 using System.Text;
+using ZenriVel.DotNetShared;
 using ZenriVel.Tray.Networks;
 using IPNetwork = ZenriVel.Tray.Networks.IPNetwork;
 
@@ -35,7 +36,7 @@ public sealed class E131Driver : DmxUdpDriver
 
     protected override IPAddress Destination(int universe) =>
         ((IPNetwork)Network).IPAddressType == IPAddressType.E131Multicast
-            ? new IPAddress(new byte[] { 239, 255, (byte)(universe >> 8), (byte)universe })
+            ? NetworkUtils.GetE131MulticastAddress(universe)
             : base.Destination(universe);
 
     /// <summary>Builds an E1.31 data packet (root, framing and DMP layers) carrying the 512 slots.</summary>

@@ -138,7 +138,7 @@ public sealed class Outputs : IOutputPortControl, IDisposable
     {
         var wanted = NumberNetworks(_networks?.GetNetworks() ?? Array.Empty<NetworkBase>());
         var opened = new List<OutputDriver>();
-        List<(Guid, string)> kept;
+        List<(Guid Id, string Problem)> kept;
         lock (_lock)
         {
             if (_disposed)
@@ -152,7 +152,7 @@ public sealed class Outputs : IOutputPortControl, IDisposable
                 if (wanted.All(w => w.Network.Id != old.Network.Id))
                     _problems.Remove(old.Network.Id);
             }
-            kept = _drivers.Select(d => (d.Network.Id, _problems.GetValueOrDefault(d.Network.Id))).Where(p => p.Item2 != null).ToList()!;
+            kept = _drivers.Select(d => (d.Network.Id, Problem: _problems.GetValueOrDefault(d.Network.Id))).Where(p => p.Problem != null).ToList()!;
             foreach (var (network, number) in wanted)
             {
                 if (_drivers.Any(d => d.NetworkNumber == number && d.Network.Equals(network)))

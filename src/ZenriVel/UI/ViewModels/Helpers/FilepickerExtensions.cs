@@ -24,7 +24,7 @@ namespace ZenriVel.UI.ViewModels.Helpers
 		/// and are never saved. Show open and show save share the first field, sequence picking has
 		/// its own, and cue open and save share the last.
 		/// </summary>
-		static string _lastOpenSequenceDir;
+		static string _lastShowDir;
 		static string _lastSequenceDir;
 		static string _lastCueDir;
 
@@ -38,7 +38,7 @@ namespace ZenriVel.UI.ViewModels.Helpers
 		/// <param name="windowTitle">Optional override to the dialog window bar title to use instead of
 		/// the defalt "Select Show File" message.</param>
 		/// <returns>any file paths the user picked</returns>
-		public static IEnumerable<string> PickSequenceFilesWithPermissions(this IWindowService windowService, ILORPath rallerexPath, 
+		public static IEnumerable<string> PickShowFilesWithPermissions(this IWindowService windowService, ILORPath rallerexPath, 
 			bool allowMultiple, string existingFilepath, string windowTitle = null)
 		{
 			var showDir = rallerexPath.GetDirectory(PathIds.FinalShows);
@@ -46,7 +46,7 @@ namespace ZenriVel.UI.ViewModels.Helpers
 			var options = new OpenFileDialogOptions
 			{
 				Filter = rallerexPath.ShowFileFilter(),
-				InitialDirectory = GetDirectory(existingFilepath, _lastOpenSequenceDir, showDir),
+				InitialDirectory = GetDirectory(existingFilepath, _lastShowDir, showDir),
 				Title = windowTitle ?? Resources.SelectShowFile,
 				Multiselect = allowMultiple
 			};
@@ -63,7 +63,7 @@ namespace ZenriVel.UI.ViewModels.Helpers
 			{
 				// Only the first picked file's folder is remembered, which matches the others when
 				// several files come from one dialog.
-				_lastOpenSequenceDir = Path.GetDirectoryName(result.FileName);
+				_lastShowDir = Path.GetDirectoryName(result.FileName);
 
 				return result.FileNames;
 			}
@@ -81,7 +81,7 @@ namespace ZenriVel.UI.ViewModels.Helpers
 		/// <param name="filename">last used save as path + filename or just filename to use</param>
 		/// <param name="windowTitleOverride">Allows overriding of the window title with anything else.</param>
 		/// <returns>full path + filename of final save path to use or null if cancelled</returns>
-		public static string? SaveSequenceFileAsWithPermissions(this IWindowService windowService, ILORPath rallerexPath,
+		public static string? SaveShowFileAsWithPermissions(this IWindowService windowService, ILORPath rallerexPath,
 			string filename, string? windowTitleOverride = null)
 		{
 			var showdir = rallerexPath.GetDirectory(PathIds.FinalShows);
@@ -89,7 +89,7 @@ namespace ZenriVel.UI.ViewModels.Helpers
 			var options = new SaveFileDialogOptions
 			{
 				Filter = rallerexPath.ShowFileFilter(),
-				InitialDirectory = GetDirectory(filename, _lastOpenSequenceDir, showdir),
+				InitialDirectory = GetDirectory(filename, _lastShowDir, showdir),
 				Title = windowTitleOverride ?? Resources.SelectShowFile,
 				FileName = filename ?? string.Empty
 			};
@@ -104,7 +104,7 @@ namespace ZenriVel.UI.ViewModels.Helpers
 			{
 				// Saving remembers the folder in the same field the show open dialog reads, so the
 				// next open starts where the last save went.
-				_lastOpenSequenceDir = Path.GetDirectoryName(result.FileName);
+				_lastShowDir = Path.GetDirectoryName(result.FileName);
 
 				return result.FileName;
 			}
