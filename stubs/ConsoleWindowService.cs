@@ -1,5 +1,5 @@
 // Stand-in for the WPF window layer: the console window layer. It shows any view model by reflection
-// and reads typed commands, one a line (see README and ../shared/design.md "The console window layer"):
+// and reads typed commands, one a line (see README):
 // pages, page N|Name, show [path], cd path, set path value|=path, run path [value|=path], call path.Method [args], close,
 // windows, window N, wait seconds, clipboard, quit (end of input acts as quit). Message boxes, file
 // dialogs and modal dialogs are printed and answered from the next input lines.
@@ -389,16 +389,16 @@ public sealed partial class ConsoleWindowService : WindowServiceBase
     /// <summary>An argument of <see cref="CallMethod"/>; a list parameter gets a new array of the items given.</summary>
     private object? Argument(string text, Type type)
     {
-        var item = type.IsArray ? type.GetElementType()
+        var itemType = type.IsArray ? type.GetElementType()
             : type.IsInterface && type.GenericTypeArguments.Length == 1 && type.IsAssignableFrom(type.GenericTypeArguments[0].MakeArrayType()) ? type.GenericTypeArguments[0]
             : null;
-        if (item is null)
+        if (itemType is null)
             return text.StartsWith('=') ? CheckType(ResolvePath(text[1..]), type) : ConsoleObjects.Convert(text, type);
-        var value = text == "[]" ? Array.Empty<object>() : text.StartsWith('=') ? ResolvePath(text[1..]) : ConsoleObjects.Convert(text, item);
+        var value = text == "[]" ? Array.Empty<object>() : text.StartsWith('=') ? ResolvePath(text[1..]) : ConsoleObjects.Convert(text, itemType);
         List<object?> items = value is IEnumerable list and not string ? list.Cast<object?>().ToList() : [value];
-        var array = Array.CreateInstance(item, items.Count);
+        var array = Array.CreateInstance(itemType, items.Count);
         for (var i = 0; i < items.Count; i++)
-            array.SetValue(CheckType(items[i], item), i);
+            array.SetValue(CheckType(items[i], itemType), i);
         return array;
     }
 

@@ -107,7 +107,7 @@ public class NetworksControllerTests
         Assert.Equal(1, ((E131Network)ctl.GetNetworks().Single()).EndDmxUniverse);
         ctl.SaveNetwork(net);
         ctl.RemoveNetworks(new E131Network());
-        ctl.RemoveNetworks((NetworkBase)net.DeepClone());
+        ctl.RemoveNetworks(net.DeepClone());
 
         Assert.Equal(new[] { "added 1", "updated 1", "removed 1" }, events);
         Assert.Empty(ctl.GetNetworks());

@@ -176,7 +176,7 @@ public class SettingsPageTests
 
         var changed = new List<string?>();
         folders.PropertyChanged += (_, e) => changed.Add(e.PropertyName);
-        var newFolder = Path.Combine(host.DataFolder + "-moved");
+        var newFolder = host.DataFolder + "-moved";
         host.Windows.Answer(newFolder);
         folders.ChangeFolderCmd.Execute(null);
         try

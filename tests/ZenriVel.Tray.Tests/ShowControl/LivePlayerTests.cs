@@ -115,9 +115,9 @@ public class LivePlayerTests
         await using var rig = await PlayerRig.CreateAsync();
         var port = TestHost.FreePort(udp: true);
         rig.Host.Settings.Settings.TimecodePort = port;
-        var cues = new[] { ("a", 0.0), ("b", 4.0) }.Select(c => new CueListItem(new Cue
+        var cues = new[] { (Name: "a", Seconds: 0.0), (Name: "b", Seconds: 4.0) }.Select(c => new CueListItem(new Cue
         {
-            Name = c.Item1, Filepath = rig.Seq(c.Item1, 10), TimeCode = TimeSpan.FromSeconds(c.Item2),
+            Name = c.Name, Filepath = rig.Seq(c.Name, 10), TimeCode = TimeSpan.FromSeconds(c.Seconds),
         })).ToList();
         foreach (var cue in cues)
             rig.Status.CueList.Add(cue);

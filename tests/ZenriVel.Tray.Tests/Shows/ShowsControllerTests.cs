@@ -52,10 +52,10 @@ public class ShowsControllerTests
         show.StartupTrigger.UnitId = 7;
         show.StartupTrigger.InputNumber = 3;
         var group = show.CreateInteractiveGroup(InteractiveGroupType.MagicToy);
-        var t = group.CreateTriggeredSequences();
-        t.Trigger.Network = 1;
-        t.Playlist.Sequences.Add(new Sequence(Path.Combine(folder, "toy.rxmus")));
-        group.TriggeredSequences.Add(t);
+        var trigger = group.CreateTriggeredSequences();
+        trigger.Trigger.Network = 1;
+        trigger.Playlist.Sequences.Add(new Sequence(Path.Combine(folder, "toy.rxmus")));
+        group.TriggeredSequences.Add(trigger);
         show.InteractiveGroups.Add(group);
         show.ScheduleEntries.Add(Entry("Fri,Sat 22:00 02:00 2030-11-28 2031-01-06"));
         return show;
@@ -103,8 +103,8 @@ public class ShowsControllerTests
         controller.SaveShow(a);
         var bFile = File.ReadAllText(b.Filepath!);
 
-        var x = Assert.Throws<ScheduleConflictException>(() => controller.SaveShow(new Show(b) { Name = "B2" }));
-        Assert.Equal(("B2", "A"), (x.ConflictInfo.ShowName, x.ConflictInfo.ConflictingShowName));
+        var conflict = Assert.Throws<ScheduleConflictException>(() => controller.SaveShow(new Show(b) { Name = "B2" }));
+        Assert.Equal(("B2", "A"), (conflict.ConflictInfo.ShowName, conflict.ConflictInfo.ConflictingShowName));
         Assert.Equal(bFile, File.ReadAllText(b.Filepath!));
         controller.SaveShow(new Show(b) { IsActive = false, Name = "B3" }); // inactive never conflicts
         Assert.Throws<ArgumentException>(() => controller.SaveShow(new Show { Name = "No file" }));

@@ -96,7 +96,7 @@ public class TestConsoleTests
     {
         await using var host = await StartAsync(folder =>
         {
-            var previews = Directory.CreateDirectory(Path.Combine(RALLEREXPath.GetDirectory(PathIds.Previews)));
+            var previews = Directory.CreateDirectory(RALLEREXPath.GetDirectory(PathIds.Previews));
             File.WriteAllText(Path.Combine(previews.FullName, "yard.json"), """
                 { "Name": "Yard", "Props": [
                   { "Name": "Arch", "Network": 1, "Unit": 1, "StartChannel": 5, "ChannelCount": 4, "Rgb": false },
