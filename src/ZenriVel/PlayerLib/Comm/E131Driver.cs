@@ -47,18 +47,18 @@ public sealed class E131Driver : DmxUdpDriver
         // Root layer.
         BinaryPrimitives.WriteUInt16BigEndian(span[0..], 0x0010); // preamble size
         AcnPacketIdentifier.CopyTo(span[4..]);
-        BinaryPrimitives.WriteUInt16BigEndian(span[16..], (ushort)(0x7000 | (PacketLength - 16)));
+        BinaryPrimitives.WriteUInt16BigEndian(span[16..], 0x7000 | (PacketLength - 16));
         BinaryPrimitives.WriteUInt32BigEndian(span[18..], 0x00000004); // VECTOR_ROOT_E131_DATA
         cid.TryWriteBytes(span.Slice(22, 16), bigEndian: true, out _);
         // Framing layer.
-        BinaryPrimitives.WriteUInt16BigEndian(span[38..], (ushort)(0x7000 | (PacketLength - 38)));
+        BinaryPrimitives.WriteUInt16BigEndian(span[38..], 0x7000 | (PacketLength - 38));
         BinaryPrimitives.WriteUInt32BigEndian(span[40..], 0x00000002); // VECTOR_E131_DATA_PACKET
         Encoding.UTF8.GetBytes(SourceName).CopyTo(span[44..]);
         p[108] = 100; // priority
         p[111] = sequence;
         BinaryPrimitives.WriteUInt16BigEndian(span[113..], (ushort)universe);
         // DMP layer.
-        BinaryPrimitives.WriteUInt16BigEndian(span[115..], (ushort)(0x7000 | (PacketLength - 115)));
+        BinaryPrimitives.WriteUInt16BigEndian(span[115..], 0x7000 | (PacketLength - 115));
         p[117] = 0x02; // VECTOR_DMP_SET_PROPERTY
         p[118] = 0xA1; // address and data type
         BinaryPrimitives.WriteUInt16BigEndian(span[121..], 0x0001); // address increment
